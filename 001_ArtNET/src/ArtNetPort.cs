@@ -1,0 +1,9 @@
+namespace ArtNET
+{
+    /// <summary>
+    /// Adds nothing to the base class.
+    /// </summary>
+    public class ArtNetPort<T> : ArtNetPortInfoBase where T : ArtNetPortInfoBase
+    {
+    }
+}

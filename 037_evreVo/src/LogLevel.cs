@@ -1,0 +1,19 @@
+namespace evreVo
+{
+    /// <summary>
+    /// Defines the log message level
+    /// Off: no logging at all
+    /// Error: log Exceptions and Errors 
+    /// Warning: log Level Error plus Warnings
+    /// Info: log Level Errors and Warnings, plus general notes
+    /// Verbose: log Level Errors, Warnings, Info and Debug messages
+    /// </summary>
+    public enum LogLevel
+    {
+        /// <summary>
+        /// The numbers match System.Diagnostics.TraceLevel, and DebugLog casts between the two
+        /// types.
+        /// </summary>
+        Off = 0, Error = 1, Warning = 2, Info = 3, Verbose = 4
+    }
+}
