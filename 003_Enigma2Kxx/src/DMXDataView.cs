@@ -131,13 +131,13 @@ namespace Enigma2Kxx
             //Labels
             panelValues.Width = 855;
             panelValues.Height = 549;
-            clrLabelChangedBack = Themes.GetColor(ColorType.Yellow);
+            clrLabelChangedBack = Themes.GetColor(ColorType.DMXDataViewValueChanged);
             clrLabelChangedFore = Themes.ContrastColor(clrLabelChangedBack);
             clrLabelUnchangedBack = Color.Transparent;
-            clrLabelUnchangedFore = Themes.GetColor(ColorType.DarkGray);
-            clrLabelHWTestBack = Themes.GetColor(ColorType.LightGreen);
+            clrLabelUnchangedFore = Themes.GetColor(ColorType.DMXDataViewValueUnchanged);
+            clrLabelHWTestBack = Themes.GetColor(ColorType.DMXDataViewHardwareTest);
             clrLabelHWTestFore = Themes.ContrastColor(clrLabelHWTestBack);
-            clrLabelUnlicensedAddressBack = Themes.GetColor(ColorType.Red);
+            clrLabelUnlicensedAddressBack = Themes.GetColor(ColorType.DMXDataViewUnlicensedAddress);
             clrLabelUnlicensedAddressFore = Themes.ContrastColor(clrLabelUnlicensedAddressBack);
 
             Themes.SetControlColor(this, true);

@@ -110,7 +110,7 @@ namespace Enigma2Kxx
             // initialization is reported through it.
             LicenseInfo.LicenseChangedCallback = LicenseChangedCallback;
             LicenseInfo.Initialize();
-            Themes.SelectedTheme = Theme.LightTheme_Cynerel;
+            Themes.SelectedTheme = Theme.WindowsStandard;
             }
 
          // The splash screen is shown before InitializeComponent. DoEvents lets it paint before
@@ -428,9 +428,9 @@ namespace Enigma2Kxx
             toolStripButtonChuckNorris.Visible = Settings.Actual.GEN_ShowChuckNorrisFactsButton;
             toolStripClock.Visible = Settings.Actual.GEN_ShowClock;
             toolStripClock.ClockMode = Settings.Actual.GEN_ClockStyle;
-            // The theme is set to LightTheme_Cynerel earlier in the constructor, so the white
+            // The theme is set to WindowsStandard earlier in the constructor, so the white
             // clock plate applies unless that assignment changes.
-            if (Themes.SelectedTheme == Theme.LightTheme_Cynerel)
+            if (Themes.SelectedTheme == Theme.WindowsStandard)
                {
                toolStripClock.AnalogClockPlateColor = Clock.EAnalogClockPlateColor.White;
                }

@@ -316,7 +316,7 @@ namespace Enigma2Kxx
                     }
                     else
                     {
-                        using (new iuClassUtils.HourGlass())
+                        using (new TelteTro.iuClassUtils.HourGlass())
                         {
                             // The dialog is only shown when the hardware check reports unsaved
                             // changes. Otherwise result stays "No" and closing continues without

@@ -21,7 +21,7 @@ using allaNixForm;
 using FileUtils;
 using HardwareConfigData;
 using TelteTro;
-using TelteTro.iuClassUtils;
+using static TelteTro.iuClassUtils;
 using evreVo;
 using normeRo;
 using EnigmaHardwareConig;

@@ -13,7 +13,7 @@ using allaNixForm;
 using eucSettingsForm;
 using GoogleAnalytics;
 using HardwareConfigData;
-using TelteTro.iuClassUtils;
+using static TelteTro.iuClassUtils;
 using evreVo;
 using License;
 using MidiIO;

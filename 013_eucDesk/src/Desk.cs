@@ -2022,8 +2022,8 @@ namespace eucDesk
                         Height = gridHeaderHeight,
                         TextAlign = ContentAlignment.MiddleCenter,
                         Margin = _generateGridColHeaderMargin(deskBtnInstance, deskIsKlaviatur, i, deskKlaviaturOffset),
-                        BackColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.GridHeaderForeColor),
-                        ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.GridHeaderBackColor),
+                        BackColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.DGVColumnHeaderFore),
+                        ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.DGVColumnHeaderBack),
                         Tag = JalnoVia.Themes.IGNORE_THEME_TAG
                     };
                     colHeaders.Add(tmpLabel);
@@ -2053,8 +2053,8 @@ namespace eucDesk
                         Height = _generateGridRowHeight(deskBtnInstance),
                         TextAlign = ContentAlignment.MiddleCenter,
                         Margin = _generateGridRowHeaderMargin(deskBtnInstance),
-                        BackColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.GridHeaderForeColor),
-                        ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.GridHeaderBackColor),
+                        BackColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.DGVColumnHeaderFore),
+                        ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.DGVColumnHeaderBack),
                         Tag = JalnoVia.Themes.IGNORE_THEME_TAG
                     };
                     rowHeaders.Add(tmpLabel);
@@ -2689,8 +2689,8 @@ namespace eucDesk
                                     Height = _generateGridRowHeight(deskBtnInstance),
                                     TextAlign = ContentAlignment.MiddleCenter,
                                     Margin = _generateGridRowHeaderMargin(deskBtnInstance),
-                                    BackColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.GridHeaderForeColor),
-                                    ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.GridHeaderBackColor),
+                                    BackColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.DGVColumnHeaderFore),
+                                    ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.DGVColumnHeaderBack),
                                     Tag = JalnoVia.Themes.IGNORE_THEME_TAG
                                 });
                                 flp.Controls.Add(rowHeaders.Last());
@@ -2769,7 +2769,7 @@ namespace eucDesk
         /// </summary>
         public void UpdateAllButtonTexts()
         {
-            using (new iuClassUtils.HourGlass())
+            using (new TelteTro.iuClassUtils.HourGlass())
             {
                 // Alle ProgramButtons aktualisieren
                 DisableGUIUpdate = true;

@@ -118,7 +118,7 @@ namespace allaNix
 						{
 							var sty = new DataGridViewCellStyle
 							{
-								ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.TextDataGridViewCellDeviceMissing)
+								ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.DGVCellForeDeviceMissing)
 							};
 							btc.HeaderCell.Style = sty;
 							btc.DefaultCellStyle = sty;

@@ -113,7 +113,7 @@ namespace Layers
                                     // Only the initial layer holds at its value. Other layers are
                                     // left ready to ramp once they get a setpoint.
                                     _LayerStack[lay, index].Hold = (lay == 0); // LAY_Initial wird voll genommen
-                                    _LayerStack[lay, index].SetParameters(0.0, 0.0, 255.0, TelteTro.iuRamp_Double.Mode.MODE_DYNAMIC_TIME);
+                                    _LayerStack[lay, index].SetParameters(0.0, 0.0, 255.0, TelteTro.iuRamp_Double.Mode.NormalRamp);
 
                                     _PreparedValueList[lay, index].Value = startValue;
                                     _PreparedValueList[lay, index].FadeTime = 0.0;
@@ -259,7 +259,7 @@ namespace Layers
                         {
                             // The ramp gets the fade time and the distance still to travel. For
                             // example, setpoint 50 to value 200 passes a distance of 150.
-                            _LayerStack[(int)layer, index].SetParameters(FadeTime, FadeTime, Math.Abs(_LayerStack[(int)layer, index].Setpoint - (double)value), TelteTro.iuRamp_Double.Mode.MODE_DYNAMIC_TIME);
+                            _LayerStack[(int)layer, index].SetParameters(FadeTime, FadeTime, Math.Abs(_LayerStack[(int)layer, index].Setpoint - (double)value), TelteTro.iuRamp_Double.Mode.NormalRamp);
                             _LayerStack[(int)layer, index].Hold = false;
                         }
                         _LayerStack[(int)layer, index].Setpoint = value;

@@ -386,7 +386,7 @@ namespace EnigmaSoundToLight
                };
 
             _ui.FullSpectrumView.BarMinValue = MIN_DB_VALUE;
-            rampActualMaxVolume.SetParameters(0, 1, 1, TelteTro.iuRamp_Double.Mode.Normal);
+            rampActualMaxVolume.SetParameters(0, 1, 1, TelteTro.iuRamp_Double.Mode.NormalRamp);
 
             _worker.WorkerReportsProgress = true;
             _worker.WorkerSupportsCancellation = true;
@@ -969,8 +969,8 @@ namespace EnigmaSoundToLight
                 }
             }
 
-            FilterListSetParameters(ref _filterList_FFT, _settings.FilterFast_RampUp, _settings.FilterFast_RampDown, -MIN_DB_VALUE, TelteTro.iuRamp_Double.Mode.Normal);
-            FilterListSetParameters(ref _filterList2_FFT, _settings.FilterSlow_RampUp, _settings.FilterSlow_RampDown, -MIN_DB_VALUE, TelteTro.iuRamp_Double.Mode.Normal);
+            FilterListSetParameters(ref _filterList_FFT, _settings.FilterFast_RampUp, _settings.FilterFast_RampDown, -MIN_DB_VALUE, TelteTro.iuRamp_Double.Mode.NormalRamp);
+            FilterListSetParameters(ref _filterList2_FFT, _settings.FilterSlow_RampUp, _settings.FilterSlow_RampDown, -MIN_DB_VALUE, TelteTro.iuRamp_Double.Mode.NormalRamp);
 
             rampActualMaxVolume.DoRamp(Math.Max(audioData.Volume_Left_dB, audioData.Volume_Right_dB), threadPeriod_s);
 
@@ -1197,8 +1197,8 @@ namespace EnigmaSoundToLight
 
             // The ramp parameters are reapplied every cycle, so setting changes take effect
             // without a restart.
-            _rampVolumeM1View_L_dB.SetParameters(_settings.VolumeM1View_RiseTime_s, _settings.VolumeM1View_FallTime_s, Math.Abs(MIN_M1VIEW_DB_VALUE), TelteTro.iuRamp_Double.Mode.Normal);
-            _rampVolumeM1View_R_dB.SetParameters(_settings.VolumeM1View_RiseTime_s, _settings.VolumeM1View_FallTime_s, Math.Abs(MIN_M1VIEW_DB_VALUE), TelteTro.iuRamp_Double.Mode.Normal);
+            _rampVolumeM1View_L_dB.SetParameters(_settings.VolumeM1View_RiseTime_s, _settings.VolumeM1View_FallTime_s, Math.Abs(MIN_M1VIEW_DB_VALUE), TelteTro.iuRamp_Double.Mode.NormalRamp);
+            _rampVolumeM1View_R_dB.SetParameters(_settings.VolumeM1View_RiseTime_s, _settings.VolumeM1View_FallTime_s, Math.Abs(MIN_M1VIEW_DB_VALUE), TelteTro.iuRamp_Double.Mode.NormalRamp);
 
             filteredAudioData.VolumeM1View_Left_dB = (float)_rampVolumeM1View_L_dB.DoRamp(audioData.VolumeM1View_Left_dB, threadPeriod_s);
             filteredAudioData.VolumeM1View_Right_dB = (float)_rampVolumeM1View_R_dB.DoRamp(audioData.VolumeM1View_Right_dB, threadPeriod_s);

@@ -52,5 +52,7 @@ namespace JalnoVia
         DMXDataViewValueChanged,
         DMXDataViewHardwareTest,
         DMXDataViewUnlicensedAddress,
+        DMXDataViewValueUnchanged,
+        DGVCellForeDeviceMissing,
     }
 }

@@ -187,6 +187,10 @@ namespace JalnoVia
 								return Color.FromKnownColor(KnownColor.Yellow);
 							case ColorType.DMXDataViewUnlicensedAddress:
 								return Color.FromKnownColor(KnownColor.DodgerBlue);
+							case ColorType.DMXDataViewValueUnchanged:
+								return Color.FromKnownColor(KnownColor.DarkGray);
+							case ColorType.DGVCellForeDeviceMissing:
+								return Color.FromKnownColor(KnownColor.GrayText);
 						}
 						break;
 					}
@@ -273,6 +277,10 @@ namespace JalnoVia
 								return Color.FromKnownColor(KnownColor.Yellow);
 							case ColorType.DMXDataViewUnlicensedAddress:
 								return Color.FromKnownColor(KnownColor.DodgerBlue);
+							case ColorType.DMXDataViewValueUnchanged:
+								return Color.FromKnownColor(KnownColor.Gray);
+							case ColorType.DGVCellForeDeviceMissing:
+								return DimColorToBackground(GetColor(ColorType.DGVCellFore), GetColor(ColorType.DGVCellBack), 2);
 						}
 						break;
 					}
@@ -288,6 +296,29 @@ namespace JalnoVia
 		/// of its children, because the method returns before the recursion.
 		/// </summary>
 		public static readonly object IGNORE_THEME_TAG = new object();
+
+		/// <summary>
+		/// Kept apart from SetControlColor: Mono's PropertyGrid lacks several of these colour
+		/// properties, and a missing one would stop SetControlColor from compiling at run time.
+		/// </summary>
+		private static void SetPropertyGridColor(PropertyGrid grid)
+		{
+			grid.ViewBackColor = GetColor(ColorType.WindowBack);
+			grid.ViewForeColor = GetColor(ColorType.WindowFore);
+			grid.ViewBorderColor = GetColor(ColorType.ButtonBorder);
+			grid.LineColor = GetColor(ColorType.PropertyGridCategoryBackground);
+			grid.CategoryForeColor = GetColor(ColorType.PropertyGridCategoryFore);
+			grid.CategorySplitterColor = GetColor(ColorType.ButtonBack);
+			grid.HelpBackColor = GetColor(ColorType.ButtonBack);
+			grid.HelpForeColor = GetColor(ColorType.ButtonFore);
+			grid.HelpBorderColor = GetColor(ColorType.ButtonBorder);
+			grid.CommandsBackColor = GetColor(ColorType.ButtonBack);
+			grid.CommandsForeColor = GetColor(ColorType.ButtonFore);
+			grid.CommandsBorderColor = GetColor(ColorType.ButtonBorder);
+			grid.DisabledItemForeColor = GetColor(ColorType.ControlBorder);
+			grid.SelectedItemWithFocusBackColor = GetColor(ColorType.Highlight);
+			grid.SelectedItemWithFocusForeColor = GetColor(ColorType.HighlightText);
+		}
 
 		/// <summary>
 		/// Only the dark theme recolours. The standard theme returns immediately, so going back to
@@ -502,27 +533,7 @@ namespace JalnoVia
 			}
 			else if (t == typeof(PropertyGrid))
 			{
-
-				((PropertyGrid)control).ViewBackColor = GetColor(ColorType.WindowBack);
-				((PropertyGrid)control).ViewForeColor = GetColor(ColorType.WindowFore);
-				((PropertyGrid)control).ViewBorderColor = GetColor(ColorType.ButtonBorder);
-
-				((PropertyGrid)control).LineColor = GetColor(ColorType.PropertyGridCategoryBackground);
-				((PropertyGrid)control).CategoryForeColor = GetColor(ColorType.PropertyGridCategoryFore);
-				((PropertyGrid)control).CategorySplitterColor = GetColor(ColorType.ButtonBack);
-
-				((PropertyGrid)control).HelpBackColor = GetColor(ColorType.ButtonBack);
-				((PropertyGrid)control).HelpForeColor = GetColor(ColorType.ButtonFore);
-				((PropertyGrid)control).HelpBorderColor = GetColor(ColorType.ButtonBorder);
-
-				((PropertyGrid)control).CommandsBackColor = GetColor(ColorType.ButtonBack);
-				((PropertyGrid)control).CommandsForeColor = GetColor(ColorType.ButtonFore);
-				((PropertyGrid)control).CommandsBorderColor = GetColor(ColorType.ButtonBorder);
-
-				((PropertyGrid)control).DisabledItemForeColor = GetColor(ColorType.ControlBorder);
-
-				((PropertyGrid)control).SelectedItemWithFocusBackColor = GetColor(ColorType.Highlight);
-				((PropertyGrid)control).SelectedItemWithFocusForeColor = GetColor(ColorType.HighlightText);
+				SetPropertyGridColor((PropertyGrid)control);
 			}
 			else if (t == typeof(TabPage))
 			{

@@ -7,7 +7,7 @@ using Microsoft.Win32;
 using System.Linq;
 
 using FTD2XX_NET;
-using TelteTro.iuClassUtils;
+using static TelteTro.iuClassUtils;
 using evreVo;
 
 using USBClassLibrary;

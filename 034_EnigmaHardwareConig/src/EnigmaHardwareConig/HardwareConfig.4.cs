@@ -12,7 +12,7 @@ using System.Xml.Serialization;
 using System.IO;
 using JalnoVia;
 using EnigmaGUI;
-using iuClassUtils;
+using static TelteTro.iuClassUtils;
 using evreVo;
 using FileUtils;
 using System.IO.Compression;
@@ -291,7 +291,7 @@ namespace EnigmaHardwareConig
             dmxConfigReorganisierenToolStripMenuItem.Enabled = !locked;
             if (!locked)
             {
-                tvDMXConfig.BackColor = Themes.GetColor(JalnoVia.ColorType.TVBackknd);
+                tvDMXConfig.BackColor = Themes.GetColor(JalnoVia.ColorType.ButtonBack);
             }
             else
             {

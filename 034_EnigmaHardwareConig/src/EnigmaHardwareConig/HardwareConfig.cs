@@ -113,8 +113,8 @@ namespace EnigmaHardwareConig
             InitializeComponent();
             JalnoVia.Themes.SetControlColor(this, true);
 
-            lblChannelTest.BackColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.FlatButton_BackColor);
-            lblChannelTest.ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.FlatButton_FontColor);
+            lblChannelTest.BackColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.ButtonBack);
+            lblChannelTest.ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.ButtonFore);
 
             lblChannelTestDefaultBackColor = lblChannelTest.BackColor;
             lblChannelTestDefaultForeColor = lblChannelTest.ForeColor;
@@ -592,15 +592,15 @@ namespace EnigmaHardwareConig
             switch (line.ParentInterface.Type)
             {
                 case DMXInterface.enumInterfaceType.VIRTUAL:
-                    node.ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.DMXLine_Virtual_FontColor);
+                    node.ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.DMXConfigNodeLineVirual);
                     node.NodeFont = new Font(tv.Font, FontStyle.Bold);
                     break;
                 case DMXInterface.enumInterfaceType.ARTNET:
-                    node.ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.DMXLine_ArtNet_FontColor);
+                    node.ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.DMXConfigNodeLineArtNet);
                     node.NodeFont = new Font(tv.Font, FontStyle.Bold);
                     break;
                 default:
-                    node.ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.DMXLine_Hardware_FontColor);
+                    node.ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.DMXConfigNodeLineDMX);
                     node.NodeFont = new Font(tv.Font, FontStyle.Bold);
                     break;
             }
@@ -610,17 +610,17 @@ namespace EnigmaHardwareConig
         {
             if (slave.isFreeAdress)
             {
-                node.ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.Slave_FreeAdress_FontColor);
+                node.ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.DMXConfigFreeAdress);
                 node.NodeFont = null;
                 return;
             }
             if (slave.isAssigned)
             {
-                node.ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.Slave_Assigned_FontColor);
+                node.ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.DMXConfigAssignedSlave);
                 node.NodeFont = null;
                 return;
             }
-            node.ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.Slave_NotAssigned_FontColor);
+            node.ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.DMXConfigUnassignedSlave);
             node.NodeFont = null;
         }
 
