@@ -174,6 +174,11 @@ namespace evreVo
 
                 lock (thisLock)
                 {
+                    // The watcher's thread may have cut the file while this one waited for the lock.
+                    fi.Refresh();
+                    if (fi.Length <= maxLogFileSize)
+                        return;
+
                     // The trace listener holds the log file open; it must be closed before the
                     // file can be rewritten, deleted and replaced. The next Trace write reopens
                     // it.
@@ -401,7 +406,7 @@ namespace evreVo
 
                 // PadRight(7) lines up the level column to the length of "WARNING" and "VERBOSE".
                 string startLine = DateTime.Now.ToString(DATETIME_FORMAT) + TRENNER
-                                + logLevel.ToString().ToUpper().PadRight(7) + TRENNER
+                                + ((TraceLevel)logLevel).ToString().ToUpper().PadRight(7) + TRENNER
                                 + Path.GetFileName(sourceFilePath) + " [" + sourceLineNumber.ToString() + "] "
                                 + memberName + ": ";
                 int len = startLine.Length;
