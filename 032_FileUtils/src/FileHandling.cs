@@ -707,11 +707,10 @@ namespace FileUtils
 
             bool isGZipped = true;
 
-            for (int i = 0; i < normalGzipHeader.Length; i++)
+            // XFL (8) and OS (9) depend on the writer's platform (Mono writes 0x00 0x03), so
+            // only the bytes before them are compared.
+            for (int i = 0; i < 8; i++)
             {
-                // Only index 8 may take either of two values. Every other byte must equal
-                // normalGzipHeader exactly, so a gzip stream with other values in those header
-                // bytes is reported as not gzipped and read as plain text.
                 if (i == 8)
                 {
                     // 8 = XFL = Extra flags depending on compression method
