@@ -1,0 +1,122 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using EnigmaSettings;
+using UserPermissions;
+using Xunit;
+
+namespace Tests
+{
+    public class SettingsTests
+    {
+        static string TempFile() => Path.Combine(Path.GetTempPath(), "lightdesk-test-" + Path.GetRandomFileName(), "Settings.dat");
+
+        [Fact]
+        public void SavedSettingsLoadBack()
+        {
+            Settings.Filename = TempFile();
+            Settings.Init();
+            Settings.Actual.ART_Enable = false;
+            Settings.Actual.ART_RemoteControlUni = 7;
+            Settings.Actual.S2L_VolumeFallTime = 1.25;
+            Settings.Actual.GEN_ClockStyle = lorleTix.Clock.EClockMode.AnalogWithSeconds;
+            Settings.Actual.IU_VersionFileUrlRelease = "http://127.0.0.1/x.xml";
+            Settings.Actual.GEN_Recent_DMXHardwareConfigFile.Insert(0, "show.xml");
+            Settings.Actual.GEN_MainFormPositionPatameters.Width = 640;
+            Settings.Actual.DBS_LastProgramButtonSaveData.PgmNo = 5;
+            Settings.Actual.PGM_AUTO_OpenSearchStrings = new List<string> { "open", "shutter open" };
+            Settings.Save();
+
+            Settings.Init();
+            Settings.Load();
+            Assert.False(Settings.Actual.ART_Enable);
+            Assert.Equal(7, Settings.Actual.ART_RemoteControlUni);
+            Assert.Equal(1.25, Settings.Actual.S2L_VolumeFallTime);
+            Assert.Equal(lorleTix.Clock.EClockMode.AnalogWithSeconds, Settings.Actual.GEN_ClockStyle);
+            Assert.Equal("http://127.0.0.1/x.xml", Settings.Actual.IU_VersionFileUrlRelease);
+            Assert.Equal(new[] { "show.xml" }, Settings.Actual.GEN_Recent_DMXHardwareConfigFile);
+            Assert.Equal(640, Settings.Actual.GEN_MainFormPositionPatameters.Width);
+            Assert.Equal(5, Settings.Actual.DBS_LastProgramButtonSaveData.PgmNo);
+            // Lists with items by default come back as saved, not added to the defaults.
+            Assert.Equal(new[] { "open", "shutter open" }, Settings.Actual.PGM_AUTO_OpenSearchStrings);
+            Assert.Equal(new[] { "closed" }, Settings.Actual.PGM_AUTO_CloseSearchStrings);
+        }
+
+        [Fact]
+        public void MissingCorruptOrPartialFileGivesDefaults()
+        {
+            Settings.Filename = TempFile();
+            Settings.Actual.ART_Enable = false;
+            Settings.Load();
+            Assert.True(Settings.Actual.ART_Enable);
+            Assert.Equal(40, Settings.Actual.DMX_RefreshRate);
+
+            Directory.CreateDirectory(Path.GetDirectoryName(Settings.Filename));
+            File.WriteAllText(Settings.Filename, "<Settings><ART_Enable>fal");
+            Settings.Actual.ART_Enable = false;
+            Settings.Load();
+            Assert.True(Settings.Actual.ART_Enable);
+
+            File.WriteAllText(Settings.Filename, "<Settings><ART_Enable>false</ART_Enable></Settings>");
+            Settings.Load();
+            Assert.False(Settings.Actual.ART_Enable);
+            Assert.Equal(40, Settings.Actual.DMX_RefreshRate);
+            Assert.Equal(new[] { "open" }, Settings.Actual.PGM_AUTO_OpenSearchStrings);
+        }
+
+        [Fact]
+        public void ChangeRaisesPropertyChangedWithItsName()
+        {
+            Settings.Filename = TempFile();
+            Settings.Init();
+            var names = new List<string>();
+            PropertyChangedEventHandler h = (s, e) => names.Add(e.PropertyName);
+            Settings.PropertyChanged += h;
+            try
+            {
+                Settings.Actual.GEN_ShowClock = false;
+                Settings.Actual.GEN_ShowClock = false;
+                Settings.Load();
+            }
+            finally
+            {
+                Settings.PropertyChanged -= h;
+            }
+            // A value set again unchanged raises nothing; Load raises "ALL" once.
+            Assert.Equal(new[] { "GEN_ShowClock", "ALL" }, names);
+        }
+
+        [Fact]
+        public void UserRightsFollowTheUser()
+        {
+            Permissions.SetUser(EnigmaUsers.None);
+            var users = new List<EnigmaUsers>();
+            System.EventHandler<UserChangedEventArgs> h = (s, e) => users.Add(e.NewUser);
+            Permissions.UserChanged += h;
+            try
+            {
+                Permissions.SetUser(EnigmaUsers.Administrator);
+                Assert.True(Permissions.RequestUserRight(UserRightFlags.EditSettings));
+                Permissions.SetUser(EnigmaUsers.StandardUser);
+                Assert.True(Permissions.RequestUserRight(UserRightFlags.LoadHardwareConfig));
+
+                // A refused right is told in a message box; the timer closes it.
+                int closed = 0;
+                using (var t = new Timer { Interval = 100 })
+                {
+                    t.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) { f.Close(); closed++; } };
+                    t.Start();
+                    Assert.False(Permissions.RequestUserRight(UserRightFlags.EditSettings));
+                }
+                Assert.True(closed > 0);
+            }
+            finally
+            {
+                Permissions.UserChanged -= h;
+            }
+            Assert.Equal(new[] { EnigmaUsers.Administrator, EnigmaUsers.StandardUser }, users.ToArray());
+        }
+    }
+}
