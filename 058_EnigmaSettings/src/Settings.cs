@@ -70,6 +70,14 @@ namespace EnigmaSettings
         // an instance being filled by Load stays silent.
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
+        public Settings()
+        {
+            // Every default is stored at once, so later reads from other threads never add keys
+            // and a first Set equal to the default raises nothing.
+            foreach (System.Reflection.PropertyInfo p in GetType().GetProperties(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
+                p.GetValue(this);
+        }
+
         private T Get<T>(T defaultValue, [CallerMemberName] string name = null)
         {
             if (!values.TryGetValue(name, out object v))
