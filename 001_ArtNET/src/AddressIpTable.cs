@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using Helpers;
+using static Helpers;
 
 namespace ArtNET
 {
@@ -199,8 +199,7 @@ namespace ArtNET
                                         ips = ips.Distinct().ToList();
 
                                         // A refresh finished during this lookup, so the switch it
-                                        // put off is done here. allowTableSwitch stays false in
-                                        // that case.
+                                        // put off is done here.
                                         if (tableSwitchPending)
                                         {
                                                 switch (tableInUse)
@@ -208,6 +207,8 @@ namespace ArtNET
                                                         case 1: tableInUse = 2; break;
                                                         case 2: tableInUse = 1; break;
                                                 }
+                                                tableSwitchPending = false;
+                                                allowTableSwitch = true;
                                         }
                                         else
                                         {
@@ -227,6 +228,8 @@ namespace ArtNET
                                         case 1: tableInUse = 2; break;
                                         case 2: tableInUse = 1; break;
                                 }
+                                tableSwitchPending = false;
+                                allowTableSwitch = true;
                         }
                         else
                         {

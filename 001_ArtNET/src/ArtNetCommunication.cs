@@ -418,7 +418,9 @@ namespace ArtNET
 
         public void Disconnect()
         {
-            // The device-check timer is not stopped here and keeps running after a disconnect.
+            // The device-check timer is stopped too, so a reconnect, which makes a new one, leaves
+            // no second timer running.
+            checkDeviceListTimer?.Stop();
             if (artPollTimer != null)
             {
                 artPollTimer.Enabled = false;
@@ -476,6 +478,10 @@ namespace ArtNET
                     lock (localIPInfoListLockObject)
                     {
                         PollReplyData apr = PacketBuilder.GetPollReplyDataFromArtPollReply(e.PacketData);
+                        if (apr == null)
+                        {
+                            break;
+                        }
 
                         ArtNetDeviceInfo adi = new ArtNetDeviceInfo(apr);
                         adi.IsReachable = Helpers.LocalIPInfo.IsReachable(localIPInfoList, adi.Node.Ip);
@@ -540,7 +546,7 @@ namespace ArtNET
                     List<PortAddress> OutAndBoth = ArtNetPortInfoBase.GetPortAddresses<ArtNetOutputPort>(ArtNetPortInfoBase.GetOutputPorts(OwnDMXPorts));
                     lock (DmxInputUniversesLockObject)
                     {
-                        if (PacketBuilder.GetArtDmxData(e.PacketData, ref DmxInputUniverses, out int uni, OutAndBoth) == Helpers.ErrorCode.NoError)
+                        if (PacketBuilder.GetArtDmxData(e.PacketData, ref DmxInputUniverses, out int uni, OutAndBoth) == PacketBuilder.E_GET_ARTDMXDATA_STATUS.DataReceived)
                         {
                             OnDmxDataReceived(new DmxDataReceivedEventArgs(DmxInputUniverses[uni]));
                         }
@@ -870,9 +876,9 @@ namespace ArtNET
 
         public void SendArtIpProg(IPAddress destinationIP, EArtIpProgCommand Command, IPAddress ProgIP = null, IPAddress ProgSubnetMask = null)
         {
-            // SET_IP_AND_MASK needs both ProgIP and ProgSubnetMask, while the single-value
+            // Programming IP and mask needs both ProgIP and ProgSubnetMask, while the single-value
             // commands need only their own value.
-            if (Command == EArtIpProgCommand.SET_IP_AND_MASK || Command == EArtIpProgCommand.SET_IP_ONLY)
+            if (Command == (EArtIpProgCommand.PROGRAM_BY_MAC_AND_PERSISTENT | EArtIpProgCommand.PROGRAM_IP | EArtIpProgCommand.PROGRAM_SUBNET) || Command == (EArtIpProgCommand.PROGRAM_BY_MAC_AND_PERSISTENT | EArtIpProgCommand.PROGRAM_IP))
             {
                 if (ProgIP == null)
                 {
@@ -880,7 +886,7 @@ namespace ArtNET
                     return;
                 }
             }
-            if (Command == EArtIpProgCommand.SET_IP_AND_MASK || Command == EArtIpProgCommand.SET_MASK_ONLY)
+            if (Command == (EArtIpProgCommand.PROGRAM_BY_MAC_AND_PERSISTENT | EArtIpProgCommand.PROGRAM_IP | EArtIpProgCommand.PROGRAM_SUBNET) || Command == (EArtIpProgCommand.PROGRAM_BY_MAC_AND_PERSISTENT | EArtIpProgCommand.PROGRAM_SUBNET))
             {
                 if (ProgSubnetMask == null)
                 {
@@ -909,7 +915,7 @@ namespace ArtNET
                 return; // There are no local IP's that shares the same subnet. We can not send anything...
             }
 
-            byte[] Buffer = PacketBuilder.BuildArtIpProgPacket(Command, ProgIP: ProgIP, ProgSubnetMask: ProgSubnetMask);
+            byte[] Buffer = PacketBuilder.BuildArtIpProgPacket(Command, ProgIP: ProgIP, ProgMask: ProgSubnetMask);
             artSend.Send(Buffer, destinationIP);
         }
 

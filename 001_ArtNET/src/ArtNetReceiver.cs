@@ -2,7 +2,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using static evreVo.DebugLog;
-using static iuStringUtils.StringUtils;
 
 namespace ArtNET
 {
@@ -33,7 +32,7 @@ namespace ArtNET
                         WriteLogEntry("Connecting Art-Net receiver...", evreVo.LogLevel.INFO);
 
                         udpReceiveClient = new UdpClient();
-                        // ReuseAddress lets the sender bind the same port 6454 in this process.
+                        // ReuseAddress lets other Art-Net programs on this machine bind port 6454 too.
                         udpReceiveClient.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
                         udpReceiveClient.Client.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.DontFragment, true);
                         udpReceiveClient.Client.Bind(new IPEndPoint(IPAddress.Any, 6454));

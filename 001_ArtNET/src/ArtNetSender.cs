@@ -46,9 +46,11 @@ namespace ArtNET
                         udpSendClient.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
                         // Fragmentation is allowed here, unlike on the receiver socket.
                         udpSendClient.Client.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.DontFragment, false);
-                        // Binds the same port as the receiver, which works because both sockets
-                        // set ReuseAddress.
-                        udpSendClient.Client.Bind(new IPEndPoint(IPAddress.Any, 6454));
+                        // Polls, syncs and replies go to subnet broadcast addresses.
+                        udpSendClient.EnableBroadcast = true;
+                        // Binds a free port: on 6454 beside the receiver, the system would hand
+                        // part of the unicast packets for 6454 to this socket, which reads none.
+                        udpSendClient.Client.Bind(new IPEndPoint(IPAddress.Any, 0));
 
                         ClearQueue();
 

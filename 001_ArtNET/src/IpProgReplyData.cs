@@ -34,7 +34,7 @@ namespace ArtNET
                 return null;
             }
 
-            if (ProtVer.Check(buffer) != ProtVer.EProtVerResult.MATCH)
+            if (ProtVer.Check(buffer) != ProtVer.EArtProtVerState.ProtocolVersionOK)
             {
                 evreVo.DebugLog.WriteLogEntry("Art-Net Protcol Version mismatch. Value must be >= " + 14 + ".");
                 return null;

@@ -444,7 +444,7 @@ namespace ArtNET
 		{
 			List<ArtNetPortInfoBase> ret = new List<ArtNetPortInfoBase>();
 
-			for (int i=0; i<NumPorts; i++)
+			for (int i=0; i<NumPorts && i<PortType.Length; i++)
 			{
 				if(PortType[i].CanInput)
 				{

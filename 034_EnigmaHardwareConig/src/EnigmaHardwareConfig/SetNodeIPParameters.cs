@@ -90,26 +90,26 @@ namespace EnigmaHardwareConfig
             switch (para.Command)
             {
 
-                case EArtIpProgCommand.ProgramIpAndSubnetMAsk:
+                case EArtIpProgCommand.PROGRAM_BY_MAC_AND_PERSISTENT | EArtIpProgCommand.PROGRAM_IP | EArtIpProgCommand.PROGRAM_SUBNET:
                     rbSetIpAndMask.Checked = true;
                     break;
-                case EArtIpProgCommand.ProgramIpAddressOnly:
+                case EArtIpProgCommand.PROGRAM_BY_MAC_AND_PERSISTENT | EArtIpProgCommand.PROGRAM_IP:
                     rbSetIP.Checked = true;
                     break;
-                case EArtIpProgCommand.ProgramSubnetMaskOnly:
+                case EArtIpProgCommand.PROGRAM_BY_MAC_AND_PERSISTENT | EArtIpProgCommand.PROGRAM_SUBNET:
                     rbSetMask.Checked = true;
                     break;
-                case EArtIpProgCommand.ProgramIpAndSubnetToDefault:
+                case EArtIpProgCommand.PROGRAM_BY_MAC_AND_PERSISTENT | EArtIpProgCommand.RESET_TO_DEFAULT:
                     rbSetDefault.Checked = true;
                     break;
-                case EArtIpProgCommand.ProgramEnableDHCP:
+                case EArtIpProgCommand.PROGRAM_BY_MAC_AND_PERSISTENT | EArtIpProgCommand.DHCP_ENABLE:
                     rbEnableDHCP.Checked = true;
                     break;
                 // These commands map to no mode, so whichever radio button was already checked
                 // stays selected.
-                case EArtIpProgCommand.ProgramGetIpParameters:
-                case EArtIpProgCommand.ProgramIpParameterReturn:
-                case EArtIpProgCommand.ProgramIpResetToDefault:
+                case EArtIpProgCommand.EMPTY:
+                case EArtIpProgCommand.PROGRAM_BY_MAC_AND_PERSISTENT:
+                case EArtIpProgCommand.RESET_TO_DEFAULT:
                     //Should not be here
                     break;
 
@@ -138,31 +138,31 @@ namespace EnigmaHardwareConfig
         {
             if (rbSetIpAndMask.Checked)
             {
-                para.Command = EArtIpProgCommand.ProgramIpAndSubnetMAsk;
+                para.Command = EArtIpProgCommand.PROGRAM_BY_MAC_AND_PERSISTENT | EArtIpProgCommand.PROGRAM_IP | EArtIpProgCommand.PROGRAM_SUBNET;
                 para.Ip = ipControl_IP.IPAddress;
                 para.SubnetMask = ipControlMask.IPAddress;
             }
             else if (rbSetIP.Checked)
             {
-                para.Command = EArtIpProgCommand.ProgramIpAddressOnly;
+                para.Command = EArtIpProgCommand.PROGRAM_BY_MAC_AND_PERSISTENT | EArtIpProgCommand.PROGRAM_IP;
                 para.Ip = ipControl_IP.IPAddress;
                 para.SubnetMask = IPAddress.Parse("0.0.0.0");
             }
             else if (rbSetMask.Checked)
             {
-                para.Command = EArtIpProgCommand.ProgramSubnetMaskOnly;
+                para.Command = EArtIpProgCommand.PROGRAM_BY_MAC_AND_PERSISTENT | EArtIpProgCommand.PROGRAM_SUBNET;
                 para.Ip = IPAddress.Parse("0.0.0.0");
                 para.SubnetMask = ipControlMask.IPAddress;
             }
             else if (rbSetDefault.Checked)
             {
-                para.Command = EArtIpProgCommand.ProgramIpAndSubnetToDefault;
+                para.Command = EArtIpProgCommand.PROGRAM_BY_MAC_AND_PERSISTENT | EArtIpProgCommand.RESET_TO_DEFAULT;
                 para.Ip = IPAddress.Parse("0.0.0.0");
                 para.SubnetMask = IPAddress.Parse("0.0.0.0");
             }
             else if (rbEnableDHCP.Checked)
             {
-                para.Command = EArtIpProgCommand.ProgramEnableDHCP;
+                para.Command = EArtIpProgCommand.PROGRAM_BY_MAC_AND_PERSISTENT | EArtIpProgCommand.DHCP_ENABLE;
                 para.Ip = IPAddress.Parse("0.0.0.0");
                 para.SubnetMask = IPAddress.Parse("0.0.0.0");
             }

@@ -252,7 +252,7 @@ namespace EnigmaHardwareConig
                       msgIpSubnetDhcp = string.Empty;
                       break;
                     }
-                  case EArtIpProgCommand.DHCP | EArtIpProgCommand.DHCP_ENABLE:
+                  case EArtIpProgCommand.PROGRAM_BY_MAC_AND_PERSISTENT | EArtIpProgCommand.DHCP_ENABLE:
                     {
                       msgIpSubnetDhcp += "Neue IP-Adresse:   DHCP\n\rNeue Subnet-Maske: DHCP\n\r";
                       break;
