@@ -789,7 +789,7 @@ namespace Enigma2Kxx
 				{
 					//Now we are in GUI thread so we can update GUI
 					AutoDetection.EStatus status = e.Status;
-					if (status == AutoDetection.EStatus.MSG_ERROR)
+					if (status == AutoDetection.EStatus.Error)
 					{
 						this.tsLabelPlayingTrack.Text = string.Empty;
 						// An error shows the error image with no text; any other status restores

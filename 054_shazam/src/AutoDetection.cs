@@ -1,4 +1,4 @@
-using NorvoVel.EnigmaSettings;
+using EnigmaSettings;
 using evreVo;
 using SharedCoreLib.Models.VO;
 using Syroot.Windows.IO;
@@ -12,7 +12,7 @@ using System.Threading;
 using NAudio.CoreAudioApi;
 using NAudio.Lame;
 using NAudio.Wave;
-using NorvoVel.Themes;
+using JalnoVia;
 using System.Drawing;
 
 namespace Shazam
@@ -588,6 +588,7 @@ namespace Shazam
 						// GetBuffer returns the whole backing array, which can be longer than the
 						// MP3 data written so far, so trailing unused bytes may be sent along with
 						// the snippet.
+						mp3Writer.Flush();
 						client.DoRecognition(mp3Stream.GetBuffer(), shazam.MicrophoneRecordingOutputFormatType.MP3);
 					}
 					catch (Exception ex)

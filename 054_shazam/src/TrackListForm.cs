@@ -403,9 +403,9 @@ namespace shazam
 					{
 						// with filter ->
 						TrackInfo track = infoList[i];
-						if (track.Artist.ToLower().Contains(filtertext) ||
-							track.Title.ToLower().Contains(filtertext) ||
-							(track.Year).Contains(filtertext))
+						if ((track.Artist ?? "").ToLower().Contains(filtertext) ||
+							(track.Title ?? "").ToLower().Contains(filtertext) ||
+							(track.Year ?? "").Contains(filtertext))
 						{
 							dataGridView1.Rows[i].Visible = true;
 						}
