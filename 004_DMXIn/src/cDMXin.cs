@@ -87,7 +87,7 @@ namespace DMXIn
         // DMX-Arrays dieses Moduls initialisieren
         private void initDMXArray(ref cDMX_Line dmx_line)
         {
-            dmx_line.type = enumInterfaceType.InterfaceType_0;
+            dmx_line.type = enumInterfaceType.Dummy;
             dmx_line.id = "";
             dmx_line.port = 0;
             dmx_line.handle = null;
@@ -106,11 +106,11 @@ namespace DMXIn
             switch (dmx_line[index].type)
             {
                 // kein Interface
-                case enumInterfaceType.InterfaceType_0:
+                case enumInterfaceType.Dummy:
                     return 0;
-                case enumInterfaceType.InterfaceType_DMX_USB:
-                case enumInterfaceType.InterfaceType_DMX_USB_Pro:
-                case enumInterfaceType.InterfaceType_WING:
+                case enumInterfaceType.ENTTEC_COMPATIBLE:
+                case enumInterfaceType.ENTTEC_DMX_USB_PRO:
+                case enumInterfaceType.ENTTEC_DMX_USB_PRO_Mk2:
                     // One attempt per ReconnectInterval_ms at most. DTLastConnectionTry =
                     // DateTime.MinValue makes this check pass at once.
                     if ((DateTime.Now - dmx_line[index].DTLastConnectionTry).TotalMilliseconds > Settings.Global.ReconnectInterval_ms)
@@ -119,11 +119,11 @@ namespace DMXIn
                         // are used together with this line's port. master_line must already be set
                         // by FindMasterInterface, as -1 would index out of range.
                         EInterfaceConnectState status = 
-                            cEnttec.Connect(ref dmx_line[dmx_line[index].master_line].handle, dmx_line[dmx_line[index].master_line].id, dmx_line[dmx_line[index].master_line].master_port_count, dmx_line[index].port, EPortModes.PortMode_Output);
+                            cEnttec.Connect(ref dmx_line[dmx_line[index].master_line].handle, dmx_line[dmx_line[index].master_line].id, dmx_line[dmx_line[index].master_line].master_port_count, dmx_line[index].port, EPortModes.DMX_OUTPUT);
                         dmx_line[index].DTLastConnectionTry = DateTime.Now;
                         // PortRegisteredButNotWorking also counts as success, so such a line is
                         // retried every interval instead of being given up.
-                        if (status == EInterfaceConnectState.Connected || status == EInterfaceConnectState.PortRegisteredButNotWorking)
+                        if (status == EInterfaceConnectState.JustConnected || status == EInterfaceConnectState.AlreadyConnected)
                             dmx_line[index].wasSuccessfulConnected = true;
                         else
                         if (!dmx_line[index].wasSuccessfulConnected)
@@ -136,13 +136,13 @@ namespace DMXIn
                         }
                     }
                     return 0;
-                case enumInterfaceType.InterfaceType_SLAB:
+                case enumInterfaceType.SILICONLABS_CP210X:
                     if ((DateTime.Now - dmx_line[index].DTLastConnectionTry).TotalMilliseconds > Settings.Global.ReconnectInterval_ms)
                     {
                         EInterfaceConnectState status = 
-                            cSiliconLabsCP210x.Connect(ref dmx_line[dmx_line[index].master_line].handle, dmx_line[dmx_line[index].master_line].id, dmx_line[dmx_line[index].master_line].master_port_count, dmx_line[index].port, EPortModes.PortMode_Output);
+                            cSiliconLabsCP210x.Connect(ref dmx_line[dmx_line[index].master_line].handle, dmx_line[dmx_line[index].master_line].id, dmx_line[dmx_line[index].master_line].master_port_count, dmx_line[index].port, EPortModes.DMX_OUTPUT);
                         dmx_line[index].DTLastConnectionTry = DateTime.Now;
-                        if (status == EInterfaceConnectState.Connected || status == EInterfaceConnectState.PortRegisteredButNotWorking)
+                        if (status == EInterfaceConnectState.JustConnected || status == EInterfaceConnectState.AlreadyConnected)
                             dmx_line[index].wasSuccessfulConnected = true;
                         else
                         if (!dmx_line[index].wasSuccessfulConnected)
@@ -152,13 +152,13 @@ namespace DMXIn
                         }
                     }
                     return 0;
-                case enumInterfaceType.InterfaceType_Nicolaudie:
+                case enumInterfaceType.NICOLAUDIE:
                     if ((DateTime.Now - dmx_line[index].DTLastConnectionTry).TotalMilliseconds > Settings.Global.ReconnectInterval_ms)
                     {
                         EInterfaceConnectState status =
-                            cNicolaudie.Connect(ref dmx_line[dmx_line[index].master_line].handle, dmx_line[dmx_line[index].master_line].id, dmx_line[dmx_line[index].master_line].master_port_count, dmx_line[index].port, EPortModes.PortMode_Output);
+                            cNicolaudie.Connect(ref dmx_line[dmx_line[index].master_line].handle, dmx_line[dmx_line[index].master_line].id, dmx_line[dmx_line[index].master_line].master_port_count, dmx_line[index].port, EPortModes.DMX_OUTPUT);
                         dmx_line[index].DTLastConnectionTry = DateTime.Now;
-                        if (status == EInterfaceConnectState.Connected || status == EInterfaceConnectState.PortRegisteredButNotWorking)
+                        if (status == EInterfaceConnectState.JustConnected || status == EInterfaceConnectState.AlreadyConnected)
                             dmx_line[index].wasSuccessfulConnected = true;
                         else
                         if (!dmx_line[index].wasSuccessfulConnected)
@@ -184,17 +184,17 @@ namespace DMXIn
             switch (dmx_line[index].type)
             {
                 // kein Interface
-                case enumInterfaceType.InterfaceType_0:
+                case enumInterfaceType.Dummy:
                     return 0;
-                case enumInterfaceType.InterfaceType_DMX_USB:
-                case enumInterfaceType.InterfaceType_DMX_USB_Pro:
-                case enumInterfaceType.InterfaceType_WING:
+                case enumInterfaceType.ENTTEC_COMPATIBLE:
+                case enumInterfaceType.ENTTEC_DMX_USB_PRO:
+                case enumInterfaceType.ENTTEC_DMX_USB_PRO_Mk2:
                     cEnttec.Disconnect(ref dmx_line[dmx_line[index].master_line].handle);
                     return 0;
-                case enumInterfaceType.InterfaceType_SLAB:
+                case enumInterfaceType.SILICONLABS_CP210X:
                     cSiliconLabsCP210x.Disconnect(ref dmx_line[dmx_line[index].master_line].handle);
                     return 0;
-                case enumInterfaceType.InterfaceType_Nicolaudie:
+                case enumInterfaceType.NICOLAUDIE:
                     cNicolaudie.Disconnect(ref dmx_line[dmx_line[index].master_line].handle);
                     return 0;
                 default:
@@ -212,11 +212,11 @@ namespace DMXIn
             switch (dmx_line[index].type)
             {
                 // kein Interface
-                case enumInterfaceType.InterfaceType_0:
+                case enumInterfaceType.Dummy:
                     return 0;
-                case enumInterfaceType.InterfaceType_DMX_USB:
-                case enumInterfaceType.InterfaceType_DMX_USB_Pro:
-                case enumInterfaceType.InterfaceType_WING:
+                case enumInterfaceType.ENTTEC_COMPATIBLE:
+                case enumInterfaceType.ENTTEC_DMX_USB_PRO:
+                case enumInterfaceType.ENTTEC_DMX_USB_PRO_Mk2:
                     {
                         int break_msec;
                         bool bIsError = false;
@@ -252,7 +252,7 @@ namespace DMXIn
                         }
                         return 0;
                     }
-                case enumInterfaceType.InterfaceType_SLAB:
+                case enumInterfaceType.SILICONLABS_CP210X:
                     {
                         bool bIsError = false;
                         // This device type has only port 0.
@@ -276,7 +276,7 @@ namespace DMXIn
                         }
                         return 0;
                     }
-                case enumInterfaceType.InterfaceType_Nicolaudie:
+                case enumInterfaceType.NICOLAUDIE:
                     {
                         int out_port;
                         bool bIsError = false;
@@ -460,14 +460,14 @@ namespace DMXIn
                 {
                     // Only lines still at -1 are assigned, which initDMXArray sets; lines assigned
                     // earlier keep their master.
-                    if (dmxIn[c].type != enumInterfaceType.InterfaceType_0 && dmxIn[c].master_line == -1)
+                    if (dmxIn[c].type != enumInterfaceType.Dummy && dmxIn[c].master_line == -1)
                     {
                         for (int m = 0; m < dmxIn.GetLength(0); m++)
                         {
                             // Lines with the same type and id share one device. Only a line whose
                             // master_line points to itself counts as a master, so each device gets
                             // one.
-                            if (dmxIn[m].type != enumInterfaceType.InterfaceType_0 && dmxIn[m].type == dmxIn[c].type
+                            if (dmxIn[m].type != enumInterfaceType.Dummy && dmxIn[m].type == dmxIn[c].type
                                 && dmxIn[m].master_line == m && dmxIn[m].id == dmxIn[c].id)
                             {
                                 // Join the existing master and count one more port on it; the

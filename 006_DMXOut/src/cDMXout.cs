@@ -100,7 +100,7 @@ namespace DMXOut
 		// interne funktionen
 		private void initDMXArray(ref cDMX_Line dmx_line)
 		{
-			dmx_line.type = enumInterfaceType.eNone;
+			dmx_line.type = enumInterfaceType.Dummy;
 			dmx_line.id = "";
 			dmx_line.port = 0;
 			dmx_line.handle = null;
@@ -128,11 +128,11 @@ namespace DMXOut
 
 			switch (dmx_line[index].type)
 			{
-				case enumInterfaceType.eNone: // Interface nicht ausgewählt
+				case enumInterfaceType.Dummy: // Interface nicht ausgewählt
 					{
 						break;
 					}
-				case enumInterfaceType.eArtNet: // Art-Net Interface
+				case enumInterfaceType.ART_NET_NODE: // Art-Net Interface
 					{
 						// Attempts are throttled to one per ReconnectInterval_ms per line.
 						// ConnectInterfaces sets the last try to MinValue so the first attempt is
@@ -147,9 +147,9 @@ namespace DMXOut
 							// A line that never connected is given up after one failed attempt.
 							// Once a line has connected, later failures keep retrying every
 							// reconnect interval. Art-Net can also ask for another attempt.
-							if (isOpen == EInterfaceConnectState.eConnected_Found || isOpen == EInterfaceConnectState.eConnected_virtual)
+							if (isOpen == EInterfaceConnectState.JustConnected || isOpen == EInterfaceConnectState.AlreadyConnected)
 								dmx_line[index].wasSuccessfulConnected = true;
-							else if (isOpen == EInterfaceConnectState.eConnectAgain)
+							else if (isOpen == EInterfaceConnectState.ConnectionCancelled)
 								dmx_line[index].doNotTryToConnectAgain = false;
 							else if (!dmx_line[index].wasSuccessfulConnected)
 							{
@@ -159,9 +159,9 @@ namespace DMXOut
 						}
 						break;
 					}
-				case enumInterfaceType.eEnttec_Pro_DMX_USB_Pro: // Enttec Pro DMX USB Pro
-				case enumInterfaceType.eEnttec_Pro_Open_DMX_USB: // Enttec Pro Open DMX USB Pro
-				case enumInterfaceType.eEnttec_Pro_Open_DMX1: // Enttec Pro Open DMX USB 1 Universe
+				case enumInterfaceType.ENTTEC_DMX_USB_PRO: // Enttec Pro DMX USB Pro
+				case enumInterfaceType.ENTTEC_DMX_USB_PRO_Mk2: // Enttec Pro Open DMX USB Pro
+				case enumInterfaceType.ENTTEC_COMPATIBLE: // Enttec Pro Open DMX USB 1 Universe
 					{
 						if ((DateTime.Now - dmx_line[index].DTLastConnectionTry).TotalMilliseconds > DELAY_RECONNECT)
 						{
@@ -169,11 +169,11 @@ namespace DMXOut
 							// USB types open through the master line's handle, id and port count,
 							// so all lines of one device use the handle stored on the master. This
 							// needs master_line to be resolved first.
-							isOpen = cEnttec.Connect(ref dmx_line[dmx_line[index].master_line].handle, dmx_line[dmx_line[index].master_line].id, dmx_line[dmx_line[index].master_line].master_port_count, dmx_line[index].port);
+							isOpen = cEnttec.Connect(ref dmx_line[dmx_line[index].master_line].handle, dmx_line[dmx_line[index].master_line].id, dmx_line[dmx_line[index].master_line].master_port_count, dmx_line[index].port, EPortModes.DMX_OUTPUT);
 
 							dmx_line[index].DTLastConnectionTry = DateTime.Now;
 
-							if (isOpen == EInterfaceConnectState.eConnected_Found || isOpen == EInterfaceConnectState.eConnected_virtual)
+							if (isOpen == EInterfaceConnectState.JustConnected || isOpen == EInterfaceConnectState.AlreadyConnected)
 								dmx_line[index].wasSuccessfulConnected = true;
 							else if (!dmx_line[index].wasSuccessfulConnected)
 							{
@@ -183,16 +183,16 @@ namespace DMXOut
 						}
 						break;
 					}
-				case enumInterfaceType.eSiliconLabs_CP210x: // Silicon Labs
+				case enumInterfaceType.SILICONLABS_CP210X: // Silicon Labs
 					{
 						if ((DateTime.Now - dmx_line[index].DTLastConnectionTry).TotalMilliseconds > DELAY_RECONNECT)
 						{
 							EInterfaceConnectState isOpen;
-							isOpen = cSiliconLabsCP210x.Connect(ref dmx_line[dmx_line[index].master_line].handle, dmx_line[dmx_line[index].master_line].id, dmx_line[dmx_line[index].master_line].master_port_count, dmx_line[index].port);
+							isOpen = cSiliconLabsCP210x.Connect(ref dmx_line[dmx_line[index].master_line].handle, dmx_line[dmx_line[index].master_line].id, dmx_line[dmx_line[index].master_line].master_port_count, dmx_line[index].port, EPortModes.DMX_OUTPUT);
 
 							dmx_line[index].DTLastConnectionTry = DateTime.Now;
 
-							if (isOpen == EInterfaceConnectState.eConnected_Found || isOpen == EInterfaceConnectState.eConnected_virtual)
+							if (isOpen == EInterfaceConnectState.JustConnected || isOpen == EInterfaceConnectState.AlreadyConnected)
 								dmx_line[index].wasSuccessfulConnected = true;
 							else if (!dmx_line[index].wasSuccessfulConnected)
 							{
@@ -203,16 +203,16 @@ namespace DMXOut
 						break;
 					}
 
-				case enumInterfaceType.eNicolaudie: // Nicolaudie
+				case enumInterfaceType.NICOLAUDIE: // Nicolaudie
 					{
 						if ((DateTime.Now - dmx_line[index].DTLastConnectionTry).TotalMilliseconds > DELAY_RECONNECT)
 						{
 							EInterfaceConnectState isOpen;
-							isOpen = cNicolaudie.Connect(ref dmx_line[dmx_line[index].master_line].handle, dmx_line[dmx_line[index].master_line].id, dmx_line[dmx_line[index].master_line].master_port_count, dmx_line[index].port);
+							isOpen = cNicolaudie.Connect(ref dmx_line[dmx_line[index].master_line].handle, dmx_line[dmx_line[index].master_line].id, dmx_line[dmx_line[index].master_line].master_port_count, dmx_line[index].port, EPortModes.DMX_OUTPUT);
 
 							dmx_line[index].DTLastConnectionTry = DateTime.Now;
 
-							if (isOpen == EInterfaceConnectState.eConnected_Found || isOpen == EInterfaceConnectState.eConnected_virtual)
+							if (isOpen == EInterfaceConnectState.JustConnected || isOpen == EInterfaceConnectState.AlreadyConnected)
 								dmx_line[index].wasSuccessfulConnected = true;
 							else if (!dmx_line[index].wasSuccessfulConnected)
 							{
@@ -238,29 +238,29 @@ namespace DMXOut
 		{
 			switch (dmx_line[index].type)
 			{
-				case enumInterfaceType.eNone: // Interface nicht ausgewählt
+				case enumInterfaceType.Dummy: // Interface nicht ausgewählt
 					{
 						break;
 					}
-				case enumInterfaceType.eArtNet: // Art-Net Interface
+				case enumInterfaceType.ART_NET_NODE: // Art-Net Interface
 					{
 						cArtNet.Disconnect(ref dmx_line[index].handle);
 						break;
 					}
 
-				case enumInterfaceType.eEnttec_Pro_DMX_USB_Pro: // Enttec Pro DMX USB Pro
-				case enumInterfaceType.eEnttec_Pro_Open_DMX_USB: // Enttec Pro Open DMX USB Pro
-				case enumInterfaceType.eEnttec_Pro_Open_DMX1: // Enttec Pro Open DMX USB 1 Universe
+				case enumInterfaceType.ENTTEC_DMX_USB_PRO: // Enttec Pro DMX USB Pro
+				case enumInterfaceType.ENTTEC_DMX_USB_PRO_Mk2: // Enttec Pro Open DMX USB Pro
+				case enumInterfaceType.ENTTEC_COMPATIBLE: // Enttec Pro Open DMX USB 1 Universe
 				{
 						cEnttec.Disconnect(ref dmx_line[dmx_line[index].master_line].handle);
 						break;
 					}
-				case enumInterfaceType.eSiliconLabs_CP210x: // Silicon Labs
+				case enumInterfaceType.SILICONLABS_CP210X: // Silicon Labs
 					{
 						cSiliconLabsCP210x.Disconnect(ref dmx_line[dmx_line[index].master_line].handle);
 						break;
 					}
-				case enumInterfaceType.eNicolaudie: // Nicolaudie
+				case enumInterfaceType.NICOLAUDIE: // Nicolaudie
 					{
 						cNicolaudie.Disconnect(ref dmx_line[dmx_line[index].master_line].handle);
 						break;
@@ -284,11 +284,11 @@ namespace DMXOut
 
 			switch (dmx_line[index].type)
 			{
-				case enumInterfaceType.eNone: // Interface nicht ausgewählt
+				case enumInterfaceType.Dummy: // Interface nicht ausgewählt
 					{
 						break;
 					}
-				case enumInterfaceType.eArtNet: // Art-Net Interface
+				case enumInterfaceType.ART_NET_NODE: // Art-Net Interface
 					{
 						int ret = cArtNet.SendDMX(ref dmx_line[index].handle, dmx_line[index].data, -1);
 						if (ret > 0)
@@ -304,9 +304,9 @@ namespace DMXOut
 						break;
 					}
 
-				case enumInterfaceType.eEnttec_Pro_DMX_USB_Pro: // Enttec Pro DMX USB Pro
-				case enumInterfaceType.eEnttec_Pro_Open_DMX_USB: // Enttec Pro Open DMX USB Pro
-				case enumInterfaceType.eEnttec_Pro_Open_DMX1: // Enttec Pro Open DMX USB 1 Universe
+				case enumInterfaceType.ENTTEC_DMX_USB_PRO: // Enttec Pro DMX USB Pro
+				case enumInterfaceType.ENTTEC_DMX_USB_PRO_Mk2: // Enttec Pro Open DMX USB Pro
+				case enumInterfaceType.ENTTEC_COMPATIBLE: // Enttec Pro Open DMX USB 1 Universe
 				{
 						int port;
 						bool port_error = false;
@@ -344,7 +344,7 @@ namespace DMXOut
 
 						break;
 					}
-				case enumInterfaceType.eSiliconLabs_CP210x: // Silicon Labs
+				case enumInterfaceType.SILICONLABS_CP210X: // Silicon Labs
 					{
 						bool port_error = false;
 
@@ -369,7 +369,7 @@ namespace DMXOut
 						break;
 					}
 
-				case enumInterfaceType.eNicolaudie: // Nicolaudie
+				case enumInterfaceType.NICOLAUDIE: // Nicolaudie
 					{
 						int port;
 						bool port_error = false;
@@ -635,7 +635,7 @@ namespace DMXOut
 				for (int i_lines = 0; i_lines < this.dmxOut.GetLength(0); i_lines++)
 				{
 					// nur ausprobieren, wenn noch nicht ermittelt und ein Interface angeschlossen ist
-					if (this.dmxOut[i_lines].type != enumInterfaceType.eNone
+					if (this.dmxOut[i_lines].type != enumInterfaceType.Dummy
 							&& this.dmxOut[i_lines].master_line == -1)
 					{
 						
@@ -644,7 +644,7 @@ namespace DMXOut
 						{
 							// nur ausprobieren, wenn beide Interfaces vorhanden und vom gleichen Typ und beides Master-Interfaces sind
 							// !must be the same Interface
-							if (this.dmxOut[i_ports].type != enumInterfaceType.eNone
+							if (this.dmxOut[i_ports].type != enumInterfaceType.Dummy
 								&& this.dmxOut[i_ports].type == this.dmxOut[i_lines].type
 								&& this.dmxOut[i_ports].master_line == i_ports
 								&& this.dmxOut[i_ports].id == this.dmxOut[i_lines].id

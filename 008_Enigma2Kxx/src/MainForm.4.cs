@@ -213,7 +213,7 @@ namespace Enigma2Kxx
                 enumInterfaceType hwType = tag.ParentInterface.Type;
                 // Art-Net lines are addressed by the port's Art-Net address plus its fixed IP
                 // list. Other interface types use the port number and no IP list.
-                if ((enumInterfaceType)hwType == enumInterfaceType.ArtNet)
+                if ((enumInterfaceType)hwType == enumInterfaceType.ART_NET_NODE)
                 {
                     DMXout.SetInterface(tag.InternalDMXLine, tag.ParentInterface.Type, tag.ParentInterface.SerialNumber, (int)tag.ParentInterface.PortInfo[(int)tag.InterfacePortNo].ArtNetAddress.Value, tag.ParentInterface.PortInfo[(int)tag.InterfacePortNo].ArtNetAddress.FixedIPs);
                 }

@@ -99,7 +99,7 @@ namespace DMXInterface
 						// ggf. einen neuen Port erstellen...
 						if(remoteControlPort == null)
 						{
-							remoteControlPort = new ArtNetOutputPort(value.Value, PortType.EPortMode.DMXOutput);
+							remoteControlPort = new ArtNetOutputPort(value.Value, PortType.EPortMode.DMX512);
 							artCom.AddPort(remoteControlPort);
 						}
 						else
@@ -110,7 +110,7 @@ namespace DMXInterface
 								// The old port is removed from artCom before the new one is added,
 								// so at most one remote-control port is registered.
 								artCom.RemovePort(remoteControlPort);
-								remoteControlPort = new ArtNetOutputPort(value.Value, PortType.EPortMode.DMXOutput);
+								remoteControlPort = new ArtNetOutputPort(value.Value, PortType.EPortMode.DMX512);
 								artCom.AddPort(remoteControlPort);
 
 							}
@@ -369,7 +369,7 @@ namespace DMXInterface
 				// The timestamp is taken before the request is sent. An older reply then cannot
 				// count as the answer to this query.
 				DateTime timstamp = artCom.LastIpProgReplyData.ReceiveTimestamp;
-				artCom.SendArtIpProg(CurrentAddress);
+				artCom.SendArtIpProg(CurrentAddress, (EArtIpProgCommand)0);
 				// This waits at most 1000 ms. If no newer reply arrives, the else branch returns
 				// false with null addresses, port 0 and DHCP off.
 				SpinWait.SpinUntil(() => artCom.LastIpProgReplyData.ReceiveTimestamp > timstamp, 1000);
