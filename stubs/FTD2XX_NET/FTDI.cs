@@ -1,7 +1,8 @@
 // Stand-in for FTD2XX_NET, FTDI's .NET wrapper around the FTD2XX driver (not served by any registry).
 // It plays one Enttec DMX USB PRO widget: it reports that one device, keeps the packets written to
 // it (Written, the last 256) where a run or a test can read them, answers the widget's serial number
-// and parameter queries, and can be unplugged (DevicePresent = false) to lose the interface.
+// and parameter queries, sends DmxInput (when set) as received DMX, and can be unplugged
+// (DevicePresent = false): handles opened before then stay dead, as after a real unplug.
 using System;
 using System.Collections.Generic;
 
@@ -34,15 +35,26 @@ namespace FTD2XX_NET
         public static readonly byte[] WidgetSerialNumber = { 0x01, 0x00, 0x00, 0x00 };
         public static readonly byte[] WidgetParameters = { 44, 1, 9, 1, 40 };
 
+        private static volatile bool present = true;
+        private static volatile int plugCount;
         /// <summary>False while the widget is unplugged: open, read and write then fail.</summary>
-        public static volatile bool DevicePresent = true;
+        public static bool DevicePresent
+        {
+            get { return present; }
+            set { if (!value) plugCount++; present = value; }
+        }
+        /// <summary>The DMX the widget receives on its input (512 channels), null for none.</summary>
+        public static byte[] DmxInput;
         /// <summary>Packets written to the widget, oldest first (locked on itself).</summary>
         public static readonly List<byte[]> Written = new List<byte[]>();
 
         private readonly Queue<byte> replies = new Queue<byte>();
         private bool open;
+        private int openedIn;
 
-        public bool IsOpen { get { return open && DevicePresent; } }
+        public bool IsOpen { get { return open; } }
+
+        private bool Alive { get { return open && present && openedIn == plugCount; } }
 
         public FT_STATUS GetNumberOfDevices(ref uint devcount)
         {
@@ -62,6 +74,7 @@ namespace FTD2XX_NET
             if (!DevicePresent || serialnumber != DeviceSerialNumber)
                 return FT_STATUS.FT_DEVICE_NOT_FOUND;
             open = true;
+            openedIn = plugCount;
             return FT_STATUS.FT_OK;
         }
 
@@ -74,7 +87,7 @@ namespace FTD2XX_NET
         public FT_STATUS GetDriverVersion(ref uint DriverVersion)
         {
             DriverVersion = 0x00021216;
-            return IsOpen ? FT_STATUS.FT_OK : FT_STATUS.FT_DEVICE_NOT_OPENED;
+            return Status();
         }
 
         public FT_STATUS GetLibraryVersion(ref uint LibraryVersion)
@@ -100,8 +113,16 @@ namespace FTD2XX_NET
         public FT_STATUS Read(byte[] dataBuffer, uint numBytesToRead, ref uint numBytesRead)
         {
             numBytesRead = 0;
-            if (!IsOpen)
+            if (!Alive)
                 return FT_STATUS.FT_IO_ERROR;
+            byte[] dmx = DmxInput;
+            if (replies.Count == 0 && dmx != null)
+            {
+                // Received DMX packet: status byte, start code, the channels.
+                byte[] data = new byte[2 + dmx.Length];
+                dmx.CopyTo(data, 2);
+                Reply(5, data);
+            }
             // Like the driver, never more than the buffer holds.
             numBytesToRead = Math.Min(numBytesToRead, (uint)dataBuffer.Length);
             while (numBytesRead < numBytesToRead && replies.Count > 0)
@@ -112,7 +133,7 @@ namespace FTD2XX_NET
         public FT_STATUS Write(byte[] dataBuffer, int numBytesToWrite, ref uint numBytesWritten)
         {
             numBytesWritten = 0;
-            if (!IsOpen)
+            if (!Alive)
                 return FT_STATUS.FT_IO_ERROR;
             byte[] packet = new byte[numBytesToWrite];
             Array.Copy(dataBuffer, packet, numBytesToWrite);
@@ -147,7 +168,7 @@ namespace FTD2XX_NET
 
         private FT_STATUS Status()
         {
-            return IsOpen ? FT_STATUS.FT_OK : FT_STATUS.FT_DEVICE_NOT_OPENED;
+            return Alive ? FT_STATUS.FT_OK : FT_STATUS.FT_DEVICE_NOT_OPENED;
         }
     }
 }

@@ -164,17 +164,16 @@ namespace EnigmaHardwareConig
             }
             switch (Data.ParentInterface.Type)
             {
-                // NONE and DEBUG lines are never reported as duplicates, so more than one of them
+                // Dummy (virtual) lines are never reported as duplicates, so more than one of them
                 // can be added.
-                case enumInterfaceType.NONE:
+                case enumInterfaceType.Dummy:
                     break;
-                case enumInterfaceType.DEBUG:
-                    break;
-                case enumInterfaceType.FTDI:
-                case enumInterfaceType.ARTNET:
-                case enumInterfaceType.SACN:
-                case enumInterfaceType.ENTTEC_NATIN:
-                case enumInterfaceType.ENTTEC_NATOUT:
+                case enumInterfaceType.ENTTEC_DMX_USB_PRO:
+                case enumInterfaceType.ART_NET_NODE:
+                case enumInterfaceType.ENTTEC_DMX_USB_PRO_Mk2:
+                case enumInterfaceType.ENTTEC_COMPATIBLE:
+                case enumInterfaceType.SILICONLABS_CP210X:
+                case enumInterfaceType.NICOLAUDIE:
                     // Builds a throwaway node only to get the Name that setNodeParameters derives
                     // from the line data, then compares it with the top-level nodes by that name.
                     tempLine = new TreeNode();
@@ -212,7 +211,7 @@ namespace EnigmaHardwareConig
                                 tempLine = (cDMXLineInfo)Copy(sourceNode.Tag);
                                 // Clearing the identifying fields of a DEBUG interface makes every
                                 // dragged debug line produce the same standard tile.
-                                if (tempLine.ParentInterface.Type == enumInterfaceType.DEBUG)
+                                if (tempLine.ParentInterface.Type == enumInterfaceType.Dummy)
                                 {
                                     // show debug tile as standard
                                     tempLine.ParentInterface.Description = string.Empty;
@@ -317,8 +316,8 @@ namespace EnigmaHardwareConig
                         if (sourceNode.Tag.GetType() == typeof(cDMXLineInfo))
                         {
                             cDMXLineInfo Data = (cDMXLineInfo)sourceNode.Tag;
-                            // Only output and frame-time-detector ports can be dropped as lines.
-                            if ((Data.Mode == EPortModes.DMX_OUTPUT) || (Data.Mode == EPortModes.DMX_FRAME_TIME_DETECTOR))
+                            // Only output ports and Art-Net ports (in or out) can be dropped as lines.
+                            if ((Data.Mode == EPortModes.DMX_OUTPUT) || (Data.Mode == EPortModes.DMX_IN_OR_OUT))
                             {
                                 e.Effect = DragDropEffects.Copy;
                                 if (IsLineNodeBereitsInTreeView(Data, (TreeView)sender))

@@ -162,7 +162,7 @@ namespace EnigmaHardwareConig
                     string Result;
                     // Art-Net lines show the Art-Net address and any fixed IPs of their port.
                     // Other interfaces show the serial number and port name instead.
-                    if (di.ParentInterface.Type == enumInterfaceType.ARTNET)
+                    if (di.ParentInterface.Type == enumInterfaceType.ART_NET_NODE)
                     {
                         Result = @"Hersteller:     " + di.ParentInterface.WidgetBrand + "\r\n" +
                             @"Produkt:        " + di.ParentInterface.TypeStr + "\r\n" +

@@ -173,7 +173,7 @@ namespace EnigmaHardwareConig
       if(NodeAtMousePoint!=null && NodeAtMousePoint.Tag.GetType() == typeof(cInterfaceInfo.cData))
       {
         cInterfaceInfo.cData iData = (cInterfaceInfo.cData)NodeAtMousePoint.Tag;
-        if(iData.Type == enumInterfaceType.ART_NET)
+        if(iData.Type == enumInterfaceType.ART_NET_NODE)
         {
           if(iData.hasReachableIP==true)
           {

@@ -391,7 +391,7 @@ namespace EnigmaHardwareConig
                     TreeNode new_WidgetTreeNode;
                     TreeNode l_InTreeNode = new TreeNode("Inputs");
                     TreeNode l_OutTreeNode = new TreeNode("Outputs");
-                    if (InterfaceList[Widget].Type == DMXInterface.enumInterfaceType.ARTNET)
+                    if (InterfaceList[Widget].Type == DMXInterface.enumInterfaceType.ART_NET_NODE)
                     {
                         // Art-Net inputs and outputs are counted separately, so the display
                         // numbers run 1, 2, ... within each branch. For example, ports in the
@@ -409,7 +409,7 @@ namespace EnigmaHardwareConig
                         {
                             DMXInterface.cInterfaceInfo.cData.cPortInfo PortInfo = InterfaceList[Widget].PortInfo[ArtNetPort];
 
-                            if (PortInfo.Mode != DMXInterface.EPortModes.DMX_OFF)
+                            if (PortInfo.Mode != DMXInterface.EPortModes.NOT_USABLE)
                             {
                                 // Both the input node and the output node of an Art-Net port carry
                                 // a line info in DMX_IN_AND_OUT mode, whichever branch they end up
@@ -418,7 +418,7 @@ namespace EnigmaHardwareConig
                                 var lineinfo = new DMXInterface.cDMXLineInfo
                                 {
                                     ParentInterface = InterfaceList[Widget],
-                                    Mode = DMXInterface.EPortModes.DMX_IN_AND_OUT,
+                                    Mode = DMXInterface.EPortModes.DMX_IN_OR_OUT,
                                     InterfacePortNo = ArtNetPort,
                                     InterfacePortName = l_ListIn.ToString() + ": UNIVERSE " + PortInfo.ArtNetAddress.ToString() + " (" + PortInfo.ArtNetAddress.Value.ToString() + ")",
                                     InternalDMXLine = -1
@@ -432,7 +432,7 @@ namespace EnigmaHardwareConig
                                 var lineinfo2 = new DMXInterface.cDMXLineInfo
                                 {
                                     ParentInterface = InterfaceList[Widget],
-                                    Mode = DMXInterface.EPortModes.DMX_IN_AND_OUT,
+                                    Mode = DMXInterface.EPortModes.DMX_IN_OR_OUT,
                                     InterfacePortNo = ArtNetPort,
                                     InterfacePortName = l_ListOut.ToString() + ": UNIVERSE " + PortInfo.ArtNetAddress.ToString() + " (" + PortInfo.ArtNetAddress.Value.ToString() + ")",
                                     InternalDMXLine = -1
@@ -445,15 +445,15 @@ namespace EnigmaHardwareConig
 
                                 switch (PortInfo.Mode)
                                 {
-                                    case DMXInterface.EPortModes.DMX_IN:
+                                    case DMXInterface.EPortModes.DMX_INPUT:
                                         l_InTreeNode.Nodes.Add(new_LineTreeNode);
                                         l_ListIn+=1;
                                         break;
-                                    case DMXInterface.EPortModes.DMX_OUT:
+                                    case DMXInterface.EPortModes.DMX_OUTPUT:
                                         l_OutTreeNode.Nodes.Add(new_LineTreeNode2);
                                         l_ListOut+=1;
                                         break;
-                                    case DMXInterface.EPortModes.DMX_IN_AND_OUT:
+                                    case DMXInterface.EPortModes.DMX_IN_OR_OUT:
                                         l_InTreeNode.Nodes.Add(new_LineTreeNode);
                                         l_OutTreeNode.Nodes.Add(new_LineTreeNode2);
                                         l_ListIn += 1;
@@ -473,7 +473,7 @@ namespace EnigmaHardwareConig
                         for (int Line = 0; Line < InterfaceList[Widget].PortInfo.Count; Line++)
                         {
                             DMXInterface.cInterfaceInfo.cData.cPortInfo l_interfaceInfo = InterfaceList[Widget].PortInfo[Line];
-                            if (l_interfaceInfo.Mode != DMXInterface.EPortModes.DMX_OFF)
+                            if (l_interfaceInfo.Mode != DMXInterface.EPortModes.NOT_USABLE)
                             {
                                 // For hardware interfaces the name is the one-based port index,
                                 // and ports that are switched off are skipped. A port at index 2
@@ -481,7 +481,7 @@ namespace EnigmaHardwareConig
                                 var lineinfo = new DMXInterface.cDMXLineInfo
                                 {
                                     ParentInterface = InterfaceList[Widget],
-                                    Mode = DMXInterface.EPortModes.DMX_IN,
+                                    Mode = DMXInterface.EPortModes.DMX_INPUT,
                                     InterfacePortNo = Line,
                                     InterfacePortName = "DMX " + (Line + 1).ToString(),
                                     InternalDMXLine = -1
@@ -493,7 +493,7 @@ namespace EnigmaHardwareConig
                                 var lineinfo2 = new DMXInterface.cDMXLineInfo
                                 {
                                     ParentInterface = InterfaceList[Widget],
-                                    Mode = DMXInterface.EPortModes.DMX_OUT,
+                                    Mode = DMXInterface.EPortModes.DMX_OUTPUT,
                                     InterfacePortNo = Line,
                                     InterfacePortName = "DMX " + (Line + 1).ToString(),
                                     InternalDMXLine = -1
@@ -504,13 +504,13 @@ namespace EnigmaHardwareConig
 
                                 switch (l_interfaceInfo.Mode)
                                 {
-                                    case DMXInterface.EPortModes.DMX_IN:
+                                    case DMXInterface.EPortModes.DMX_INPUT:
                                         l_InTreeNode.Nodes.Add(new_LineTreeNode);
                                         break;
-                                    case DMXInterface.EPortModes.DMX_OUT:
+                                    case DMXInterface.EPortModes.DMX_OUTPUT:
                                         l_OutTreeNode.Nodes.Add(new_LineTreeNode2);
                                         break;
-                                    case DMXInterface.EPortModes.DMX_IN_AND_OUT:
+                                    case DMXInterface.EPortModes.DMX_IN_OR_OUT:
                                         l_InTreeNode.Nodes.Add(new_LineTreeNode);
                                         l_OutTreeNode.Nodes.Add(new_LineTreeNode2);
                                         break;
@@ -591,11 +591,11 @@ namespace EnigmaHardwareConig
             TreeView tv = tvDMXConfig;
             switch (line.ParentInterface.Type)
             {
-                case DMXInterface.enumInterfaceType.VIRTUAL:
+                case DMXInterface.enumInterfaceType.Dummy:
                     node.ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.DMXConfigNodeLineVirual);
                     node.NodeFont = new Font(tv.Font, FontStyle.Bold);
                     break;
-                case DMXInterface.enumInterfaceType.ARTNET:
+                case DMXInterface.enumInterfaceType.ART_NET_NODE:
                     node.ForeColor = JalnoVia.Themes.GetColor(JalnoVia.ColorType.DMXConfigNodeLineArtNet);
                     node.NodeFont = new Font(tv.Font, FontStyle.Bold);
                     break;
@@ -657,7 +657,7 @@ namespace EnigmaHardwareConig
             // the same universe therefore get equal node names.
             string text = line.InternalDMXLineName + " (DMX" + line.InternalDMXLine.ToString() + "): ";
             string name;
-            if (line.ParentInterface.Type == DMXInterface.enumInterfaceType.ARTNET)
+            if (line.ParentInterface.Type == DMXInterface.enumInterfaceType.ART_NET_NODE)
             {
                 text = text + "ARTNET " + line.ParentInterface.PortInfo[line.InterfacePortNo].ArtNetAddress.ToString() + " " +
                     line.ParentInterface.WidgetBrand + " " + line.ParentInterface.WidgetType;
