@@ -132,10 +132,10 @@ namespace GroupPrograms
                     {
                         switch (slave.FunctionList[funcNr].Type)
                         {
-                            case cDMXSlave.enumDMXSlaveFunction.G_HUE:
-                            case cDMXSlave.enumDMXSlaveFunction.D_RED:
-                            case cDMXSlave.enumDMXSlaveFunction.W_WHITE:
-                            case cDMXSlave.enumDMXSlaveFunction.O_Dimmer_LevelOff:
+                            case cDMXSlave.enumDMXSlaveFunction.Color:
+                            case cDMXSlave.enumDMXSlaveFunction.Dimmer:
+                            case cDMXSlave.enumDMXSlaveFunction.Shutter:
+                            case cDMXSlave.enumDMXSlaveFunction.MasterDimmer:
                                 // On dropdown functions, the entry whose text matches one of
                                 // OpenSearchStrings is used; other function types get 255.
                                 cDefinedByteValue Value1 = SetValueFromText(slave.FunctionList[funcNr], OpenSearchStrings, 255);
@@ -224,8 +224,8 @@ namespace GroupPrograms
             {
                 // f is the number of light blocks per device used to spread the sound-to-light
                 // pattern: the RGB count if there are any RGB blocks, otherwise the white count.
-                int FixedRGBCount = slave.HasFunctionOfType(cDMXSlave.enumDMXSlaveFunction.D_RED);
-                int FixedWCount = slave.HasFunctionOfType(cDMXSlave.enumDMXSlaveFunction.W_WHITE);
+                int FixedRGBCount = slave.HasFunctionOfType(cDMXSlave.enumDMXSlaveFunction.Dimmer);
+                int FixedWCount = slave.HasFunctionOfType(cDMXSlave.enumDMXSlaveFunction.Shutter);
                 int f;
                 if (FixedWCount > 0)
                 {
@@ -241,7 +241,7 @@ namespace GroupPrograms
                 bool UseFixedW = FixedWCount > 0;
                 bool UseAnyFixed = UseFixedW || UseFixedRGB;
 
-                int DimmerOffCount = slave.HasFunctionOfType(cDMXSlave.enumDMXSlaveFunction.O_Dimmer_LevelOff);
+                int DimmerOffCount = slave.HasFunctionOfType(cDMXSlave.enumDMXSlaveFunction.MasterDimmer);
 
                 if(UseFixedRGB || UseFixedW || DimmerOffCount>0)
                 {
@@ -271,8 +271,8 @@ namespace GroupPrograms
                             {
                                 if (UseAnyFixed && DimmerOffCount > 0)
                                 {
-                                    if (slave.FunctionList[funcNr].Type == cDMXSlave.enumDMXSlaveFunction.D_RED ||
-                                        slave.FunctionList[funcNr].Type == cDMXSlave.enumDMXSlaveFunction.W_WHITE)
+                                    if (slave.FunctionList[funcNr].Type == cDMXSlave.enumDMXSlaveFunction.Dimmer ||
+                                        slave.FunctionList[funcNr].Type == cDMXSlave.enumDMXSlaveFunction.Shutter)
                                     {
                                         // Fixed colour and white channels are set to full in the
                                         // initialisation step 0 only; each step then just switches
@@ -280,7 +280,7 @@ namespace GroupPrograms
                                         SetProgramValue(slave, pgmNr, 0, devNr, funcNr, SetValueFromText(slave.FunctionList[funcNr], OpenSearchStrings, 255).Value, true);
                                     }
 
-                                    if (slave.FunctionList[funcNr].Type == cDMXSlave.enumDMXSlaveFunction.O_Dimmer_LevelOff)
+                                    if (slave.FunctionList[funcNr].Type == cDMXSlave.enumDMXSlaveFunction.MasterDimmer)
                                     {
                                         if (isActiveStepForSoundToLight(stepNr, pgmSteps, devNr, DeviceCount))
                                         {
@@ -295,11 +295,11 @@ namespace GroupPrograms
                                     // only the RGB blocks follow the pattern.
                                     if (UseFixedRGB && UseFixedW)
                                     {
-                                        if (slave.FunctionList[funcNr].Type == cDMXSlave.enumDMXSlaveFunction.W_WHITE)
+                                        if (slave.FunctionList[funcNr].Type == cDMXSlave.enumDMXSlaveFunction.Shutter)
                                         {
                                             SetProgramValue(slave, pgmNr, 0, devNr, funcNr, SetValueFromText(slave.FunctionList[funcNr], OpenSearchStrings, 255).Value, true);
                                         }
-                                        if (slave.FunctionList[funcNr].Type == cDMXSlave.enumDMXSlaveFunction.D_RED)
+                                        if (slave.FunctionList[funcNr].Type == cDMXSlave.enumDMXSlaveFunction.Dimmer)
                                         {
                                             // Every RGB block of every device gets its own
                                             // position in one row of DeviceCount*f lights. With
@@ -314,7 +314,7 @@ namespace GroupPrograms
                                     }
                                     else
                                     {
-                                        if (slave.FunctionList[funcNr].Type == cDMXSlave.enumDMXSlaveFunction.D_RED || slave.FunctionList[funcNr].Type == cDMXSlave.enumDMXSlaveFunction.W_WHITE)
+                                        if (slave.FunctionList[funcNr].Type == cDMXSlave.enumDMXSlaveFunction.Dimmer || slave.FunctionList[funcNr].Type == cDMXSlave.enumDMXSlaveFunction.Shutter)
                                         {
                                             if (isActiveStepForSoundToLight(stepNr, pgmSteps, devNr * f + LightDeviceNr, DeviceCount * f))
                                             {
@@ -326,7 +326,7 @@ namespace GroupPrograms
                                 }
                                 else if (!UseAnyFixed && DimmerOffCount > 0)
                                 {
-                                    if (slave.FunctionList[funcNr].Type == cDMXSlave.enumDMXSlaveFunction.O_Dimmer_LevelOff)
+                                    if (slave.FunctionList[funcNr].Type == cDMXSlave.enumDMXSlaveFunction.MasterDimmer)
                                     {
                                         if (isActiveStepForSoundToLight(stepNr, pgmSteps, devNr, DeviceCount))
                                         {
@@ -396,10 +396,10 @@ namespace GroupPrograms
                     {
                         switch (slave.FunctionList[funcNr].Type)
                         {
-                            case cDMXSlave.enumDMXSlaveFunction.G_HUE:
-                            case cDMXSlave.enumDMXSlaveFunction.D_RED:
-                            case cDMXSlave.enumDMXSlaveFunction.W_WHITE:
-                            case cDMXSlave.enumDMXSlaveFunction.O_Dimmer_LevelOff:
+                            case cDMXSlave.enumDMXSlaveFunction.Color:
+                            case cDMXSlave.enumDMXSlaveFunction.Dimmer:
+                            case cDMXSlave.enumDMXSlaveFunction.Shutter:
+                            case cDMXSlave.enumDMXSlaveFunction.MasterDimmer:
                                 cDefinedByteValue Value1 = SetValueFromText(slave.FunctionList[funcNr], OpenSearchStrings, 255);
                                 SetProgramValue(slave, pgmNr, stepNr, devNr, funcNr, Value1.Value, true);
                                 break;
@@ -415,10 +415,10 @@ namespace GroupPrograms
                     {
                         switch (slave.FunctionList[funcNr].Type)
                         {
-                            case cDMXSlave.enumDMXSlaveFunction.G_HUE:
-                            case cDMXSlave.enumDMXSlaveFunction.D_RED:
-                            case cDMXSlave.enumDMXSlaveFunction.W_WHITE:
-                            case cDMXSlave.enumDMXSlaveFunction.O_Dimmer_LevelOff:
+                            case cDMXSlave.enumDMXSlaveFunction.Color:
+                            case cDMXSlave.enumDMXSlaveFunction.Dimmer:
+                            case cDMXSlave.enumDMXSlaveFunction.Shutter:
+                            case cDMXSlave.enumDMXSlaveFunction.MasterDimmer:
                                 cDefinedByteValue Value1 = SetValueFromText(slave.FunctionList[funcNr], OpenSearchStrings, 255);
                                 SetProgramValue(slave, pgmNr, stepNr2, devNr, funcNr, Value1.Value, true);
                                 break;
@@ -449,10 +449,10 @@ namespace GroupPrograms
                     {
                         switch (slave.FunctionList[funcNr].Type)
                         {
-                            case cDMXSlave.enumDMXSlaveFunction.G_HUE:
-                            case cDMXSlave.enumDMXSlaveFunction.D_RED:
-                            case cDMXSlave.enumDMXSlaveFunction.W_WHITE:
-                            case cDMXSlave.enumDMXSlaveFunction.O_Dimmer_LevelOff:
+                            case cDMXSlave.enumDMXSlaveFunction.Color:
+                            case cDMXSlave.enumDMXSlaveFunction.Dimmer:
+                            case cDMXSlave.enumDMXSlaveFunction.Shutter:
+                            case cDMXSlave.enumDMXSlaveFunction.MasterDimmer:
                                 cDefinedByteValue Value1 = SetValueFromText(slave.FunctionList[funcNr], OpenSearchStrings, 255);
                                 // The device number is also used as the step number.
                                 // SetProgramValue adds a step each time stepNr equals the current
@@ -526,7 +526,7 @@ namespace GroupPrograms
             cDMXSlave.cFunction func = EffectHelpers.GetFunctionFromIndex(functionNr, slave);
 
             if (func != null)
-                if (EffectHelpers.GetEffectFunctionFromFunctionIndex(functionNr, slave) == EffectHelpers.FunctionType.Function)
+                if (EffectHelpers.GetEffectFunctionFromFunctionIndex(functionNr, slave) == EffectHelpers.FunctionType.Normal)
                 {
                     PGM[pgmNr].Step[stepNr].Device[deviceNr].Function[functionNr].Value = Value;
                     PGM[pgmNr].Step[stepNr].Device[deviceNr].Function[functionNr].Text = func.GetTextFromValue(Value);
@@ -538,7 +538,7 @@ namespace GroupPrograms
                             break;
                         case 1:
                             PGM[pgmNr].Step[stepNr].Device[deviceNr].Function[functionNr].CanXFade = 
-                                (func.XFadeType != cDMXSlave.enumDMXSlaveFunctionXFadeType.NotSupported);
+                                (func.XFadeType != cDMXSlave.enumDMXSlaveFunctionXFadeType.XFadeDisabled);
                             break;
                     }
 
@@ -565,7 +565,7 @@ namespace GroupPrograms
                             break;
                         case 1:
                             PGM[pgmNr].Step[stepNr].Device[deviceNr].VirtualFunction[functionNr - slave.FunctionList.Count].CanXFade =
-                                (func.XFadeType != cDMXSlave.enumDMXSlaveFunctionXFadeType.NotSupported);
+                                (func.XFadeType != cDMXSlave.enumDMXSlaveFunctionXFadeType.XFadeDisabled);
                             break;
                     }
 
@@ -655,7 +655,7 @@ namespace GroupPrograms
                     def.Value = (byte)slave.FunctionList[funcNr].ZeroValue;
                     // New function values get crossfade only if the slave marks the function as
                     // Supported.
-                    def.CanXFade = (slave.FunctionList[funcNr].XFadeType == cDMXSlave.enumDMXSlaveFunctionXFadeType.Supported);
+                    def.CanXFade = (slave.FunctionList[funcNr].XFadeType == cDMXSlave.enumDMXSlaveFunctionXFadeType.XFadeDefaultON);
                     def.Text = slave.FunctionList[funcNr].GetTextFromValue(def.Value);
                     if (!activateValues)
                     {
@@ -673,7 +673,7 @@ namespace GroupPrograms
                     {
                         cDefinedByteValue tempDefFunc1 = new cDefinedByteValue();
                         tempDefFunc1.Value = (byte)ProgramEffectData.EffectFunc_EffectSelection.ZeroValue;
-                        tempDefFunc1.CanXFade = (ProgramEffectData.EffectFunc_EffectSelection.XFadeType == cDMXSlave.enumDMXSlaveFunctionXFadeType.Supported);
+                        tempDefFunc1.CanXFade = (ProgramEffectData.EffectFunc_EffectSelection.XFadeType == cDMXSlave.enumDMXSlaveFunctionXFadeType.XFadeDefaultON);
                         tempDefFunc1.Text = ProgramEffectData.EffectFunc_EffectSelection.GetTextFromValue(tempDefFunc1.Value);
                         if (!activateValues)
                         {
@@ -685,7 +685,7 @@ namespace GroupPrograms
                     {
                         cDefinedByteValue tempDefFunc2 = new cDefinedByteValue();
                         tempDefFunc2.Value = (byte)ProgramEffectData.EffectFunc_EffectSize.ZeroValue;
-                        tempDefFunc2.CanXFade = (ProgramEffectData.EffectFunc_EffectSize.XFadeType == cDMXSlave.enumDMXSlaveFunctionXFadeType.Supported);
+                        tempDefFunc2.CanXFade = (ProgramEffectData.EffectFunc_EffectSize.XFadeType == cDMXSlave.enumDMXSlaveFunctionXFadeType.XFadeDefaultON);
                         tempDefFunc2.Text = ProgramEffectData.EffectFunc_EffectSize.GetTextFromValue(tempDefFunc2.Value);
                         if (!activateValues)
                         {
@@ -697,7 +697,7 @@ namespace GroupPrograms
                     {
                         cDefinedByteValue tempDefFunc3 = new cDefinedByteValue();
                         tempDefFunc3.Value = (byte)ProgramEffectData.EffectFunc_EffectSpeed.ZeroValue;
-                        tempDefFunc3.CanXFade = (ProgramEffectData.EffectFunc_EffectSpeed.XFadeType == cDMXSlave.enumDMXSlaveFunctionXFadeType.Supported);
+                        tempDefFunc3.CanXFade = (ProgramEffectData.EffectFunc_EffectSpeed.XFadeType == cDMXSlave.enumDMXSlaveFunctionXFadeType.XFadeDefaultON);
                         tempDefFunc3.Text = ProgramEffectData.EffectFunc_EffectSpeed.GetTextFromValue(tempDefFunc3.Value);
                         if (!activateValues)
                         {
@@ -709,7 +709,7 @@ namespace GroupPrograms
                     {
                         cDefinedByteValue tempDefFunc4 = new cDefinedByteValue();
                         tempDefFunc4.Value = (byte)ProgramEffectData.EffectFunc_EffectPhaseOffset.ZeroValue;
-                        tempDefFunc4.CanXFade = (ProgramEffectData.EffectFunc_EffectPhaseOffset.XFadeType == cDMXSlave.enumDMXSlaveFunctionXFadeType.Supported);
+                        tempDefFunc4.CanXFade = (ProgramEffectData.EffectFunc_EffectPhaseOffset.XFadeType == cDMXSlave.enumDMXSlaveFunctionXFadeType.XFadeDefaultON);
                         tempDefFunc4.Text = ProgramEffectData.EffectFunc_EffectPhaseOffset.GetTextFromValue(tempDefFunc4.Value);
                         if (!activateValues)
                         {
@@ -735,7 +735,7 @@ namespace GroupPrograms
             cDefinedByteValue ret = new cDefinedByteValue();
             bool TextFound = false;
 
-            if (function.NumberType == cDMXSlave.enumDMXSlaveFunctionNumerType.Dropdown)
+            if (function.NumberType == cDMXSlave.enumDMXSlaveFunctionNumerType.FixedList)
             {
                 for (int FixedValueIndex = 0; FixedValueIndex < function.FixedValueList.Count; FixedValueIndex++)
                 {

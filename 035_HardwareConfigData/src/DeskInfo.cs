@@ -35,7 +35,7 @@ namespace HardwareConfigData
 
         public bool isTestDesk;
 
-        public Trigger.TriggerMode VLJTriggerMode = Trigger.TriggerMode.RawTrigger;
+        public Trigger.TriggerMode VLJTriggerMode = Trigger.TriggerMode.TRIG_STEP_MANUAL_MAN;
 
         public E_VLJBeatCount VLJBeatCount = E_VLJBeatCount.BC_1_Beat;
 

@@ -37,6 +37,17 @@ namespace MasterPrograms
         public static readonly int MASTER_GROUP = 1;
         public static readonly string MASTER_GROUP_NAME = "MASTER";
 
+        /// <summary>
+        /// Index of each number in a category/group change entry.
+        /// </summary>
+        public enum CategoryGroupChange
+        {
+            OldCategoryNo = 0,
+            OldGroupNo,
+            NewCategoryNo,
+            NewGroupNo
+        }
+
         #region properties
 
 

@@ -435,7 +435,7 @@ namespace ProgramEngine
         private static ModelAssignements.cModelAssignementDefinitions _mad;
         private static Layers.Layer[] _dmxLayer;
         private static bool BeatClockThreadIsRunning = false;
-        private static readonly normeRo.lorveLinInfoForm BeatClockThreadInfoForm = new normeRo.lorveLinInfoForm("Beat Clock Thread");
+        private static readonly normeRo.lorveLinInfoForm BeatClockThreadInfoForm = new normeRo.lorveLinInfoForm("Beat Clock Thread", 500);
         private static readonly object lockObjectAddRemoveProgram = new object();
         private static uint ProgramEngineTick = 0;
 
@@ -625,7 +625,7 @@ namespace ProgramEngine
                             return;
                         }
 
-                        AddProgram(Layers.Layer.ELayers.Manual, Category, Group, 0, Trigger.TriggerMode.ON, 0.0, 0.0, 1.0, false, false, 0, ProgramButtonSaveData.EKillOtherPrograms.Layer, SourceInfo);
+                        AddProgram(Layers.Layer.ELayers.LAY_MANUAL, Category, Group, 0, Trigger.TriggerMode.TRIG_STEP_MANUAL_MAN, 0.0, 0.0, 1.0, false, false, 0, ProgramButtonSaveData.EKillOtherPrograms.KILL_LAYER, SourceInfo);
                     }
                 }
             }
@@ -635,7 +635,7 @@ namespace ProgramEngine
         {
             lock (lockObjectAddRemoveProgram)
             {
-                RemovePrograms(Layers.Layer.ELayers.Manual, Category, Group);
+                RemovePrograms(Layers.Layer.ELayers.LAY_MANUAL, Category, Group);
             }
         }
 
@@ -659,7 +659,7 @@ namespace ProgramEngine
                             {
                                 if (_mad.Category[j].Group[i].ProgramList.PGM.Count > 1)
                                 {
-                                    AddProgram(Layers.Layer.ELayers.KxxLastLayer, j, i, 1, Trigger.TriggerMode.Step, 0.0, 0.0, 1.0, false, false, 0, ProgramButtonSaveData.EKillOtherPrograms.Layer, SourceInfo);
+                                    AddProgram(Layers.Layer.ELayers.LAY_PGM_TOP, j, i, 1, Trigger.TriggerMode.TRIG_STEP_PRESET_PSE, 0.0, 0.0, 1.0, false, false, 0, ProgramButtonSaveData.EKillOtherPrograms.KILL_LAYER, SourceInfo);
                                 }
                             }
                         }
@@ -763,14 +763,14 @@ namespace ProgramEngine
 
                     // Layer mode removes every program of this category and group on the target
                     // layer, including the entry found above, so the new entry is always appended.
-                    if (KillOtherProgramsMode == ProgramButtonSaveData.EKillOtherPrograms.Layer)
+                    if (KillOtherProgramsMode == ProgramButtonSaveData.EKillOtherPrograms.KILL_LAYER)
                     {
                         RemovePrograms(Layer, categoryNo, groupNo);
                         _index = -1;
                     }
-                    else if (KillOtherProgramsMode == ProgramButtonSaveData.EKillOtherPrograms.LayersFadeKill)
+                    else if (KillOtherProgramsMode == ProgramButtonSaveData.EKillOtherPrograms.KILL_ALL)
                     {
-                        List<Layers.Layer.ELayers> LayerList = new List<Layers.Layer.ELayers>() { Layers.Layer.ELayers.KxxLastLayer, Layers.Layer.ELayers.KxxPresetFadeLayer, Layers.Layer.ELayers.KxxVirtualDimmerFadeLayer };
+                        List<Layers.Layer.ELayers> LayerList = new List<Layers.Layer.ELayers>() { Layers.Layer.ELayers.LAY_PGM_TOP, Layers.Layer.ELayers.LAY_PGM_NORMAL, Layers.Layer.ELayers.LAY_PGM_BOTTOM };
 
                         RemovePrograms(LayerList, categoryNo, groupNo);
 
@@ -785,7 +785,7 @@ namespace ProgramEngine
                     if (_index < 0)
                     {
                         _ActivePgmList.Add(NewActivePGM);
-                        ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_ADDED, new ProgramChangeEventArgs(newPgm: NewActivePGM));
+                        ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_ADDED, new ProgramChangeEventArgs(afterChangeProgram: NewActivePGM));
                     }
                     else
                     {
@@ -797,7 +797,7 @@ namespace ProgramEngine
                                 if (_ActivePgmList[_index].SourceInfo.Info3 != NewActivePGM.SourceInfo.Info3)
                                 {
                                     _ActivePgmList.Add(NewActivePGM);
-                                    ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_ADDED, new ProgramChangeEventArgs(newPgm: NewActivePGM));
+                                    ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_ADDED, new ProgramChangeEventArgs(afterChangeProgram: NewActivePGM));
                                     return;
                                 }
                             }
@@ -805,7 +805,7 @@ namespace ProgramEngine
 
                         // The event is queued before the replacement, so oldPgm still refers to
                         // the entry being replaced.
-                        ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_MODIFIED, new ProgramChangeEventArgs(newPgm: NewActivePGM, oldPgm: _ActivePgmList[_index]));
+                        ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_MODIFIED, new ProgramChangeEventArgs(afterChangeProgram: NewActivePGM, beforeChangeProgram: _ActivePgmList[_index]));
                         _ActivePgmList[_index] = NewActivePGM;
                     }
                 }
@@ -830,7 +830,7 @@ namespace ProgramEngine
 
                     if (_index >= 0)
                     {
-                        ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(oldPgm: _ActivePgmList[_index]));
+                        ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(beforeChangeProgram: _ActivePgmList[_index]));
                         ClearProgram(_ActivePgmList[_index]);
                         _ActivePgmList.RemoveAt(_index);
                     }
@@ -910,7 +910,7 @@ namespace ProgramEngine
                     {
                         for (int i = 0; i < _indexList.Count; i++)
                         {
-                            ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(oldPgm: _ActivePgmList[_indexList[i]]));
+                            ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(beforeChangeProgram: _ActivePgmList[_indexList[i]]));
                             ClearProgram(_ActivePgmList[_indexList[i]]);
                             _ActivePgmList.RemoveAt(_indexList[i]);
 
@@ -931,7 +931,7 @@ namespace ProgramEngine
                         {
                             int index = _indexList[i] - removedCount;
 
-                            ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(oldPgm: _ActivePgmList[index]));
+                            ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(beforeChangeProgram: _ActivePgmList[index]));
                             ClearProgram(_ActivePgmList[index]);
                             _ActivePgmList.RemoveAt(index);
                             removedCount++;
@@ -954,7 +954,7 @@ namespace ProgramEngine
                 {
                     foreach (var item in _ActivePgmList)
                     {
-                        ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(oldPgm: item));
+                        ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(beforeChangeProgram: item));
                     }
 
                     _ActivePgmList.Clear();
@@ -982,7 +982,7 @@ namespace ProgramEngine
                     {
                         if (_ActivePgmList[i].Layer == Layer)
                         {
-                            ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(oldPgm: _ActivePgmList[i]));
+                            ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(beforeChangeProgram: _ActivePgmList[i]));
                             ClearProgram(_ActivePgmList[i]);
                             _ActivePgmList.RemoveAt(i);
                             i--;
@@ -1002,7 +1002,7 @@ namespace ProgramEngine
                     {
                         if (_ActivePgmList[i].Category == category && _ActivePgmList[i].Group == group && LayerList.Contains(_ActivePgmList[i].Layer))
                         {
-                            ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(oldPgm: _ActivePgmList[i]));
+                            ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(beforeChangeProgram: _ActivePgmList[i]));
                             ClearProgram(_ActivePgmList[i]);
                             _ActivePgmList.RemoveAt(i);
                             i--;
@@ -1027,7 +1027,7 @@ namespace ProgramEngine
                     {
                         if (_ActivePgmList[i].Category == category && _ActivePgmList[i].Group == group)
                         {
-                            ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(oldPgm: _ActivePgmList[i]));
+                            ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(beforeChangeProgram: _ActivePgmList[i]));
                             ClearProgram(_ActivePgmList[i]);
                             _ActivePgmList.RemoveAt(i);
                             i--;
@@ -1065,7 +1065,7 @@ namespace ProgramEngine
                     {
                         // If there is no preview entry, a new preview trigger is returned that is
                         // not linked to any program.
-                        if (_ActivePgmList[i].Layer == Layers.Layer.ELayers.ManualPreview &&
+                        if (_ActivePgmList[i].Layer == Layers.Layer.ELayers.LAY_PGM_PREVIEW &&
                             _ActivePgmList[i].Category == categoryNo &&
                             _ActivePgmList[i].Group == groupNo &&
                             _ActivePgmList[i].PgmNo == PgmNo)
@@ -1075,7 +1075,7 @@ namespace ProgramEngine
                     }
                 }
 
-                return new Trigger(Trigger.TriggerMode.PreviewSelectedStep);
+                return new Trigger(Trigger.TriggerMode._TRIG_PGM_PREVIEW_PREV);
             }
         }
 
@@ -1083,7 +1083,7 @@ namespace ProgramEngine
         {
             lock (lockObjectAddRemoveProgram)
             {
-                return isActiveProgram(Layers.Layer.ELayers.ManualPreview, categoryNo, groupNo, PgmNo, SearchDirectionBackwards);
+                return isActiveProgram(Layers.Layer.ELayers.LAY_PGM_PREVIEW, categoryNo, groupNo, PgmNo, SearchDirectionBackwards);
             }
         }
 
@@ -1456,7 +1456,7 @@ namespace ProgramEngine
 
             switch (pgmTrigger.Mode)
             {
-                case Trigger.TriggerMode.PreviewSelectedStep:
+                case Trigger.TriggerMode._TRIG_PGM_PREVIEW_PREV:
                     {
                         // Preview mode shows the step chosen by hand. The step is also written
                         // back to the program, so leaving preview continues from that step.
@@ -1489,7 +1489,7 @@ namespace ProgramEngine
                         stepTrigger = false;
                     }
                     break;
-                case Trigger.TriggerMode.TapToWhat_Low:
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_1_SLOW_AU1S:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1497,7 +1497,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseSlow[0];
                     }
                     break;
-                case Trigger.TriggerMode.TapToWhat_Low_:
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_2_SLOW_AU2S:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1505,7 +1505,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseSlow[1];
                     }
                     break;
-                case Trigger.TriggerMode.TapToWhat_LowMid:
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_3_SLOW_AU3S:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1513,7 +1513,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseSlow[2];
                     }
                     break;
-                case Trigger.TriggerMode.TapToWhat__LowMid:
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_4_SLOW_AU4S:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1521,7 +1521,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseSlow[3];
                     }
                     break;
-                case Trigger.TriggerMode.TapToWhat_MidHigh:
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_5_SLOW_AU5S:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1529,7 +1529,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseSlow[4];
                     }
                     break;
-                case Trigger.TriggerMode.TapToWhat__MidHigh:
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_6_SLOW_AU6S:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1537,7 +1537,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseSlow[5];
                     }
                     break;
-                case Trigger.TriggerMode.TapToWhat_High:
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_7_SLOW_AU7S:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1545,7 +1545,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseSlow[6];
                     }
                     break;
-                case Trigger.TriggerMode.TapToWhat__High:
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_8_SLOW_AU8S:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1553,7 +1553,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseSlow[7];
                     }
                     break;
-                case Trigger.TriggerMode.TapToWhat2_Low:
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_1_FAST_AU1F:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1561,7 +1561,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseFast[0];
                     }
                     break;
-                case Trigger.TriggerMode.TapToWhat2_Low_:
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_2_FAST_AU2F:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1569,7 +1569,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseFast[1];
                     }
                     break;
-                case Trigger.TriggerMode.TapToWhat2_LowMid:
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_3_FAST_AU3F:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1577,7 +1577,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseFast[2];
                     }
                     break;
-                case Trigger.TriggerMode.TapToWhat2__LowMid:
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_4_FAST_AU4F:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1585,7 +1585,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseFast[3];
                     }
                     break;
-                case Trigger.TriggerMode.TapToWhat2_MidHigh:
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_5_FAST_AU5F:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1593,7 +1593,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseFast[4];
                     }
                     break;
-                case Trigger.TriggerMode.TapToWhat2__MidHigh:
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_6_FAST_AU6F:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1601,7 +1601,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseFast[5];
                     }
                     break;
-                case Trigger.TriggerMode.TapToWhat2_High:
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_7_FAST_AU7F:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1609,7 +1609,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseFast[6];
                     }
                     break;
-                case Trigger.TriggerMode.TapToWhat2__High:
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_8_FAST_AU8F:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1617,7 +1617,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseFast[7];
                     }
                     break;
-                case Trigger.TriggerMode.TapToWhat3:
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_AUTO_AUTO:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1625,7 +1625,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseAuto;
                     }
                     break;
-                case Trigger.TriggerMode.ControledTapToWhat_ExtraLow: //controlArea Low
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_LOW_AULO: //controlArea Low
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1633,7 +1633,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseLow;
                     }
                     break;
-                case Trigger.TriggerMode.ControledTapToWhat_Low: //controlArea Mid
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_MID_AUMI: //controlArea Mid
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1641,7 +1641,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseMid;
                     }
                     break;
-                case Trigger.TriggerMode.ControledTapToWhat_High:    //controlArea High
+                case Trigger.TriggerMode.TRIG_STEP_AUDIO_HIGH_AUHI:    //controlArea High
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1649,7 +1649,7 @@ namespace ProgramEngine
                         stepTrigger = s2lChanels.PulseHigh;
                     }
                     break;
-                case Trigger.TriggerMode.NTimesAPMinute:
+                case Trigger.TriggerMode.TRIG_STEP_CLOCK_CLK:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = pgmStepTime * actualClockSpeedOverride;
@@ -1666,7 +1666,7 @@ namespace ProgramEngine
                         }
                     }
                     break;
-                case Trigger.TriggerMode.ON:
+                case Trigger.TriggerMode.TRIG_STEP_MANUAL_MAN:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1674,7 +1674,7 @@ namespace ProgramEngine
                         stepTrigger = ManualTriggerPulse;
                     }
                     break;
-                case Trigger.TriggerMode.Step:
+                case Trigger.TriggerMode.TRIG_STEP_PRESET_PSE:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = 0;
@@ -1704,7 +1704,7 @@ namespace ProgramEngine
                         }
                     }
                     break;
-                case Trigger.TriggerMode.OnOff_Minute:
+                case Trigger.TriggerMode.TRIG_STEP_BEAT_BEAT:
                     {
                         ActualStepNo = pgmActualStepNo;
                         StepTime = -1;
@@ -1767,7 +1767,7 @@ namespace ProgramEngine
 
                     }
                     break;
-                case Trigger.TriggerMode.AUData_SingleChanelPulse:
+                case Trigger.TriggerMode.TRIG_S2L_PULSE_FAST_SLPF:
                     {
                         isS2LBool = true;
                         StepTime = pgmStepTime;
@@ -1787,7 +1787,7 @@ namespace ProgramEngine
                         }
                     }
                     break;
-                case Trigger.TriggerMode.AUData_SingleChanelPulse_Slow:
+                case Trigger.TriggerMode.TRIG_S2L_PULSE_SLOW_SLPS:
                     {
                         isS2LBool = true;
                         StepTime = pgmStepTime;
@@ -1805,7 +1805,7 @@ namespace ProgramEngine
 
                     }
                     break;
-                case Trigger.TriggerMode.AUData_SingleChanelSwitch:
+                case Trigger.TriggerMode.TRIG_S2L_SWITCH_FAST_SLSF:
                     {
                         isS2LBool = true;
                         StepTime = pgmStepTime;
@@ -1814,7 +1814,7 @@ namespace ProgramEngine
                         s2lStepHold.Initialize();
                     }
                     break;
-                case Trigger.TriggerMode.AUData_SingleChanelSwitch_Slow:
+                case Trigger.TriggerMode.TRIG_S2L_SWITCH_SLOW_SLSS:
                     {
                         isS2LBool = true;
                         StepTime = pgmStepTime;
@@ -1823,14 +1823,14 @@ namespace ProgramEngine
                         s2lStepHold.Initialize();
                     }
                     break;
-                case Trigger.TriggerMode.AUData_SingleChanelValue_:
+                case Trigger.TriggerMode.TRIG_S2L_VALUE_FAST_SLVF:
                     {
                         isS2LValue = true;
                         FadeTime = pgmFadeTime * actualClockSpeedOverride;
                         s2lValues = s2lChanels.Fast;
                     }
                     break;
-                case Trigger.TriggerMode.AUData_SingleChanelValue_Slow:
+                case Trigger.TriggerMode.TRIG_S2L_VALUE_SLOW_SLVS:
                     {
                         isS2LValue = true;
                         FadeTime = pgmFadeTime * actualClockSpeedOverride;
@@ -2018,7 +2018,7 @@ namespace ProgramEngine
                             // reset here. The continue skips the sub loop for index i, which now
                             // points to the next program, so that program is processed on the next
                             // tick.
-                            ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(oldPgm: _ActivePgmList[i]));
+                            ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(beforeChangeProgram: _ActivePgmList[i]));
                             _ActivePgmList.RemoveAt(i);
 
                             continue;
@@ -2137,7 +2137,7 @@ namespace ProgramEngine
                                                     int StartAdress = Slave.StartAdress;
                                                     int DMXLine = Slave.DMXLine;
 
-                                                    if (currentPGM.Step[0].Device[device].Function[function].isActivated && currentGroup.Slave[device].GetFunctionType(function) != DMX_Slave.cDMXSlave.enumDMXSlaveFunction.NotUsed)
+                                                    if (currentPGM.Step[0].Device[device].Function[function].isActivated && currentGroup.Slave[device].GetFunctionType(function) != DMX_Slave.cDMXSlave.enumDMXSlaveFunction.Dummy)
                                                     {
                                                         var _Value = currentPGM.Step[0].Device[device].Function[function].Value;
 
@@ -2189,7 +2189,7 @@ namespace ProgramEngine
                                                         {
                                                             //S2L chanel value pulse
 
-                                                            if (currentGroup.Slave[device].GetFunctionType(function) != DMX_Slave.cDMXSlave.enumDMXSlaveFunction.NotUsed)
+                                                            if (currentGroup.Slave[device].GetFunctionType(function) != DMX_Slave.cDMXSlave.enumDMXSlaveFunction.Dummy)
                                                             {
                                                                 var _Value = currentPGM.Step[ActualStepNo].Device[device].Function[function].Value;
 
@@ -2247,7 +2247,7 @@ namespace ProgramEngine
                                                     int StartAdress = Slave.StartAdress;
                                                     int DMXLine = Slave.DMXLine;
 
-                                                    if (currentPGM.Step[0].Device[device].Function[function].isActivated && currentGroup.Slave[device].GetFunctionType(function) != DMX_Slave.cDMXSlave.enumDMXSlaveFunction.NotUsed)
+                                                    if (currentPGM.Step[0].Device[device].Function[function].isActivated && currentGroup.Slave[device].GetFunctionType(function) != DMX_Slave.cDMXSlave.enumDMXSlaveFunction.Dummy)
                                                     {
                                                         var _Value = currentPGM.Step[0].Device[device].Function[function].Value;
 
@@ -2295,7 +2295,7 @@ namespace ProgramEngine
                                                         int StartAdress = Slave.StartAdress;
                                                         int DMXLine = Slave.DMXLine;
 
-                                                        if (currentPGM.Step[ActualStepNo].Device[device].Function[function].isActivated && currentGroup.Slave[device].GetFunctionType(function) != DMX_Slave.cDMXSlave.enumDMXSlaveFunction.NotUsed)
+                                                        if (currentPGM.Step[ActualStepNo].Device[device].Function[function].isActivated && currentGroup.Slave[device].GetFunctionType(function) != DMX_Slave.cDMXSlave.enumDMXSlaveFunction.Dummy)
                                                         {
                                                             //S2L chanel value pulse
 
@@ -2366,7 +2366,7 @@ namespace ProgramEngine
 
                                             DMX_Slave.cDMXSlave.enumDMXSlaveFunction SlaveFunction = slave.GetFunctionType(function);
 
-                                            if (SlaveFunction == DMX_Slave.cDMXSlave.enumDMXSlaveFunction.NotUsed)
+                                            if (SlaveFunction == DMX_Slave.cDMXSlave.enumDMXSlaveFunction.Dummy)
                                             {
                                                 continue;
                                             }
@@ -2383,7 +2383,7 @@ namespace ProgramEngine
                                             //InvertPan/Tilt
                                             if (slave.ReversePan)
                                             {
-                                                if (SlaveFunction == DMX_Slave.cDMXSlave.enumDMXSlaveFunction.MoveHorizontal || SlaveFunction == DMX_Slave.cDMXSlave.enumDMXSlaveFunction.MoveHorizontalFine)
+                                                if (SlaveFunction == DMX_Slave.cDMXSlave.enumDMXSlaveFunction.Pan8Bit || SlaveFunction == DMX_Slave.cDMXSlave.enumDMXSlaveFunction.PanFine8Bit)
                                                 {
                                                     // Inversion mirrors the coarse or fine channel
                                                     // within 0 to 255, so a value of 40 becomes 215.
@@ -2394,7 +2394,7 @@ namespace ProgramEngine
                                             // InvertTilt
                                             if (slave.ReverseTilt)
                                             {
-                                                if (SlaveFunction == DMX_Slave.cDMXSlave.enumDMXSlaveFunction.MoveVertical || SlaveFunction == DMX_Slave.cDMXSlave.enumDMXSlaveFunction.MoveVerticalFine)
+                                                if (SlaveFunction == DMX_Slave.cDMXSlave.enumDMXSlaveFunction.Tilt8Bit || SlaveFunction == DMX_Slave.cDMXSlave.enumDMXSlaveFunction.TiltFine8Bit)
                                                 {
                                                     _SlaveReturnValue = (byte)(255 - _SlaveReturnValue);
                                                 }
@@ -2500,7 +2500,7 @@ namespace ProgramEngine
                                         {
                                             //RepCount overflow
 
-                                            ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(oldPgm: _ActivePGM));
+                                            ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(beforeChangeProgram: _ActivePGM));
                                             ClearProgram(_ActivePGM);
                                             if (isMasterProgram)
                                             {
@@ -2579,7 +2579,7 @@ namespace ProgramEngine
                         if (currentActivePGM.Repetitions > 0 && currentActivePGM.LoopCount >= currentActivePGM.Repetitions)
                         {
                             //RepCount overflow
-                            ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(oldPgm: currentActivePGM));
+                            ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(beforeChangeProgram: currentActivePGM));
                             ClearProgram(currentActivePGM);
                             _ActivePgmList.RemoveAt(i);
                             i--;
