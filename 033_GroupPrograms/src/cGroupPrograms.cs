@@ -15,6 +15,7 @@ using ImportExportGeneric;
 
 namespace GroupPrograms
 {
+    using Helpers = ImportExportGeneric.Helpers;
     [Serializable()]
     public class cGroupPrograms
     {
