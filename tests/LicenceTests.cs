@@ -17,7 +17,9 @@ namespace Tests
     {
         public LicenceFixture()
         {
-            LicenseInfo.Initialize();
+            // Other test classes driving the output (DmxOutTests) may have started it already.
+            if (LicenceTests.Field("AppStartDT").GetValue(null).Equals(DateTime.MinValue))
+                LicenseInfo.Initialize();
             Assert.Equal(LicenseInfo.EProductEdition.FreePreview, LicenseInfo.ProductEdition);
         }
 
@@ -28,6 +30,8 @@ namespace Tests
         }
     }
 
+    // Not beside the output tests (collection "Art-Net"): expiring the licence here caps their output.
+    [Collection("Art-Net")]
     public class LicenceTests : IClassFixture<LicenceFixture>
     {
         internal static FieldInfo Field(string name) =>
