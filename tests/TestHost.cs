@@ -16,6 +16,9 @@ namespace Tests
     {
         public override void Before(MethodInfo methodUnderTest)
         {
+            // The receivers of Art-Net, MIDI and sound-to-light each hold a pool thread while
+            // they live; Mono adds pool threads slowly.
+            System.Threading.ThreadPool.SetMinThreads(64, 64);
             if (Assembly.GetEntryAssembly() == null)
                 AppDomain.CurrentDomain.ExecuteAssembly(typeof(TestHost).Assembly.Location);
         }

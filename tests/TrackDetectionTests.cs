@@ -86,7 +86,10 @@ namespace Tests
                 Assert.True(WaitFor(() => { lock (statuses) return statuses.Count >= 7; }));
                 ad.Stop();
 
-                Assert.Equal(new[] { S.WaitingForNextStart, S.Error, S.Sending, S.WaitingForResponse, S.GotResult, S.WaitingForNextStart, S.Error, S.Stopped }, statuses.ToArray());
+                // After the result the next start and its failed recording race each other.
+                Assert.Equal(new[] { S.WaitingForNextStart, S.Error, S.Sending, S.WaitingForResponse, S.GotResult }, statuses.Take(5).ToArray());
+                Assert.Equal(new[] { S.Error, S.WaitingForNextStart }, statuses.Skip(5).Take(2).OrderBy(x => x).ToArray());
+                Assert.Equal(S.Stopped, statuses.Last());
                 // the whole snippet reaches the service (the writer is flushed before sending)
                 Assert.Equal(pcm, posted.Take(pcm.Length));
                 TrackInfo t = track.TrackList[track.ChangedIndex];
