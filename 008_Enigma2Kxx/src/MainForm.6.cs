@@ -483,15 +483,15 @@ namespace Enigma2Kxx
                 // The "Actual" and 70–135 modes both follow the external BPM and differ only in
                 // the detection range. Tap and any other mode use the DMX master BPM and leave the
                 // range as it is.
-                case belneVio.EBPMSource.Actual:
+                case belneVio.EBPMSource.Audio_FullRange:
                     ProgramEngine.cProgramEngine.SetMasterBPMSource(ProgramEngine.cProgramEngine.MasterBeatSource.ExtMasterBPM);
                     EnigmaSoundToLight.SoundToLight.SetBPMRange(60, 240);
                     break;
-                case belneVio.EBPMSource.Beat70_135:
+                case belneVio.EBPMSource.Audio_HipHop:
                     ProgramEngine.cProgramEngine.SetMasterBPMSource(ProgramEngine.cProgramEngine.MasterBeatSource.ExtMasterBPM);
                     EnigmaSoundToLight.SoundToLight.SetBPMRange(70, 135);
                     break;
-                case belneVio.EBPMSource.Tap:
+                case belneVio.EBPMSource.Manual:
                     ProgramEngine.cProgramEngine.SetMasterBPMSource(ProgramEngine.cProgramEngine.MasterBeatSource.DMXMasterBPM);
                     break;
                 default:

@@ -19,7 +19,7 @@ using License;
 using MidiIO;
 using ProgramEngine;
 using Shazam;
-using SoundToLight;
+using EnigmaSoundToLight;
 using SplashScreen;
 using System;
 using System.Collections.Generic;

@@ -684,7 +684,7 @@ namespace Enigma2Kxx
             this.toolStripBeatView1.BeatForeColorAutoHipHop = System.Drawing.Color.Lime;
             this.toolStripBeatView1.BeatForeColorManual = System.Drawing.Color.OrangeRed;
             this.toolStripBeatView1.BPM = 120D;
-            this.toolStripBeatView1.Mode = belneVio.EBPMSource.AutoFullFrequencyRange;
+            this.toolStripBeatView1.Mode = belneVio.EBPMSource.Audio_FullRange;
             this.toolStripBeatView1.Name = "toolStripBeatView1";
             resources.ApplyResources(this.toolStripBeatView1, "toolStripBeatView1");
             this.toolStripBeatView1.TapMouseDown += new System.Windows.Forms.MouseEventHandler(this.toolStripBeatView1_TapMouseDown);

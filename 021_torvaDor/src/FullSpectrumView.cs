@@ -737,7 +737,8 @@ namespace torvaDor
             // toolTip1
             // 
             this.toolTip1.AutomaticDelay = 0;
-            this.toolTip1.BackColor = System.Drawing.Color.Transparent;
+            // Windows draws a Transparent tooltip back colour as white; Mono refuses Transparent.
+            this.toolTip1.BackColor = System.Drawing.Color.White;
             this.toolTip1.ForeColor = System.Drawing.Color.Yellow;
             this.toolTip1.ShowAlways = true;
             this.toolTip1.UseAnimation = false;
@@ -826,7 +827,7 @@ namespace torvaDor
         {
             //when the panel gets disposed the instance on _graphics becoems invalid
             //this will dispose and recreate a new instance
-            _graphics.Dispose();
+            _graphics?.Dispose();
             // Both the screen Graphics and the back buffer are rebuilt here, so that size changes
             // reach the next _draw.
             _graphics = panelBars.CreateGraphics();

@@ -658,7 +658,7 @@ namespace EnigmaSoundToLight
                             break;
                     }
                 }
-                _ui.SoundToLightChannelsView.Draw(data2.ToArray());
+                _ui.SoundToLightChannelsView.Draw(data2.ToArray(), null);
 
                 _ui.Volume.LevelLeft = data.filteredAudioData.VolumeM1View_Left_dB;
                 _ui.Volume.LevelRight = data.filteredAudioData.VolumeM1View_Right_dB;
@@ -904,7 +904,7 @@ namespace EnigmaSoundToLight
 
                 // Peak meter values are linear 0..1. A mono device gives one value, which is
                 // copied to the right channel.
-                float[] peaks = audioMeterInformation.GetChannelsPeakValues(2);
+                float[] peaks = audioMeterInformation.GetChannelsPeakValues();
                 if (peaks.Length > 0)
                     result.Volume_Left_Norm = peaks[0];
                 else
