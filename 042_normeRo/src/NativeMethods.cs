@@ -8,9 +8,9 @@ namespace normeRo
     /// </summary>
     static class NativeMethods
     {
-        [DllImport("WinMM.dll", EntryPoint = "timeBeginPeriod", CallingConvention = System.Runtime.InteropServices.CallingConvention.Winapi)]
+        [DllImport("winmm.dll", EntryPoint = "timeBeginPeriod", CallingConvention = System.Runtime.InteropServices.CallingConvention.Winapi)]
         public static extern uint TimeBeginPeriod(uint period);
-        [DllImport("WinMM.dll", EntryPoint = "timeEndPeriod", CallingConvention = System.Runtime.InteropServices.CallingConvention.Winapi)]
+        [DllImport("winmm.dll", EntryPoint = "timeEndPeriod", CallingConvention = System.Runtime.InteropServices.CallingConvention.Winapi)]
         public static extern uint TimeEndPeriod(uint period);
     }
 }
