@@ -169,7 +169,7 @@ namespace Enigma2Kxx
             string sname = GetStringLinksVomPunkt(e.PropertyName);
             bool ALL = GetStringLinksVomPunkt(e.PropertyName) == "ALL";
 
-            if (ALL || sname == "Midi_MAP_List")
+            if (ALL || sname == "MIDI_MAP_List")
             {
                 for (int zz = 0; zz < MidiPorts.Count; zz++)
                 {

@@ -261,7 +261,7 @@ namespace MidiIO
 			// way.
 			handle = IntPtr.Zero;
 
-			return (res != MMRESULT.MMSYSERR_NOERROR);
+			return (res != MMRESULT.MmsyserrNoerror);
 		}
 
 		private String cleanDeviceName(String name)
@@ -337,7 +337,7 @@ namespace MidiIO
 				// zero.
 				MMRESULT res = this.WinMMOpen( out this.handle, id );
 	
-				if( res == MMRESULT.MMSYSERR_NOERROR)
+				if( res == MMRESULT.MmsyserrNoerror)
 				{
 					// ok successfully opened port
 					//

@@ -234,7 +234,7 @@ namespace MidiIO
                 }
                 catch (Exception e)
                 {
-                    DebugLog.WriteLogException(e, LogLevel.ERROR);
+                    DebugLog.WriteLogException(e, logLevel: LogLevel.ERROR);
                     this.Close();
                 }
             }

@@ -60,7 +60,7 @@ namespace MidiIO
         {
             EntryIndex = entryIndex;
             BlinkMode = EBlinkMode.AlwaysOff;
-            Speed = ESpeedMode.Medium;
+            Speed = ESpeedMode.NormalSpeed;
             Color1 = Color.Empty;
             Color1_Dimmed = false;
             Color2 = Color.Empty;

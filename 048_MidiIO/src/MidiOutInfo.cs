@@ -85,7 +85,7 @@ namespace MidiIO
                             (ushort)midiOutCaps.mid,
                             (ushort)midiOutCaps.pid,
                             (ushort)midiOutCaps.driverVersion,
-                            (EMidiDeviceTechnology)midiOutCaps.support,
+                            (EMidiDeviceTechnology)midiOutCaps.technology,
                             (ushort)midiOutCaps.voices,
                             (ushort)midiOutCaps.notes,
                             (ushort)midiOutCaps.channelMask,
