@@ -3,6 +3,8 @@ using System.Reflection;
 using Xunit.Sdk;
 
 [assembly: Tests.TestHost]
+// The program's parts share static state (Art-Net port 6454, the licence, the log): one test at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests
 {
