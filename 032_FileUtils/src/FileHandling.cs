@@ -709,19 +709,20 @@ namespace FileUtils
 
             for (int i = 0; i < normalGzipHeader.Length; i++)
             {
-                // Only index 8 may take either of two values. Every other byte must equal
+                // Index 8 may take either of two values, or 0 as zlib writes it (Mono), and
+                // index 9 (the OS that wrote the stream) any value. Every other byte must equal
                 // normalGzipHeader exactly, so a gzip stream with other values in those header
                 // bytes is reported as not gzipped and read as plain text.
                 if (i == 8)
                 {
                     // 8 = XFL = Extra flags depending on compression method
-                    if (bytes[i] != normalGzipHeader[i] && bytes[i] != skypeGzipHeader[i])
+                    if (bytes[i] != normalGzipHeader[i] && bytes[i] != skypeGzipHeader[i] && bytes[i] != 0x00)
                     {
                         isGZipped = false;
                         break;
                     }
                 }
-                else if (bytes[i] != normalGzipHeader[i])
+                else if (i != 9 && bytes[i] != normalGzipHeader[i])
                 {
                     isGZipped = false;
                     break;

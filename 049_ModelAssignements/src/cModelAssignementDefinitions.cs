@@ -48,6 +48,7 @@ namespace ModelAssignements
             /// <summary>
             /// The groups after the reference group 0, as "n: name".
             /// </summary>
+            [XmlIgnore]
             public List<ValueTextPair> GroupNumberNamesList
             {
                 get
@@ -117,6 +118,7 @@ namespace ModelAssignements
                 get { return hasSlaves ? GetGroupSlave().GUID : Guid.Empty; }
             }
 
+            [XmlIgnore]
             public List<ValueTextPair> PgmNumberNamesListALL
             {
                 get
@@ -221,6 +223,7 @@ namespace ModelAssignements
             return Category[CategoryNo].Group[GroupNo].ProgramList.PGM[PgmNo].Name;
         }
 
+        [XmlIgnore]
         public List<ValueTextPair> CategoryNumberNamesList
         {
             get
