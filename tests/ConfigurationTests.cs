@@ -1,6 +1,9 @@
 using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
 using System.IO;
 using System.Xml.Serialization;
+using DMX_Slave;
 using FileUtils;
 using GroupPrograms;
 using HardwareConfigData;
@@ -92,6 +95,37 @@ namespace Tests
             Assert.Equal(cMasterPrograms.MASTER_CATEGORY, hcd.DeskSaveData.ButtonData[1].CategoryNo);
             Assert.Equal((2, 3), (hcd.FaderSaveData.FaderInfoList[0].CategoryNo, hcd.FaderSaveData.FaderInfoList[0].GroupNo));
             Assert.Empty(hcd.GetProgramUsagesInMasterPrograms(1, 1, TestModel.Pgm));
+        }
+        [Fact]
+        public void FixtureModelTextsPairsUpdatesAndImage()
+        {
+            var slave = TestModel.NewSlave(1, 1);
+            var color = slave.FunctionList[1];
+            color.NumberType = cDMXSlave.enumDMXSlaveFunctionNumerType.FixedList;
+            color.FixedValueList.Add(new cDMXSlave.cFixedValues { Text = "Open", Min = 0, Max = 9, Value = 0 });
+            Assert.Equal("Open", color.GetTextFromValue(5, out bool fixedOnly, out bool exact));
+            Assert.True(fixedOnly);
+            Assert.False(exact);
+            Assert.Equal(1.0, cDMXSlave.cFunction.GetNormalizedValue(255, cDMXSlave.enumDMXSlaveFunctionNumerType.Percent));
+            Assert.Equal(0.0, cDMXSlave.cFunction.GetNormalizedValue(128, cDMXSlave.enumDMXSlaveFunctionNumerType.PercentSigned));
+
+            slave.FunctionList.Add(new cDMXSlave.cFunction { Name = "Pan 2", Type = cDMXSlave.enumDMXSlaveFunction.Pan8Bit });
+            slave.FunctionList.Add(new cDMXSlave.cFunction { Name = "Tilt 2", Type = cDMXSlave.enumDMXSlaveFunction.Tilt8Bit });
+            var sets = slave.Clone().GetMovementIndices();
+            Assert.Equal(new[] { (2, 3), (4, 5) }, sets.Select(m => (m.PanIndex, m.TiltIndex)));
+
+            var newer = slave.Clone();
+            newer.Model = "Head MkII";
+            newer.DMXLine = 3;
+            newer.TimestampModelLastChange = slave.TimestampModelLastChange.AddDays(1);
+            var patched = slave;
+            Assert.Equal(1, cDMXSlave.UpdateSlaveModel(ref patched, newer, false));
+            Assert.Equal(("Head MkII", 0, 1, 1010001), (patched.Model, patched.DMXLine, patched.StartAdress, patched.AssignementID));
+            Assert.NotSame(newer.FunctionList[0], patched.FunctionList[0]);
+
+            Assert.NotNull(patched.ModelImage); // the placeholder
+            patched.ModelImage = new Bitmap(8, 4);
+            Assert.Equal(new Size(8, 4), patched.Clone().ModelImage.Size);
         }
     }
 }

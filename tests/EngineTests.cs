@@ -187,5 +187,23 @@ namespace Tests
             Assert.Contains(positions, p => p.Item2 < 96 || p.Item2 > 160);
             Assert.Equal(128, dmx[6]); // the second head has no effect
         }
+        [Fact]
+        public void ThreadWaitPacesACycleAndCancelEndsItEarly()
+        {
+            using (var info = new normeRo.lorveLinInfoForm("Test Thread", 10))
+            {
+                info.ThreadWait(TimeSpan.FromMilliseconds(30), true);
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                var state = info.ThreadWait(TimeSpan.FromMilliseconds(30));
+                Assert.InRange(watch.ElapsedMilliseconds, 25, 1000);
+                Assert.Equal(2, (int)state.threadCycles);
+
+                watch.Restart();
+                var cancel = new Timer(_ => info.CancelWait(), null, 50, Timeout.Infinite);
+                info.ThreadWait(TimeSpan.FromSeconds(10));
+                cancel.Dispose();
+                Assert.InRange(watch.ElapsedMilliseconds, 40, 5000);
+            }
+        }
     }
 }
