@@ -119,7 +119,7 @@ namespace Tests
                 Assert.Equal(100, dmx[0]);
                 Assert.True(isActiveProgram(Layer.ELayers.LAY_PGM_NORMAL, 1, 1, TestModel.Pgm));
 
-                RemoveSingleProgram(Layer.ELayers.LAY_PGM_NORMAL, 1, 1, TestModel.Pgm);
+                RemoveExactSingleProgram(Layer.ELayers.LAY_PGM_NORMAL, 1, 1, TestModel.Pgm, Trigger.TriggerMode.TRIG_STEP_PRESET_PSE, 0, 0, 1.0, false, false, 0, Source);
                 Tick();
                 Assert.Equal(new byte[] { 0, 0, 128, 128 }, dmx.Take(4));
                 Assert.Empty(GetAllActivePrograms());
