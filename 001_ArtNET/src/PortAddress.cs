@@ -13,6 +13,7 @@ namespace ArtNET
     /// Equality and hashing use only Net and SubUni; FixedIPs is ignored, so addresses with
     /// different IP lists compare equal.
     /// </summary>
+    [Serializable]
     public struct PortAddress : IEquatable<PortAddress>
     {
         byte net;

@@ -51,9 +51,10 @@ namespace DMXInterface
 
             /// <summary>
             /// These two fields are not written to XML. After a load, ArtNetMac goes back to
-            /// PhysicalAddress.None and ArtNetOemCode to zero.
+            /// PhysicalAddress.None and ArtNetOemCode to zero. PhysicalAddress is not serializable,
+            /// so a binary copy (a line dragged into the configuration) leaves ArtNetMac null.
             /// </summary>
-            [System.Xml.Serialization.XmlIgnore]
+            [System.Xml.Serialization.XmlIgnore, NonSerialized]
             public System.Net.NetworkInformation.PhysicalAddress ArtNetMac = System.Net.NetworkInformation.PhysicalAddress.None;
             [System.Xml.Serialization.XmlIgnore]
             public UInt16 ArtNetOemCode;

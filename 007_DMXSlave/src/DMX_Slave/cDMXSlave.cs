@@ -510,7 +510,9 @@ namespace DMX_Slave
             _effect_Selection = 21,
             _effect_Size = 22,
             _effect_Speed = 23,
-            _effect_PhaseOffset = 24
+            _effect_PhaseOffset = 24,
+            // read from models last changed before 2019-11-12, which stored pan under this name
+            eCircleStepsRight = 25
         };
 
         /// <summary>

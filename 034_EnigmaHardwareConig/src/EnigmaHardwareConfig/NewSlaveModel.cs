@@ -68,7 +68,7 @@ namespace EnigmaHardwareConfig
                             {
                             if (slave.FunctionList[i].Type == DMX_Slave.cDMXSlave.enumDMXSlaveFunction.eCircleStepsRight)
                                 {
-                                slave.FunctionList[i].Type = DMX_Slave.cDMXSlave.enumDMXSlaveFunction.ePan;
+                                slave.FunctionList[i].Type = DMX_Slave.cDMXSlave.enumDMXSlaveFunction.Pan8Bit;
                                 }
                             }
                         }
@@ -172,7 +172,7 @@ namespace EnigmaHardwareConfig
 
                             // FixedValueList is only read for fixed-value functions. Other types
                             // get an empty, disabled grid.
-                            if (((DMX_Slave.cDMXSlave.cFunction)dgvFunctions.Rows[FunctionIndex].Tag).NumberType == DMX_Slave.cDMXSlave.enumDMXSlaveFunctionNumerType.eFixedValues)
+                            if (((DMX_Slave.cDMXSlave.cFunction)dgvFunctions.Rows[FunctionIndex].Tag).NumberType == DMX_Slave.cDMXSlave.enumDMXSlaveFunctionNumerType.FixedList)
                                 {
                                 // Clearing can end an active edit and raise CellEndEdit. The flag
                                 // stops FormToFixedValues from copying the half-cleared grid into
@@ -722,9 +722,9 @@ namespace EnigmaHardwareConfig
             int Row = dgvFunctions.Rows.Add();
             var f = new DMX_Slave.cDMXSlave.cFunction();
             f.Name = "Bezeichnung eingeben...";
-            f.Type = DMX_Slave.cDMXSlave.enumDMXSlaveFunction.eOFF;
+            f.Type = DMX_Slave.cDMXSlave.enumDMXSlaveFunction.Dummy;
             f.ZeroValue = 0;
-            f.NumberType = DMX_Slave.cDMXSlave.enumDMXSlaveFunctionNumerType.e0_255;
+            f.NumberType = DMX_Slave.cDMXSlave.enumDMXSlaveFunctionNumerType.Raw;
             
             dgvFunctions.Rows[Row].Tag = f;
 
@@ -1036,7 +1036,7 @@ namespace EnigmaHardwareConfig
             {
             for (int i = 0; i < slave.FunctionList.Count; i++)
                 {
-                if (slave.FunctionList[i].NumberType != DMX_Slave.cDMXSlave.enumDMXSlaveFunctionNumerType.eFixedValues)
+                if (slave.FunctionList[i].NumberType != DMX_Slave.cDMXSlave.enumDMXSlaveFunctionNumerType.FixedList)
                     {
                     if (slave.FunctionList[i].FixedValueList != null)
                         {

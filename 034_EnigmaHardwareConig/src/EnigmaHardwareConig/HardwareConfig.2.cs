@@ -97,14 +97,17 @@ namespace EnigmaHardwareConig
                                 line.Nodes.Insert(destNode.Index, node);
                                 // mit dem Löschen des ersten Nodes "rutscht" der nachfolgende Zeile nach
                                 // deshalb wird der index nicht weitergesetzt.
+                                // The index is taken once: a removed node's Index is not kept
+                                // on every platform (Mono gives 0).
+                                int freeIndex = destNode.Index;
                                 for (int i = 0; i < item.AdressCount; i++)
                                 {
                                     // Each Remove makes the next free-address node slide into
-                                    // destNode.Index, so removing at the same index AdressCount
+                                    // freeIndex, so removing at the same index AdressCount
                                     // times drops exactly the free slots the slave now occupies.
                                     // Example: AdressCount 3 at index 10 removes the nodes that
                                     // were at 10, 11 and 12.
-                                    line.Nodes[destNode.Index].Remove();
+                                    line.Nodes[freeIndex].Remove();
                                 }
                                 return (node);
                             }

@@ -6,11 +6,11 @@ using System.IO;
 using DMXInterface;
 using DMX_Slave;
 using HardwareConfigData;
-using DMX_In;
+using DMXIn;
 using static TelteTro.iuClassUtils;
 using torroRa;
 using System.Linq;
-using GroupProgram;
+using GroupPrograms;
 using System.ComponentModel;
 using BitmapBuilder;
 using System.Drawing.Drawing2D;
@@ -23,7 +23,7 @@ using UserPermissions;
 using Syroot.Windows.IO;
 using System.IO.Compression;
 using System.Reflection;
-using MessageBoxExLib;
+using Utils.MessageBoxExLib;
 using License;
 
 namespace EnigmaHardwareConig
@@ -322,7 +322,7 @@ namespace EnigmaHardwareConig
                                                                                                                 // Only ColorPreset and Special functions are
                                                                                                                 // migrated. A stored value of 127 becomes 128; every
                                                                                                                 // other value and function type is left unchanged.
-                                                                                                                if(gpSlave.GetFunctionType(funcidx) == DMX_Slave.cDMXSlave.enumDMXSlaveFunction.ColorPreset || gpSlave.GetFunctionType(funcidx) == DMX_Slave.cDMXSlave.enumDMXSlaveFunction.Special )
+                                                                                                                if(gpSlave.GetFunctionType(funcidx) == DMX_Slave.cDMXSlave.enumDMXSlaveFunction.Color || gpSlave.GetFunctionType(funcidx) == DMX_Slave.cDMXSlave.enumDMXSlaveFunction.OBSOLETE_SpecialFunction )
                                                                                                                 {
                                                                                                                     // fix issue: set value 127 to 128
                                                                                                                     if (hcd.ModelAssignementDefinition.Category[catidx].Group[grpidx].ProgramList.PGM[pgmidx].Step[stepidx].Device[devidx].Function[funcidx].Value == 127)
@@ -412,7 +412,7 @@ namespace EnigmaHardwareConig
                             entry.ExtractToFile(tempFile);
                             // Built-in models always replace an already listed model with the same
                             // GUID, without asking.
-                            ImportDMXSlaveFromFile(tempFile, FileOverwriteMode.AlwaysOverwrite);
+                            ImportDMXSlaveFromFile(tempFile, FileOverwriteMode.OverwriteExisting);
                             ImportCount += 1;
                         }
                     }
@@ -439,7 +439,7 @@ namespace EnigmaHardwareConig
 
                     // In this mode the user is never asked. A user file replaces the listed model
                     // only when its TimestampModelLastChange is strictly newer.
-                    var importresult = ImportDMXSlaveFromFile(file.FullName, out ImportDMXSlaveOverwriteResult overwriteresult, FileOverwriteMode.AskOnExistingGUIDButIgnoresEqual);
+                    var importresult = ImportDMXSlaveFromFile(file.FullName, out ImportDMXSlaveOverwriteResult overwriteresult, FileOverwriteMode.OverwriteOlder);
                     switch (overwriteresult)
                     {
                         case ImportDMXSlaveOverwriteResult.NoExistingGUID:
@@ -524,11 +524,11 @@ namespace EnigmaHardwareConig
         /// <summary>
         /// This overload discards the overwrite outcome and asks the user by default.
         /// </summary>
-        private cDMXSlave ImportDMXSlaveFromFile(string filename, FileOverwriteMode overwriteModeExistingGUID=FileOverwriteMode.AskOnExistingGUID)
+        private cDMXSlave ImportDMXSlaveFromFile(string filename, FileOverwriteMode overwriteModeExistingGUID=FileOverwriteMode.AskUser)
         {
             return ImportDMXSlaveFromFile(filename, out ImportDMXSlaveOverwriteResult overwriteResult, overwriteModeExistingGUID);
         }
-        private cDMXSlave ImportDMXSlaveFromFile(string filename, out ImportDMXSlaveOverwriteResult overwriteResult, FileOverwriteMode overwriteModeExistingGUID = FileOverwriteMode.AskOnExistingGUID)
+        private cDMXSlave ImportDMXSlaveFromFile(string filename, out ImportDMXSlaveOverwriteResult overwriteResult, FileOverwriteMode overwriteModeExistingGUID = FileOverwriteMode.AskUser)
         {
             object rv = new cDMXSlave();
             FileHandling.ReadObjectFromFile(ref rv, filename);
@@ -541,16 +541,16 @@ namespace EnigmaHardwareConig
                 DialogResult MessageDlgResult = DialogResult.None;
                 switch (overwriteModeExistingGUID)
                 {
-                    case FileOverwriteMode.AskOnExistingGUID:
+                    case FileOverwriteMode.AskUser:
                         MessageDlgResult = AskForReplace(existingSlave, slave, "Modell ersetzen?", "Es ist schon ein Modell mit der selben GUID vorhanden.\nSoll das vorhandene Modell ersetzt werden?\n");
                         break;
-                    case FileOverwriteMode.NeverOverwrite:
+                    case FileOverwriteMode.KeepExisting:
                         MessageDlgResult = DialogResult.No;
                         break;
-                    case FileOverwriteMode.AlwaysOverwrite:
+                    case FileOverwriteMode.OverwriteExisting:
                         MessageDlgResult = DialogResult.Yes;
                         break;
-                    case FileOverwriteMode.AskOnExistingGUIDButIgnoresEqual:
+                    case FileOverwriteMode.OverwriteOlder:
                         // A strictly newer incoming model replaces the existing one. Equal or
                         // older timestamps keep the existing model.
                         if (slave.TimestampModelLastChange > existingSlave.TimestampModelLastChange)
@@ -563,7 +563,7 @@ namespace EnigmaHardwareConig
                         }
                         break;
 
-                    case FileOverwriteMode.AskOnExistingGUIDButIgnoresNewer:
+                    case FileOverwriteMode.OverwriteNewer:
                         // This is the reverse of the previous mode. The incoming model wins only
                         // when it is not newer than the existing one.
                         if (slave.TimestampModelLastChange <= existingSlave.TimestampModelLastChange)

@@ -1,9 +1,8 @@
-using iuLanguages;
 using DMXInterface;
 using DMX_Slave;
-using DMX_Artnet;
+using ArtNET;
 using HardwareConfigData;
-using EnigmaHardwareConfig.MDef;
+using EnigmaHardwareConfig;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -488,7 +487,7 @@ namespace EnigmaHardwareConig
                                 // keeps its original name, overwriting any existing one.
                                 // ImportCount still counts every attempted file.
                                 ImportDMXSlaveFromFile(FileAndPath, out ImportDMXSlaveOverwriteResult ImportResult);
-                                if (ImportResult == ImportDMXSlaveOverwriteResult.StandardOK ||
+                                if (ImportResult == ImportDMXSlaveOverwriteResult.NoExistingGUID ||
                                     ImportResult == ImportDMXSlaveOverwriteResult.ExistingGUIDOverwritten)
                                 { 
                                     //replace the file only if it is a correct file and set as user model
@@ -509,7 +508,7 @@ namespace EnigmaHardwareConig
                                     Directory.Delete(tmpPath, true);
                                 }
                                 Directory.CreateDirectory(tmpPath);
-                                DebugLog.WriteLogEntry("Extracting ZIP to temporary path: " + tmpPath, LogLevel.DEBUG2);
+                                DebugLog.WriteLogEntry("Extracting ZIP to temporary path: " + tmpPath, LogLevel.Verbose);
                                 using (ZipArchive arch = ZipFile.Open(FileAndPath, ZipArchiveMode.Read))
                                 {
                                     foreach (ZipArchiveEntry entry in arch.Entries)
@@ -524,7 +523,7 @@ namespace EnigmaHardwareConig
                                             entry.ExtractToFile(NewFile);
                                             DebugLog.WriteLogEntry("Imorting Model file: " + NewFile, LogLevel.DEBUG);
                                             ImportDMXSlaveFromFile(NewFile, out ImportDMXSlaveOverwriteResult ImportResult);
-                                            if (ImportResult == ImportDMXSlaveOverwriteResult.StandardOK ||
+                                            if (ImportResult == ImportDMXSlaveOverwriteResult.NoExistingGUID ||
                                                 ImportResult == ImportDMXSlaveOverwriteResult.ExistingGUIDOverwritten)
                                             {
                                                 //replace the file only if it is a correct file and set as user model
@@ -534,7 +533,7 @@ namespace EnigmaHardwareConig
                                         }
                                     }
                                 }
-                                DebugLog.WriteLogEntry("Deleting temporary path...", LogLevel.DEBUG2);
+                                DebugLog.WriteLogEntry("Deleting temporary path...", LogLevel.Verbose);
                                 // Not reached if extraction or import throws, so the temp folder
                                 // then stays behind.
                                 Directory.Delete(tmpPath, true);

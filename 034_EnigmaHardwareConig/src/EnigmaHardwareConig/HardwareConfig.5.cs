@@ -7,10 +7,9 @@ using System.IO;
 using DMX_Slave;
 using FileUtils;
 using GroupPrograms;
-using EnigmaProgramStudio.EditGroup;
 using EnigmaHardwareConfig;
-using Utils.evreVoging;
-using Syroot.KnownFolders;
+using evreVo;
+using Syroot.Windows.IO;
 using System.IO.Compression;
 using License;
 using Utils.MessageBoxExLib;
@@ -18,11 +17,9 @@ using ModelAssignements;
 using DMXInterface;
 using HardwareConfigData;
 using JalnoVia;
-using Utils.BitmapBuilder;
-using DMX_Slave.Enigma.Slave.EnigmaBalConfigTool;
+using BitmapBuilder;
 using UserPermissions;
-using Utils.iuCode.ArtNET;
-using Utils.iuClassMerge;
+using ArtNET;
 
 namespace EnigmaHardwareConig
 {
@@ -254,7 +251,7 @@ namespace EnigmaHardwareConig
                         // The model is written to the user model folder and read back, so it goes
                         // through the normal file import path.
                         ExportDMXSlaveToFile(slave, filePath);
-                        ImportDMXSlaveFromFile(filePath, FileOverwriteMode.OverwriteIfNewer);
+                        ImportDMXSlaveFromFile(filePath, FileOverwriteMode.OverwriteOlder);
                         evreVo.DebugLog.WriteLogEntry("Imported new Model from HardwareConfig: " + slave.Brand + " " + slave.Model + " GUID: " + slave.GUIDString);
                     }
                 }

@@ -3,28 +3,23 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Net;
 
-using DMX_In2;
-using DMX_Out;
-using iucommand;
-using iuDEBUG;
+using DMXIn;
+using DMXOut;
 using DMX_Slave;
 using DMXInterface;
-using hardwareconfig_data;
-using iuClasses;
+using HardwareConfigData;
 using ModelAssignements;
 using JalnoVia;
-using eucDipSwitch2;
-using iuUtilFPU;
+using eucDIPSwitch;
 using FileUtils;
 using EnigmaHardwareConfig;
-using Syroot.KnownFolders;
+using Syroot.Windows.IO;
 using GroupPrograms;
 using BitmapBuilder;
 using ArtNET;
 using evreVo;
 using System.Threading;
 using License;
-using iuXmlReaderTools;
 
 namespace EnigmaHardwareConig
 {

@@ -63,7 +63,6 @@ namespace EnigmaHardwareConig {
 
 
 		enum ExportModelMode { All = 0, AllAsZIP = 1, BuildinOnly = 2, BuildinOnylAsZIP = 3, UserOnly = 4, UserOnylAsZIP = 5, SelectedModelOnly = 6 };
-		enum ImportDMXSlaveOverwriteResult { NoExistingGUID, ExistingGUIDKept, ExistingGUIDOverwritten };
 		#endregion
 	}
 }

@@ -1,0 +1,283 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using DMX_Slave;
+using DMXInterface;
+using DMXOut;
+using EnigmaHardwareConfig;
+using EnigmaHardwareConig;
+using HardwareConfigData;
+using Layers;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The hardware configuration editor driven through its own handlers (the form is shown under
+    /// Xvfb); its modal dialogs are answered from Application.Idle, which runs in their loops.
+    /// </summary>
+    [Collection("Art-Net")]
+    public class HardwareConfigTests
+    {
+        static HardwareConfigTests()
+        {
+            if (LicenceTests.Field("AppStartDT").GetValue(null).Equals(DateTime.MinValue))
+                License.LicenseInfo.Initialize();
+            DMXInterface.Settings.Global.ReconnectInterval_ms = 0;
+            DMXInterface.Settings.ArtNet.EnableArtNetCommunication = true;
+            UserPermissions.Permissions.SetUser(UserPermissions.EnigmaUsers.Programer);
+        }
+
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        static IEnumerable<Type> Types(object o) { for (Type t = o.GetType(); t != null; t = t.BaseType) yield return t; }
+        static T Get<T>(object o, string field) => (T)Types(o).Select(t => t.GetField(field, Any)).First(f => f != null).GetValue(o);
+        static object Call(object o, string method, params object[] args) => Types(o).Select(t => t.GetMethod(method, Any)).First(m => m != null).Invoke(o, args);
+        static void Click(object o, string handler, object sender = null) => Call(o, handler, sender, EventArgs.Empty);
+
+        /// <summary>Runs act and answers the modal dialogs it opens in turn (each step returns true when it handled the open form).</summary>
+        static void Answering(Action act, params Func<Form, bool>[] steps)
+        {
+            var queue = new Queue<Func<Form, bool>>(steps);
+            EventHandler idle = (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
+                    if (queue.Count > 0 && queue.Peek()(f))
+                        queue.Dequeue();
+            };
+            Application.Idle += idle;
+            try { act(); }
+            finally { Application.Idle -= idle; }
+            Assert.Empty(queue);
+        }
+
+        static Func<Form, bool> Box(DialogResult r) => f =>
+        {
+            if (f.GetType().Name != "MessageBoxForm") return false;
+            f.DialogResult = r;
+            return true;
+        };
+
+        static Func<Form, bool> On<T>(Action<T> act) where T : Form => f =>
+        {
+            if (!(f is T t)) return false;
+            act(t);
+            return true;
+        };
+
+        // Mono's file dialogs: the form's owner is the dialog; the name is typed and Open/Save pressed.
+        static Func<Form, bool> FileName(string path) => f =>
+        {
+            if (!(f.GetType().GetField("owner", Any)?.GetValue(f) is FileDialog fd)) return false;
+            Get<ComboBox>(fd, "fileNameComboBox").Text = path;
+            Call(fd, "OnClickOpenSaveButton", null, EventArgs.Empty);
+            return true;
+        };
+
+        static readonly string UserModels = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Application.CompanyName, Application.ProductName, "UserModels");
+        static readonly string BuildinZip = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BuildinModels.zip");
+
+        // The built-in models are read from beside the exe, which under the test host is not the
+        // build folder: the editor reports them missing, and the test imports the shipped zip.
+        static HardwareConfig Open(bool withRgb = true)
+        {
+            Directory.CreateDirectory(UserModels);
+            var hc = new HardwareConfig(new cDMXout(1), null, new cHardwareConfigData());
+            Answering(() => hc.Show(), Box(DialogResult.OK));
+            if (withRgb)
+                Answering(() => Click(hc, "modelImportierenToolStripMenuItem_Click"), FileName(BuildinZip));
+            Application.DoEvents();
+            return hc;
+        }
+
+        static void Close(HardwareConfig hc)
+        {
+            hc.Dispose();
+            Get<cDMXout>(hc, "dmxOut").Dispose();
+            foreach (string f in Directory.GetFiles(UserModels, "*.moddef"))
+                File.Delete(f);
+        }
+
+        static TreeView Tree(HardwareConfig hc, string name) => Get<TreeView>(hc, name);
+
+        // Drops a node of another tree onto the configuration tree at dest (or below the last line).
+        static void Drop(HardwareConfig hc, TreeNode source, TreeNode dest)
+        {
+            TreeView tv = Tree(hc, "tvDMXConfig");
+            dest?.EnsureVisible();
+            Application.DoEvents();
+            Point p = tv.PointToScreen(dest == null ? new Point(5, tv.ClientSize.Height - 3) : new Point(dest.Bounds.X + 2, dest.Bounds.Y + 2));
+            var args = new DragEventArgs(new DataObject(source), 0, p.X, p.Y, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.Copy);
+            Call(hc, "tvDMXConfig_DragDrop", tv, args);
+        }
+
+        static TreeNode RgbModel(HardwareConfig hc) =>
+            Tree(hc, "tvModels").Nodes.Cast<TreeNode>().First(n => n.Tag is cDMXSlave s && s.Model == "RGB");
+
+        static IEnumerable<TreeNode> All(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
+
+        static Func<Form, bool> LineEditor(string fixedIPs) => On<EditLineNode>(f =>
+        {
+            if (fixedIPs != null) Get<TextBox>(f, "tbFixedIPs").Text = fixedIPs;
+            Click(f, "btnOK_Click");
+        });
+
+        [Fact]
+        public void ArtNetLineWithFixedIpAndPatchedRgbFixtureIsSentToThatIp()
+        {
+            var target = IPAddress.Parse("127.0.0.3");
+            using (var node = Bind(IPAddress.Parse("127.255.255.255")))
+            using (var wire = Bind(target))
+            {
+                // the test node answers each ArtPoll of the search: one DMX output on universe 0x13
+                bool searching = true;
+                int answered = 0;
+                int pollInterval = cArtNet.ArtPollInterval_ms;
+                cArtNet.ArtPollInterval_ms = 200;
+                node.Client.ReceiveTimeout = 500;
+                Task answer = Task.Run(() =>
+                {
+                    byte[] reply = Packet(239, 0x2100);
+                    IPAddress.Parse("127.0.0.2").GetAddressBytes().CopyTo(reply, 10);
+                    reply[14] = 0x36; reply[15] = 0x19;
+                    reply[19] = 1;
+                    Encoding.ASCII.GetBytes("node").CopyTo(reply, 26);
+                    reply[173] = 1;
+                    reply[174] = 0x80;
+                    reply[190] = 3;
+                    while (searching)
+                        try
+                        {
+                            Receive(node, 0x2000);
+                            using (var u = new UdpClient())
+                                u.Send(reply, reply.Length, new IPEndPoint(IPAddress.Loopback, 6454));
+                            answered++;
+                        }
+                        catch (Exception) { }
+                });
+                HardwareConfig hc = Open();
+                try
+                {
+                    // Art-Net stays connected once the output used it: then the search lists the
+                    // nodes that answered so far, else it connects and waits for them.
+                    SpinWait.SpinUntil(() => answered > 0, 1000);
+                    Answering(() => Click(hc, "btnInterfaceSearch_Click"), Box(DialogResult.Yes));
+                    searching = false;
+                    answer.Wait(1000);
+                    TreeNode port = All(Tree(hc, "tvInterfaces").Nodes).First(n => n.Tag is cDMXLineInfo l && l.ParentInterface.SerialNumber == "127.0.0.2" && n.Parent.Text == "Outputs");
+                    Answering(() => Drop(hc, port, null), LineEditor("127.0.0.3"));
+                    TreeNode line = Tree(hc, "tvDMXConfig").Nodes[0];
+                    line.Expand();
+                    Drop(hc, RgbModel(hc), line.Nodes[0]);
+                    Click(hc, "btnUebernehmen_Click");
+
+                    cConfigDMXLine cfg = hc.HardwareConfigData.ConfigDMXLineList.Single();
+                    Assert.Equal("RGB", cfg.slave.Single(s => !s.tag.isFreeAdress).tag.Model);
+                    // what the main window's DMX worker does with the configuration
+                    cDMXLineInfo tag = cfg.tag;
+                    ArtNET.PortAddress adr = tag.ParentInterface.PortInfo[tag.InterfacePortNo].ArtNetAddress;
+                    var o = Get<cDMXout>(hc, "dmxOut");
+                    o.InitDMXThread();
+                    o.SetInterface(tag.InternalDMXLine, tag.ParentInterface.Type, tag.ParentInterface.SerialNumber, adr.Value, adr.FixedIPs);
+                    o.ConnectInterfaces();
+                    try
+                    {
+                        for (int ch = 1; ch <= 3; ch++)
+                            o.dmxLayer[0].PrepareLayerValue(Layer.ELayers.LAY_MANUAL, ch, ch * 10);
+                        o.dmxLayer[0].FlushPreparedLayerValues();
+                        wire.Client.ReceiveTimeout = 100;
+                        byte[] p = null;
+                        var sw = System.Diagnostics.Stopwatch.StartNew();
+                        while (p == null && sw.ElapsedMilliseconds < 5000)
+                        {
+                            o.ProcessDMXThread();
+                            try { p = Receive(wire, 0x5000); } catch (SocketException) { } catch (TimeoutException) { }
+                        }
+                        Assert.NotNull(p);
+                        Assert.Equal(new byte[] { 0x13, 0, 0, 0 }, p.Skip(14).Take(2).Concat(p.Skip(18).Take(2)).ToArray().Take(2).Concat(new byte[] { 0, 0 }).ToArray());
+                        Assert.Equal(new byte[] { 10, 20, 30 }, p.Skip(18).Take(3).ToArray());
+                    }
+                    finally
+                    {
+                        o.DisconnectInterfaces(true);
+                        o.ProcessDMXThread();
+                    }
+                }
+                finally
+                {
+                    cArtNet.ArtPollInterval_ms = pollInterval;
+                    Close(hc);
+                }
+            }
+        }
+
+        [Fact]
+        public void FixtureMovedToAFreeAddressLandsThere()
+        {
+            HardwareConfig hc = Open();
+            try
+            {
+                TreeNode port = All(Tree(hc, "tvInterfaces").Nodes).First(n => n.Tag is cDMXLineInfo);
+                Answering(() => Drop(hc, port, null), LineEditor(null));
+                TreeNode line = Tree(hc, "tvDMXConfig").Nodes[0];
+                line.Expand();
+                Drop(hc, RgbModel(hc), line.Nodes[0]);
+                cDMXSlave slave = (cDMXSlave)line.Nodes[0].Tag;
+                Assert.Equal("RGB", slave.Model);
+
+                Call(hc, "tvDMXConfig_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(line.Nodes[0], MouseButtons.Left, 1, 0, 0));
+                ToolStripMenuItem moveTo = Get<ToolStripMenuItem>(hc, "SlaveAnAdresseToolStripMenuItem");
+                Call(hc, "SlaveAnAdresseToolStripMenuItem_DropDownOpening", moveTo, EventArgs.Empty);
+                var lineItem = (ToolStripMenuItem)moveTo.DropDownItems[0];
+                lineItem.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Adr. 10").PerformClick();
+
+                TreeNode moved = line.Nodes.Cast<TreeNode>().Single(n => n.Tag is cDMXSlave s && !s.isFreeAdress);
+                Assert.Equal(10, ((cDMXSlave)moved.Tag).StartAdress);
+                Assert.True(((cDMXSlave)line.Nodes[0].Tag).isFreeAdress);
+            }
+            finally
+            {
+                Close(hc);
+            }
+        }
+
+        static UdpClient Bind(IPAddress ip)
+        {
+            var u = new UdpClient();
+            u.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            u.Client.Bind(new IPEndPoint(ip, 6454));
+            u.Client.ReceiveTimeout = 10000;
+            return u;
+        }
+
+        static byte[] Receive(UdpClient u, ushort opCode)
+        {
+            var ep = new IPEndPoint(IPAddress.Any, 0);
+            for (int i = 0; i < 20; i++)
+            {
+                byte[] p = u.Receive(ref ep);
+                if (p.Length >= 10 && p[8] == (opCode & 0xFF) && p[9] == opCode >> 8)
+                    return p;
+            }
+            throw new TimeoutException();
+        }
+
+        static byte[] Packet(int size, ushort opCode)
+        {
+            var p = new byte[size];
+            Encoding.ASCII.GetBytes("Art-Net").CopyTo(p, 0);
+            p[8] = (byte)opCode;
+            p[9] = (byte)(opCode >> 8);
+            p[11] = 14;
+            return p;
+        }
+    }
+}
