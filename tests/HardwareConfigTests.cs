@@ -249,6 +249,116 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void UserModelCreatedExportedAndImportedBackIsEqual()
+        {
+            string zip = Path.Combine(Path.GetTempPath(), "HardwareConfigTests.zip");
+            File.Delete(zip);
+            HardwareConfig hc = Open(false);
+            try
+            {
+                Answering(() => Click(hc, "modelNeuToolStripMenuItem_Click"), On<NewSlaveModel>(f =>
+                {
+                    Get<TextBox>(f, "tbBrand").Text = "Test";
+                    Get<TextBox>(f, "tbModel").Text = "Par";
+                    DataGridView functions = Get<DataGridView>(f, "dgvFunctions");
+                    foreach (string name in new[] { "Dimmer", "Strobe" })
+                    {
+                        // a new function opens its name for editing
+                        Click(f, "btnFunctionADD_Click");
+                        functions.EditingControl.Text = name;
+                    }
+                    functions.EndEdit();
+                    Click(f, "btnOK_Click");
+                }));
+                TreeView models = Tree(hc, "tvModels");
+                var created = (cDMXSlave)models.SelectedNode.Tag;
+                Assert.Equal(new[] { "Dimmer", "Strobe" }, created.FunctionList.Select(fn => fn.Name));
+                string xml = Xml(created);
+
+                Answering(() => Click(hc, "alleUserModelleToolStripMenuItem_Click"), FileName(zip), Box(DialogResult.OK));
+                Answering(() => Click(hc, "modelLöschenToolStripMenuItem_Click"), Box(DialogResult.Yes));
+                Assert.DoesNotContain(models.Nodes.Cast<TreeNode>(), n => ((cDMXSlave)n.Tag).GUID == created.GUID);
+                Answering(() => Click(hc, "modelImportierenToolStripMenuItem_Click"), FileName(zip));
+
+                Assert.Equal(xml, Xml(models.Nodes.Cast<TreeNode>().Select(n => (cDMXSlave)n.Tag).Single(m => m.GUID == created.GUID)));
+            }
+            finally
+            {
+                Close(hc);
+                File.Delete(zip);
+            }
+        }
+
+        [Fact]
+        public void NodeIpDialogSendsArtIpProgToTheNode()
+        {
+            using (var node = Bind(IPAddress.Parse("127.0.0.2")))
+            {
+                // the test node answers each ArtIpProg: a query (command 0) with its address, else
+                // with the programmed one
+                var received = new List<byte[]>();
+                bool running = true;
+                node.Client.ReceiveTimeout = 200;
+                Task answer = Task.Run(() =>
+                {
+                    while (running)
+                        try
+                        {
+                            byte[] p = Receive(node, 0xF800);
+                            lock (received) received.Add(p);
+                            byte[] reply = Packet(34, 0xF900);
+                            if (p[14] == 0)
+                                new byte[] { 127, 0, 0, 2, 255, 0, 0, 0, 0x19, 0x36 }.CopyTo(reply, 16);
+                            else
+                                Array.Copy(p, 16, reply, 16, 10);
+                            using (var u = new UdpClient())
+                                u.Send(reply, reply.Length, new IPEndPoint(IPAddress.Loopback, 6454));
+                        }
+                        catch (Exception) { }
+                });
+                HardwareConfig hc = Open(false);
+                try
+                {
+                    // what the interface search lists for a node
+                    Call(hc, "InterfaceListToTreeView", new List<cInterfaceInfo.cData> { new cInterfaceInfo.cData
+                        { Type = enumInterfaceType.ART_NET_NODE, SerialNumber = "127.0.0.2", WidgetSN = "127.0.0.2", hasReachableIP = true } });
+                    TreeNode nodeEntry = Tree(hc, "tvInterfaces").Nodes[0];
+                    Application.DoEvents();
+                    // the node's context menu opened under the mouse
+                    var over = new Point(nodeEntry.Bounds.X + 2, nodeEntry.Bounds.Y + 2);
+                    Cursor.Position = Tree(hc, "tvInterfaces").PointToScreen(over);
+                    Get<ContextMenuStrip>(hc, "contextMenuStripArtNetInterface").Show(Tree(hc, "tvInterfaces"), over);
+                    Application.DoEvents();
+                    Answering(() => Get<ToolStripMenuItem>(hc, "programIPSettingsToolStripMenuItem").PerformClick(),
+                        On<SetNodeIPParameters>(f =>
+                        {
+                            Assert.Equal("127.0.0.2", Get<IPAddressControlLib.IPAddressControl>(f, "ipControl_IP").Text);
+                            Get<IPAddressControlLib.IPAddressControl>(f, "ipControl_IP").Text = "10.1.2.3";
+                            Click(f, "btnOK_Click");
+                        }),
+                        Box(DialogResult.OK), Box(DialogResult.OK));
+                    lock (received)
+                        Assert.Equal(new byte[] { 0x86, 0, 10, 1, 2, 3, 255, 0, 0, 0 }, received.Last().Skip(14).Take(10).ToArray());
+                }
+                finally
+                {
+                    running = false;
+                    answer.Wait(1000);
+                    Close(hc);
+                }
+            }
+        }
+
+        // The model as the files hold it; a function without fixed values has no list when made
+        // and an empty one when read back.
+        static string Xml(cDMXSlave s)
+        {
+            var w = new StringWriter();
+            new System.Xml.Serialization.XmlSerializer(typeof(cDMXSlave)).Serialize(w, s);
+            return string.Join("\n", w.ToString().Split('\n').Where(l => l.Trim() != "<FixedValueList />"));
+        }
+
         static UdpClient Bind(IPAddress ip)
         {
             var u = new UdpClient();

@@ -7,8 +7,9 @@ using DMXInterface;
 namespace EnigmaHardwareConfig
 {
     /// <summary>
-    /// Edits one line of the DMX configuration: its name and, for an Art-Net line, the fixed IP
-    /// addresses its universe is sent to (semicolon-separated, as the configuration stores them).
+    /// Edits one line of the DMX configuration: its name and, for an Art-Net line, its port address
+    /// (the manual Art-Net port has none yet) and the fixed IP addresses its universe is sent to
+    /// (semicolon-separated, as the configuration stores them).
     /// The other lines are passed along so a name is not given twice.
     /// </summary>
     public class EditLineNode : Form
@@ -17,6 +18,7 @@ namespace EnigmaHardwareConfig
         private cDMXLineInfo line;
         private TextBox tbName = new TextBox();
         private TextBox tbFixedIPs = new TextBox();
+        private NumericUpDown nudArtNetAddress = new NumericUpDown { Maximum = 32767 };
 
         public EditLineNode(List<cDMXLineInfo> lines, int index)
         {
@@ -33,8 +35,12 @@ namespace EnigmaHardwareConfig
             Controls.Add(tbName);
             if (line.ParentInterface.Type == enumInterfaceType.ART_NET_NODE)
             {
-                Controls.Add(new Label { Text = "Feste IP-Adressen:", Location = new Point(10, 42), AutoSize = true });
-                tbFixedIPs.SetBounds(120, 40, 210, 20);
+                Controls.Add(new Label { Text = "Art-Net Adresse:", Location = new Point(10, 42), AutoSize = true });
+                nudArtNetAddress.SetBounds(120, 40, 80, 20);
+                nudArtNetAddress.Value = line.ParentInterface.PortInfo[line.InterfacePortNo].ArtNetAddress.Value;
+                Controls.Add(nudArtNetAddress);
+                Controls.Add(new Label { Text = "Feste IP-Adressen:", Location = new Point(10, 72), AutoSize = true });
+                tbFixedIPs.SetBounds(120, 70, 210, 20);
                 tbFixedIPs.Text = line.ParentInterface.PortInfo[line.InterfacePortNo].ArtNetAddress.FixedIPsForXml;
                 Controls.Add(tbFixedIPs);
             }
@@ -61,7 +67,7 @@ namespace EnigmaHardwareConfig
             if (line.ParentInterface.Type == enumInterfaceType.ART_NET_NODE)
             {
                 cInterfaceInfo.cData.cPortInfo port = line.ParentInterface.PortInfo[line.InterfacePortNo];
-                ArtNET.PortAddress adr = port.ArtNetAddress;
+                ArtNET.PortAddress adr = new ArtNET.PortAddress((ushort)nudArtNetAddress.Value);
                 adr.FixedIPsForXml = tbFixedIPs.Text;
                 port.ArtNetAddress = adr;
             }

@@ -273,11 +273,9 @@ namespace EnigmaHardwareConig
 
 
             TreeNode selectedNode = tvDMXConfig.SelectedNode;
-            TreeNode parentNode = selectedNode.Parent;
-            // selectedNode.Parent above is read before this null check, so a null selection throws
-            // there first.
             if ((selectedNode != null) && (selectedNode.Tag.GetType() == typeof(cDMXSlave)))
             {
+                TreeNode parentNode = selectedNode.Parent;
                 cDMXSlave slave = (cDMXSlave)selectedNode.Tag;
 
                 slave.CategoryNo = submenuSubGroup;
