@@ -87,9 +87,12 @@ namespace Tests
 
         // The built-in models are read from beside the exe, which under the test host is not the
         // build folder: the editor reports them missing, and the test imports the shipped zip.
+        static string[] userModelsBefore;
+
         static HardwareConfig Open(bool withRgb = true)
         {
             Directory.CreateDirectory(UserModels);
+            userModelsBefore = Directory.GetFiles(UserModels);
             var hc = new HardwareConfig(new cDMXout(1), null, new cHardwareConfigData());
             Answering(() => hc.Show(), Box(DialogResult.OK));
             if (withRgb)
@@ -102,7 +105,8 @@ namespace Tests
         {
             hc.Dispose();
             Get<cDMXout>(hc, "dmxOut").Dispose();
-            foreach (string f in Directory.GetFiles(UserModels, "*.moddef"))
+            // only the model files the test imported or made
+            foreach (string f in Directory.GetFiles(UserModels).Except(userModelsBefore))
                 File.Delete(f);
         }
 
@@ -202,7 +206,8 @@ namespace Tests
                             try { p = Receive(wire, 0x5000); } catch (SocketException) { } catch (TimeoutException) { }
                         }
                         Assert.NotNull(p);
-                        Assert.Equal(new byte[] { 0x13, 0, 0, 0 }, p.Skip(14).Take(2).Concat(p.Skip(18).Take(2)).ToArray().Take(2).Concat(new byte[] { 0, 0 }).ToArray());
+                        // the node's universe (SubUni, Net), then the fixture's channels
+                        Assert.Equal(new byte[] { 0x13, 0 }, p.Skip(14).Take(2).ToArray());
                         Assert.Equal(new byte[] { 10, 20, 30 }, p.Skip(18).Take(3).ToArray());
                     }
                     finally
@@ -219,21 +224,26 @@ namespace Tests
             }
         }
 
+        // A virtual output line with the RGB fixture patched at address 1, selected.
+        static TreeNode PatchedLine(HardwareConfig hc)
+        {
+            TreeNode port = All(Tree(hc, "tvInterfaces").Nodes).First(n => n.Tag is cDMXLineInfo);
+            Answering(() => Drop(hc, port, null), LineEditor(null));
+            TreeNode line = Tree(hc, "tvDMXConfig").Nodes[0];
+            line.Expand();
+            Drop(hc, RgbModel(hc), line.Nodes[0]);
+            Assert.Equal("RGB", ((cDMXSlave)line.Nodes[0].Tag).Model);
+            Call(hc, "tvDMXConfig_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(line.Nodes[0], MouseButtons.Left, 1, 0, 0));
+            return line;
+        }
+
         [Fact]
         public void FixtureMovedToAFreeAddressLandsThere()
         {
             HardwareConfig hc = Open();
             try
             {
-                TreeNode port = All(Tree(hc, "tvInterfaces").Nodes).First(n => n.Tag is cDMXLineInfo);
-                Answering(() => Drop(hc, port, null), LineEditor(null));
-                TreeNode line = Tree(hc, "tvDMXConfig").Nodes[0];
-                line.Expand();
-                Drop(hc, RgbModel(hc), line.Nodes[0]);
-                cDMXSlave slave = (cDMXSlave)line.Nodes[0].Tag;
-                Assert.Equal("RGB", slave.Model);
-
-                Call(hc, "tvDMXConfig_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(line.Nodes[0], MouseButtons.Left, 1, 0, 0));
+                TreeNode line = PatchedLine(hc);
                 ToolStripMenuItem moveTo = Get<ToolStripMenuItem>(hc, "SlaveAnAdresseToolStripMenuItem");
                 Call(hc, "SlaveAnAdresseToolStripMenuItem_DropDownOpening", moveTo, EventArgs.Empty);
                 var lineItem = (ToolStripMenuItem)moveTo.DropDownItems[0];
@@ -246,6 +256,32 @@ namespace Tests
             finally
             {
                 Close(hc);
+            }
+        }
+
+        [Fact]
+        public void FixtureCopiedTwiceTakesTheNextAddressesAndTheCsvExportListsThem()
+        {
+            string csv = Path.Combine(Path.GetTempPath(), "HardwareConfigTests.csv");
+            File.Delete(csv);
+            HardwareConfig hc = Open();
+            try
+            {
+                TreeNode line = PatchedLine(hc);
+                Answering(() => Click(hc, "SlaveKopierenToolStripMenuItem_Click"), On<EnigmaGUI.EnterTextDialog>(f =>
+                {
+                    Get<TextBox>(f, "tbText").Text = "2";
+                    f.DialogResult = DialogResult.OK;
+                }));
+                Assert.Equal(new[] { 1, 4, 7 }, line.Nodes.Cast<TreeNode>().Select(n => (cDMXSlave)n.Tag).Where(s => !s.isFreeAdress).Select(s => s.StartAdress));
+
+                Answering(() => Click(hc, "dmxConfigTextExportToolStripMenuItem_Click"), FileName(csv));
+                Assert.Equal(new[] { "1", "4", "7" }, File.ReadAllLines(csv).Where(l => l.Contains(";RGB;")).Select(l => l.Split(';')[0]));
+            }
+            finally
+            {
+                Close(hc);
+                File.Delete(csv);
             }
         }
 
