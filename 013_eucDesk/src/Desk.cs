@@ -960,7 +960,7 @@ namespace eucDesk
             EnigmaGUI.DeskButtonSettings f = new EnigmaGUI.DeskButtonSettings(pbsd, GetText, pba.GetButtonInstance(buttonIndex));
             f.GetSlaveBitmap += GetSlaveBitmap;
             f.IsBuildinProgram += IsBuildinProgram;
-            if (pbsd.Mode == DeskButtonMode.MODE_SWITCH_ON_AND_OFF && pba.GetButtonCheckedState(buttonIndex))
+            if (pbsd.Mode == DeskButtonMode.Toggle && pba.GetButtonCheckedState(buttonIndex))
             {
                 f.ActivateButton = true;
                 pba.HitButton(buttonIndex); // Um noch aktives Programm zu beenden!
@@ -1002,7 +1002,7 @@ namespace eucDesk
 
                 // HitButton toggles, so it is only called when the state differs from the
                 // requested one.
-                if (f.GetData().Mode == DeskButtonMode.MODE_SWITCH_ON_AND_OFF && pba.GetButtonCheckedState(buttonIndex) != f.ActivateButton)
+                if (f.GetData().Mode == DeskButtonMode.Toggle && pba.GetButtonCheckedState(buttonIndex) != f.ActivateButton)
                     pba.HitButton(buttonIndex);
 
                 // Every desk holding one of the shared indices is rebuilt so their buttons show
@@ -1017,7 +1017,7 @@ namespace eucDesk
             else
             {
                 f.killPreviewProgram();
-                if (f.GetData().Mode == DeskButtonMode.MODE_SWITCH_ON_AND_OFF && pba.GetButtonCheckedState(buttonIndex) != f.ActivateButton)
+                if (f.GetData().Mode == DeskButtonMode.Toggle && pba.GetButtonCheckedState(buttonIndex) != f.ActivateButton)
                     pba.HitButton(buttonIndex);
             }
         }
@@ -1447,9 +1447,9 @@ namespace eucDesk
             if (Checked)
             {
                 if (delegateStartProgram != null)
-                { delegateStartProgram(new cProgramEngine.ActivePgmSource(cProgramEngine.ActivePgmSource.SourceType.DESK, GetDeskIndexFromButtonIndex(btnIndex), GetDeskButtonIndex(btnIndex), (int)pbsd.Mode), pbsd.CategoryNo, pbsd.GroupNo, pbsd.PgmNo, pbsd.LayerNo, pbsd.TriggerNo, pbsd.StepTime, pbsd.FadeTime, pbsd.DimmingLevel, pbsd.IgnoreMasterDimmer, pbsd.IgnoreSpeedOverride, pbsd.Repetitions, pbsd.KillOtherProgramsMode); }
+                { delegateStartProgram(new cProgramEngine.ActivePgmSource(cProgramEngine.ActivePgmSource.SourceType.Desk, GetDeskIndexFromButtonIndex(btnIndex), GetDeskButtonIndex(btnIndex), (int)pbsd.Mode), pbsd.CategoryNo, pbsd.GroupNo, pbsd.PgmNo, pbsd.LayerNo, pbsd.TriggerNo, pbsd.StepTime, pbsd.FadeTime, pbsd.DimmingLevel, pbsd.IgnoreMasterDimmer, pbsd.IgnoreSpeedOverride, pbsd.Repetitions, pbsd.KillOtherProgramsMode); }
                 // Only changes coming from the last-desk devices update ButtonONLastDesk.
-                if (lastCheckDevice == DeskButton.DeskButtonLastCheckDevice.CHECKED_ON_LAST_DESK || lastCheckDevice == DeskButton.DeskButtonLastCheckDevice.MIDI_ON_LAST_DESK)
+                if (lastCheckDevice == DeskButton.DeskButtonLastCheckDevice.Mouse || lastCheckDevice == DeskButton.DeskButtonLastCheckDevice.Midi)
                 // Memorize last (only last!) activated Desk
                 {
                     ButtonONLastDesk[GetDeskButtonIndex(btnIndex)] = GetDeskIndexFromButtonIndex(btnIndex);
@@ -1457,14 +1457,14 @@ namespace eucDesk
             }
             else
             {
-                if (lastCheckDevice == DeskButton.DeskButtonLastCheckDevice.CHECKED_ON_LAST_DESK || lastCheckDevice == DeskButton.DeskButtonLastCheckDevice.MIDI_ON_LAST_DESK)
+                if (lastCheckDevice == DeskButton.DeskButtonLastCheckDevice.Mouse || lastCheckDevice == DeskButton.DeskButtonLastCheckDevice.Midi)
                 // Forget last activated Desk
                 {
                     ButtonONLastDesk[GetDeskButtonIndex(btnIndex)] = -1;
                 }
 
                 if (delegateStopProgram != null)
-                { delegateStopProgram(new cProgramEngine.ActivePgmSource(cProgramEngine.ActivePgmSource.SourceType.DESK, GetDeskIndexFromButtonIndex(btnIndex), GetDeskButtonIndex(btnIndex), (int)pbsd.Mode), pbsd.CategoryNo, pbsd.GroupNo, pbsd.PgmNo, pbsd.LayerNo, pbsd.TriggerNo, pbsd.StepTime, pbsd.FadeTime, pbsd.DimmingLevel, pbsd.IgnoreMasterDimmer, pbsd.IgnoreSpeedOverride, pbsd.Repetitions); }
+                { delegateStopProgram(new cProgramEngine.ActivePgmSource(cProgramEngine.ActivePgmSource.SourceType.Desk, GetDeskIndexFromButtonIndex(btnIndex), GetDeskButtonIndex(btnIndex), (int)pbsd.Mode), pbsd.CategoryNo, pbsd.GroupNo, pbsd.PgmNo, pbsd.LayerNo, pbsd.TriggerNo, pbsd.StepTime, pbsd.FadeTime, pbsd.DimmingLevel, pbsd.IgnoreMasterDimmer, pbsd.IgnoreSpeedOverride, pbsd.Repetitions); }
             }
             // Every index in this button's position list gets its LED refreshed.
             foreach (int btnIdx in pba.GetSameButtonPositionIndicesList(btnIndex))
@@ -1579,7 +1579,7 @@ namespace eucDesk
                             pba.ExchangeProgram(e.SourceData.ButtonIndex, e.DestinationData.ButtonIndex);
                             // A flash-mode button that was down while dragged is reset to off at
                             // its new place.
-                            if (e.SourceData.ButtonIsChecked && e.SourceData.ButtonMode == DeskButtonMode.MODE_FLASH)
+                            if (e.SourceData.ButtonIsChecked && e.SourceData.ButtonMode == DeskButtonMode.Temporary)
                             {
                                 pba.SetButtonCheckedState(e.DestinationData.ButtonIndex, false, false);
                             }
@@ -1632,7 +1632,7 @@ namespace eucDesk
 
             lock (lockObjectActiveProgramAdded)
             {
-                if (e.AfterChangeProgram.SourceInfo.Type == cProgramEngine.ActivePgmSource.SourceType.DESK)
+                if (e.AfterChangeProgram.SourceInfo.Type == cProgramEngine.ActivePgmSource.SourceType.Desk)
                 {
                     int btnIndex = GetButtonIndex(e.AfterChangeProgram.SourceInfo.Info1, e.AfterChangeProgram.SourceInfo.Info2);
                     pba.SetButtonCheckedState(btnIndex, true, true);
@@ -1672,7 +1672,7 @@ namespace eucDesk
                     DimmingLevel = e.BeforeChangeProgram.DimmingLevel,
                     Repetitions = e.BeforeChangeProgram.Repetitions
                 };
-                if (e.BeforeChangeProgram.SourceInfo.Type == cProgramEngine.ActivePgmSource.SourceType.DESK)
+                if (e.BeforeChangeProgram.SourceInfo.Type == cProgramEngine.ActivePgmSource.SourceType.Desk)
                 {
                     equalityParameters.ButtonMode = (DeskButtonMode)e.BeforeChangeProgram.SourceInfo.Info3;
                 }
@@ -1723,7 +1723,7 @@ namespace eucDesk
                     Repetitions = e.BeforeChangeProgram.Repetitions
                 };
                 List<int> foundIndices = pba.FindSameButtons(equalityParameters); // Irgendwelche Kreuz-und-Quer-Bank-Kombinationen...)
-                if (e.AfterChangeProgram.SourceInfo.Type == cProgramEngine.ActivePgmSource.SourceType.DESK)
+                if (e.AfterChangeProgram.SourceInfo.Type == cProgramEngine.ActivePgmSource.SourceType.Desk)
                 {
                     int deskIndex = e.AfterChangeProgram.SourceInfo.Info1;
                     int deskButtonIndex = e.AfterChangeProgram.SourceInfo.Info2;
@@ -3656,7 +3656,7 @@ namespace eucDesk
                         {
                             if (dsd.ButtonData[j].TriggerNo == 3 && dsd.ButtonData[j].StepTime <= 0)
                             {
-                                dsd.ButtonData[j].StepTime = Triggers.Trigger.GetDefaultBeatStepTime();
+                                dsd.ButtonData[j].StepTime = (double)Triggers.Trigger.GetDefaultBeatStepTime();
                                 DebugLog.WriteLogEntry("Corrected BeatStepTime to 1/4 for ButtonIndex " + j.ToString() + " (Desk " + GetDeskIndexFromButtonIndex(j) + "/ Button " + GetDeskButtonIndex(j) + ")", LogLevel.INFO);
                                 faultsCount++;
                             }
@@ -3803,7 +3803,7 @@ namespace eucDesk
             int vljSelectCount = Math.Min(buttonsInDesk.Count, deskInfo.VLJSelectCount);
             switch (deskInfo.VLJSelectMode)
             {
-                case DeskInfo.E_VLJSelectMode.RAND:
+                case DeskInfo.E_VLJSelectMode.SM_Randomize:
                     {
                         // A single pick never repeats the previous one; a repeat moves to the next
                         // position, e.g. 5 buttons, previous 4, draw 4 gives 0.
@@ -3837,8 +3837,8 @@ namespace eucDesk
                         }
                         break;
                     }
-                case DeskInfo.E_VLJSelectMode.UV:
-                case DeskInfo.E_VLJSelectMode.NNEXT:
+                case DeskInfo.E_VLJSelectMode.SM_Forward:
+                case DeskInfo.E_VLJSelectMode.SM_Forward_Jump:
                     {
                         // The first step starts at 0; UV then advances by one, NNEXT by the whole
                         // count. Example: 10 buttons, count 3, NNEXT: 0-2, 3-5, 6-8, then 9, 0, 1.
@@ -3847,10 +3847,10 @@ namespace eucDesk
                         else
                             switch (deskInfo.VLJSelectMode)
                             {
-                                case DeskInfo.E_VLJSelectMode.UV:
+                                case DeskInfo.E_VLJSelectMode.SM_Forward:
                                     vljMasterIndex = (vljMasterIndex + 1) % buttonsInDesk.Count;
                                     break;
-                                case DeskInfo.E_VLJSelectMode.NNEXT:
+                                case DeskInfo.E_VLJSelectMode.SM_Forward_Jump:
                                     vljMasterIndex = (vljMasterIndex + vljSelectCount) % buttonsInDesk.Count;
                                     break;
                             }
@@ -3863,8 +3863,8 @@ namespace eucDesk
                         vljNextIndicies = vljNextIndicies.Distinct().ToList();
                     }
                     break;
-                case DeskInfo.E_VLJSelectMode.OV:
-                case DeskInfo.E_VLJSelectMode.NPREV:
+                case DeskInfo.E_VLJSelectMode.SM_Backward:
+                case DeskInfo.E_VLJSelectMode.SM_Backward_Jump:
                     {
                         // The first step starts with the last full window. Example: 10 buttons,
                         // count 3: 7-9, then NPREV 4-6, 1-3, then -2 % 10 = -2 corrected to 8: 8,
@@ -3877,10 +3877,10 @@ namespace eucDesk
                         else
                             switch (deskInfo.VLJSelectMode)
                             {
-                                case DeskInfo.E_VLJSelectMode.OV:
+                                case DeskInfo.E_VLJSelectMode.SM_Backward:
                                     vljMasterIndex = (vljMasterIndex - 1) % buttonsInDesk.Count;
                                     break;
-                                case DeskInfo.E_VLJSelectMode.NPREV:
+                                case DeskInfo.E_VLJSelectMode.SM_Backward_Jump:
                                     vljMasterIndex = (vljMasterIndex - vljSelectCount) % buttonsInDesk.Count;
                                     break;
                             }
@@ -3895,13 +3895,13 @@ namespace eucDesk
                         vljNextIndicies = vljNextIndicies.Distinct().ToList();
                     }
                     break;
-                case DeskInfo.E_VLJSelectMode.TRIANGLE:
-                case DeskInfo.E_VLJSelectMode.TRIANGLENPAR:
+                case DeskInfo.E_VLJSelectMode.SM_PingPong:
+                case DeskInfo.E_VLJSelectMode.SM_PingPong_Jump:
                     {
                         // Starting one step before 0 makes the first move land on 0.
                         if (vljMasterIndex < 0)
                         {
-                            if (deskInfo.VLJSelectMode == DeskInfo.E_VLJSelectMode.TRIANGLENPAR)
+                            if (deskInfo.VLJSelectMode == DeskInfo.E_VLJSelectMode.SM_PingPong_Jump)
                                 vljMasterIndex = -vljSelectCount;
                             else
                                 vljMasterIndex = -1;
@@ -3914,7 +3914,7 @@ namespace eucDesk
                         {
                             switch (deskInfo.VLJSelectMode)
                             {
-                                case DeskInfo.E_VLJSelectMode.TRIANGLE:
+                                case DeskInfo.E_VLJSelectMode.SM_PingPong:
                                     vljMasterIndex--;
                                     if (vljMasterIndex < 0)
                                     {
@@ -3922,7 +3922,7 @@ namespace eucDesk
                                         virtualLJPingPongDirection = false;
                                     }
                                     break;
-                                case DeskInfo.E_VLJSelectMode.TRIANGLENPAR:
+                                case DeskInfo.E_VLJSelectMode.SM_PingPong_Jump:
                                     vljMasterIndex -= vljSelectCount;
                                     if (vljMasterIndex < 0)
                                     {
@@ -3942,7 +3942,7 @@ namespace eucDesk
                         {
                             switch (deskInfo.VLJSelectMode)
                             {
-                                case DeskInfo.E_VLJSelectMode.TRIANGLE:
+                                case DeskInfo.E_VLJSelectMode.SM_PingPong:
                                     vljMasterIndex++;
                                     if ((vljMasterIndex + vljSelectCount - 1) >= buttonsInDesk.Count)
                                     {
@@ -3950,7 +3950,7 @@ namespace eucDesk
                                         virtualLJPingPongDirection = true;
                                     }
                                     break;
-                                case DeskInfo.E_VLJSelectMode.TRIANGLENPAR:
+                                case DeskInfo.E_VLJSelectMode.SM_PingPong_Jump:
                                     vljMasterIndex += vljSelectCount;
                                     if ((vljMasterIndex + vljSelectCount - 1) >= buttonsInDesk.Count)
                                     {
@@ -4157,18 +4157,18 @@ namespace eucDesk
         /// </summary>
         public EDeskButtonSizeMode GetActualDeskButtonSize()
         {
-            if (lastDeskButtonSize == EDeskButtonSizeMode.UNDEFINED)
+            if (lastDeskButtonSize == EDeskButtonSizeMode.AUTO)
             {
                 int decisionHeight = 848;
                 if (_showGridHeaders)
                     decisionHeight += 15;
                 if (deskPanelContainer.Height < decisionHeight)
                 {
-                    return EDeskButtonSizeMode.SMALL;
+                    return EDeskButtonSizeMode.Size80x80;
                 }
                 else
                 {
-                    return EDeskButtonSizeMode.BIG;
+                    return EDeskButtonSizeMode.Size100x100;
                 }
             }
             else return lastDeskButtonSize;

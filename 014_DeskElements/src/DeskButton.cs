@@ -704,7 +704,7 @@ namespace DeskElements
 
                     // Switching to Press mode releases any latched check and hold, because Press
                     // buttons stay checked only while they are held.
-                    if (mode == ProgramButtonSaveData.DeskButtonMode.Press)
+                    if (mode == ProgramButtonSaveData.DeskButtonMode.Temporary)
                     {
                         Checked = false;
                         holded = false;
@@ -1006,7 +1006,7 @@ namespace DeskElements
                         PaintText(g, textFontCaptionHeight / 3 + 2, groupShortText.ToUpper(), feedbackColor.ContrastColor(), textFontCaption, textFontCaptionHeight, StringAlignment.Center);
 
                         // Arrow 
-                        if (mode == ProgramButtonSaveData.DeskButtonMode.Change)
+                        if (mode == ProgramButtonSaveData.DeskButtonMode.Toggle)
                         {
                             // The two filled triangles in the lower corners, 10 pixels on each
                             // side, mark a Change-mode button.
@@ -1063,7 +1063,7 @@ namespace DeskElements
                         PaintText(g, textFontCaptionHeight / 3 + 2, groupShortText.ToUpper(), feedbackColor.ContrastColor(), textFontCaption, textFontCaptionHeight, StringAlignment.Center);
 
                         // Arrow 
-                        if (mode == ProgramButtonSaveData.DeskButtonMode.Change)
+                        if (mode == ProgramButtonSaveData.DeskButtonMode.Toggle)
                         {
                             int sw = 10;
                             var p1 = new Point(borderWidth, textFontCaptionHeight - 3);
@@ -1531,7 +1531,7 @@ namespace DeskElements
                 {
                     switch (mode)
                     {
-                        case ProgramButtonSaveData.DeskButtonMode.Press:
+                        case ProgramButtonSaveData.DeskButtonMode.Temporary:
                             {
                                 Checked = true;
                                 holded = true;
@@ -1539,7 +1539,7 @@ namespace DeskElements
                                 break;
                             }
 
-                        case ProgramButtonSaveData.DeskButtonMode.Change:
+                        case ProgramButtonSaveData.DeskButtonMode.Toggle:
                             {
                                 // invert checkstatus
                                 Checked = !Checked;
@@ -1559,7 +1559,7 @@ namespace DeskElements
                     if (lastCheckDevice == DeskButtonLastCheckDevice.Mouse)
                     {
                         holded = false;
-                        if (mode == ProgramButtonSaveData.DeskButtonMode.Press)
+                        if (mode == ProgramButtonSaveData.DeskButtonMode.Temporary)
                         {
                             Checked = false;
                             lastCheckDevice = DeskButtonLastCheckDevice.None;
@@ -1610,7 +1610,7 @@ namespace DeskElements
             if ((e.Button == MouseButtons.Left) && (lastCheckDevice == DeskButtonLastCheckDevice.Mouse))
             {
                 holded = false;
-                if (mode == ProgramButtonSaveData.DeskButtonMode.Press)
+                if (mode == ProgramButtonSaveData.DeskButtonMode.Temporary)
                 {
                     Checked = false;
                     lastCheckDevice = DeskButtonLastCheckDevice.None;
@@ -1837,7 +1837,7 @@ namespace DeskElements
 
             // After a drop onto a Press-mode button, the release is forced, because the drop can
             // take the place of the MouseUp event.
-            if (Mode == ProgramButtonSaveData.DeskButtonMode.Press)
+            if (Mode == ProgramButtonSaveData.DeskButtonMode.Temporary)
             {
                 DeskButton_ForceMouseRelease();
             }
@@ -1858,7 +1858,7 @@ namespace DeskElements
 
             switch (mode)
             {
-                case ProgramButtonSaveData.DeskButtonMode.Press:
+                case ProgramButtonSaveData.DeskButtonMode.Temporary:
                     {
                         // A push in Press mode sets Checked and clears it again at once, so
                         // subscribers receive a true and then a false notification.
@@ -1868,7 +1868,7 @@ namespace DeskElements
                         break;
                     }
 
-                case ProgramButtonSaveData.DeskButtonMode.Change:
+                case ProgramButtonSaveData.DeskButtonMode.Toggle:
                     {
                         // invert checkstatus
                         Checked = !Checked;
@@ -1915,11 +1915,11 @@ namespace DeskElements
            
             // DMX input is always handled as a momentary press, whatever the button's own mode is.
             if (device == DeskButtonLastCheckDevice.Dmx)
-                calcMode = ProgramButtonSaveData.DeskButtonMode.Press; 
+                calcMode = ProgramButtonSaveData.DeskButtonMode.Temporary; 
                 
             switch (calcMode)
             {
-                case ProgramButtonSaveData.DeskButtonMode.Press:
+                case ProgramButtonSaveData.DeskButtonMode.Temporary:
                     {
                         Checked = true;
                         holded = true;
@@ -1927,7 +1927,7 @@ namespace DeskElements
                         break;
                     }
 
-                case ProgramButtonSaveData.DeskButtonMode.Change:
+                case ProgramButtonSaveData.DeskButtonMode.Toggle:
                     {
                         // invert checkstatus
                         Checked = !Checked;
@@ -1959,10 +1959,10 @@ namespace DeskElements
                 // The release follows the same rule as MidiKeyDown: DMX is always treated as
                 // Press, so a DMX release always unchecks the button.
                 if (device == DeskButtonLastCheckDevice.Dmx)
-                    calcMode = ProgramButtonSaveData.DeskButtonMode.Press; 
+                    calcMode = ProgramButtonSaveData.DeskButtonMode.Temporary; 
 
                 holded = false;
-                if (calcMode == ProgramButtonSaveData.DeskButtonMode.Press)
+                if (calcMode == ProgramButtonSaveData.DeskButtonMode.Temporary)
                 {
                     Checked = false;
                     lastCheckDevice = DeskButtonLastCheckDevice.None;

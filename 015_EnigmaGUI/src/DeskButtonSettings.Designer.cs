@@ -328,12 +328,12 @@ namespace EnigmaGUI
             this.deskButton1.Holded = false;
             this.deskButton1.InfoText = "";
             this.deskButton1.LayerText = "<Layer>";
-            this.deskButton1.Mode = ProgramButtonSaveData.DeskButtonMode.MOMENTARY;
+            this.deskButton1.Mode = ProgramButtonSaveData.DeskButtonMode.Temporary;
             this.deskButton1.Name = "deskButton1";
-            this.deskButton1.PaintMode = DeskElements.EDeskButtonPaintMode.STANDARD;
+            this.deskButton1.PaintMode = DeskElements.EDeskButtonPaintMode.DirectDraw;
             this.deskButton1.ProgramText = "<Program>";
             this.deskButton1.ShowGridPosition = false;
-            this.deskButton1.SizeMode = DeskElements.EDeskButtonSizeMode.LARGE;
+            this.deskButton1.SizeMode = DeskElements.EDeskButtonSizeMode.Size100x100;
             this.deskButton1.TriggerText = "<Trigger>";
             this.deskButton1.UseVisualStyleBackColor = true;
             this.deskButton1.CheckedChanged += new System.EventHandler(this.deskButton1_CheckedChanged);

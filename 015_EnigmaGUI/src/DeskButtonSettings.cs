@@ -122,7 +122,7 @@ namespace EnigmaGUI
                 deskButton1.Checked = false;
                 // Only category and group are passed, so every preview program of the last
                 // previewed group is removed, not just the last program.
-                ProgramEngine.cProgramEngine.RemovePrograms(Layers.Layer.ELayers.PREVIEW,lastPreviewCategoryNo,lastPreviewGroupNo);
+                ProgramEngine.cProgramEngine.RemovePrograms(Layers.Layer.ELayers.LAY_PGM_PREVIEW,lastPreviewCategoryNo,lastPreviewGroupNo);
             }
         }
 
@@ -148,7 +148,7 @@ namespace EnigmaGUI
             DataChanged = false;
             // Even on cancel the caller learns whether the preview button is latched on in toggle
             // mode.
-            ActivateButton = deskButton1.Enabled && deskButton1.Checked && pbsd_intern.Mode == ProgramButtonSaveData.DeskButtonMode.TOGGLE;
+            ActivateButton = deskButton1.Enabled && deskButton1.Checked && pbsd_intern.Mode == ProgramButtonSaveData.DeskButtonMode.Toggle;
 
             TelteTro.iuFormPositionUtils.SaveWindowPosition(this, EnigmaSettings.Settings.Actual.DBS_FormPositionPatameters);
 
@@ -173,14 +173,14 @@ namespace EnigmaGUI
             }
 
             // Min and Max keep the check valid whichever of TOP and BOTTOM has the larger number.
-            if( pbsd_intern.LayerNo < Math.Min((int)Layers.Layer.ELayers.TOP, (int)Layers.Layer.ELayers.BOTTOM) ||
-                pbsd_intern.LayerNo > Math.Max((int)Layers.Layer.ELayers.TOP, (int)Layers.Layer.ELayers.BOTTOM))
+            if( pbsd_intern.LayerNo < Math.Min((int)Layers.Layer.ELayers.LAY_PGM_TOP, (int)Layers.Layer.ELayers.LAY_PGM_BOTTOM) ||
+                pbsd_intern.LayerNo > Math.Max((int)Layers.Layer.ELayers.LAY_PGM_TOP, (int)Layers.Layer.ELayers.LAY_PGM_BOTTOM))
             {
                 MessageBox.Show(this, "Bitte Layer auswählen!", "Layer ungültig", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                 return;
             }
 
-            ActivateButton = deskButton1.Enabled && deskButton1.Checked && pbsd_intern.Mode == ProgramButtonSaveData.DeskButtonMode.TOGGLE;
+            ActivateButton = deskButton1.Enabled && deskButton1.Checked && pbsd_intern.Mode == ProgramButtonSaveData.DeskButtonMode.Toggle;
 
             // A copy, so the returned data is not affected by anything done to pbsd_intern
             // afterwards.
@@ -202,7 +202,7 @@ namespace EnigmaGUI
         /// </summary>
         public void killPreviewProgram()
         {
-            ProgramEngine.cProgramEngine.RemovePrograms(Layers.Layer.ELayers.PREVIEW, lastPreviewCategoryNo, lastPreviewGroupNo);
+            ProgramEngine.cProgramEngine.RemovePrograms(Layers.Layer.ELayers.LAY_PGM_PREVIEW, lastPreviewCategoryNo, lastPreviewGroupNo);
         }
 
 
@@ -311,8 +311,8 @@ namespace EnigmaGUI
             
             tbBtnText.Text = pbsd_intern.ButtonText;
             // The text box is only offered for buttons in CUSTOM size mode.
-            tbBtnText.Visible = DeskButtonExternalInstance.SizeMode == DeskElements.EDeskButtonSizeMode.CUSTOM;
-            lblButtonText.Visible = DeskButtonExternalInstance.SizeMode == DeskElements.EDeskButtonSizeMode.CUSTOM;
+            tbBtnText.Visible = DeskButtonExternalInstance.SizeMode == DeskElements.EDeskButtonSizeMode.Size80x80;
+            lblButtonText.Visible = DeskButtonExternalInstance.SizeMode == DeskElements.EDeskButtonSizeMode.Size80x80;
 
             //first set trigger list => set limited list
             if (ModelAssignements.cModelAssignementDefinitions.IsMasterProgram(pbsd_intern.CategoryNo, pbsd_intern.GroupNo))
@@ -366,13 +366,13 @@ namespace EnigmaGUI
             // NORMAL back into LayerNo.
             switch ((Layers.Layer.ELayers)pbsd_intern.LayerNo)
             {
-                case Layers.Layer.ELayers.TOP:
+                case Layers.Layer.ELayers.LAY_PGM_TOP:
                     cbLayer.SelectedIndex = 0;
                     break;
-                case Layers.Layer.ELayers.NORMAL:
+                case Layers.Layer.ELayers.LAY_PGM_NORMAL:
                     cbLayer.SelectedIndex = 1;
                     break;
-                case Layers.Layer.ELayers.BOTTOM:
+                case Layers.Layer.ELayers.LAY_PGM_BOTTOM:
                     cbLayer.SelectedIndex = 2;
                     break;
                 default:
@@ -380,7 +380,7 @@ namespace EnigmaGUI
                     break;
             }
 
-            chkBoxToggle.Checked = pbsd_intern.Mode == ProgramButtonSaveData.DeskButtonMode.TOGGLE;
+            chkBoxToggle.Checked = pbsd_intern.Mode == ProgramButtonSaveData.DeskButtonMode.Toggle;
 
             cbKillMode.Items.Clear();
             cbKillMode.Items.Add("KILL NONE");
@@ -413,7 +413,7 @@ namespace EnigmaGUI
 
 
             //at least set ActivateButton because this can not be handled in the dialog actually
-            if (deskButton1.Enabled && deskButton1.Mode == ProgramButtonSaveData.DeskButtonMode.TOGGLE)
+            if (deskButton1.Enabled && deskButton1.Mode == ProgramButtonSaveData.DeskButtonMode.Toggle)
             {
                 deskButton1.Checked = ActivateButton;
             }
@@ -497,7 +497,7 @@ namespace EnigmaGUI
         /// </summary>
         private void SetDefaultTrigger()
         {
-            cbTriggerSelect.SelectedIndex = cbTriggerSelect.FindString(Triggers.Trigger.GetDisplayNameFromTrigger(Triggers.Trigger.TriggerMode.AFTER_RELEASE));
+            cbTriggerSelect.SelectedIndex = cbTriggerSelect.FindString(Triggers.Trigger.GetDisplayNameFromTrigger(Triggers.Trigger.TriggerMode.TRIG_STEP_PRESET_PSE));
         }
 
         /// <summary>
@@ -709,11 +709,11 @@ namespace EnigmaGUI
         {
             if (((CheckBox)sender).Checked)
             {
-                pbsd_intern.Mode = ProgramButtonSaveData.DeskButtonMode.TOGGLE;
+                pbsd_intern.Mode = ProgramButtonSaveData.DeskButtonMode.Toggle;
             }
             else
             {
-                pbsd_intern.Mode = ProgramButtonSaveData.DeskButtonMode.MOMENTARY;
+                pbsd_intern.Mode = ProgramButtonSaveData.DeskButtonMode.Temporary;
             }
             setPreviewButtonData();
         }
@@ -871,7 +871,7 @@ namespace EnigmaGUI
             // the control is reconfigured.
             DisableFractionalUpDownValueChangeEvent = true;
 			
-            if (triggerMode == Triggers.Trigger.TriggerMode.BEAT)
+            if (triggerMode == Triggers.Trigger.TriggerMode.TRIG_STEP_BEAT_BEAT)
             {
                 if (mode == "STEP")
                 {
@@ -908,13 +908,13 @@ namespace EnigmaGUI
             switch (((ComboBox)sender).SelectedIndex)
             {
                 case 0:
-                    pbsd_intern.LayerNo = (int)Layers.Layer.ELayers.TOP;
+                    pbsd_intern.LayerNo = (int)Layers.Layer.ELayers.LAY_PGM_TOP;
                     break;
                 case 1:
-                    pbsd_intern.LayerNo = (int)Layers.Layer.ELayers.NORMAL;
+                    pbsd_intern.LayerNo = (int)Layers.Layer.ELayers.LAY_PGM_NORMAL;
                     break;
                 case 2:
-                    pbsd_intern.LayerNo = (int)Layers.Layer.ELayers.BOTTOM;
+                    pbsd_intern.LayerNo = (int)Layers.Layer.ELayers.LAY_PGM_BOTTOM;
                     break;
                 default:
                     ((ComboBox)sender).SelectedIndex = 1;
@@ -995,12 +995,12 @@ namespace EnigmaGUI
                         pbsd.GroupNo != lastPreviewGroupNo ||
                         pbsd.PgmNo != lastPreviewPgmNo)
                     {
-                        ProgramEngine.cProgramEngine.RemovePrograms(Layers.Layer.ELayers.PREVIEW, lastPreviewCategoryNo, lastPreviewGroupNo);
+                        ProgramEngine.cProgramEngine.RemovePrograms(Layers.Layer.ELayers.LAY_PGM_PREVIEW, lastPreviewCategoryNo, lastPreviewGroupNo);
                     }
-                    ProgramEngine.cProgramEngine.AddProgram(Layers.Layer.ELayers.PREVIEW, pbsd.CategoryNo, pbsd.GroupNo, pbsd.PgmNo,
+                    ProgramEngine.cProgramEngine.AddProgram(Layers.Layer.ELayers.LAY_PGM_PREVIEW, pbsd.CategoryNo, pbsd.GroupNo, pbsd.PgmNo,
                         (Triggers.Trigger.TriggerMode)pbsd.TriggerNo, pbsd.StepTime, pbsd.FadeTime, pbsd.DimmingLevel,
                         pbsd.IgnoreMasterDimmer, pbsd.IgnoreSpeedOverride, pbsd.Repetitions, ProgramButtonSaveData.EKillOtherPrograms.KILL_ALL,
-                        new ProgramEngine.cProgramEngine.ActivePgmSource(ProgramEngine.cProgramEngine.ActivePgmSource.SourceType.UserInterface,
+                        new ProgramEngine.cProgramEngine.ActivePgmSource(ProgramEngine.cProgramEngine.ActivePgmSource.SourceType.ProgramPreview,
                         0,
                         0,
                         0),-1);
@@ -1014,7 +1014,7 @@ namespace EnigmaGUI
             else
             {
                 //Kill fader preview
-                ProgramEngine.cProgramEngine.RemovePrograms(Layers.Layer.ELayers.PREVIEW, lastPreviewCategoryNo, lastPreviewGroupNo);
+                ProgramEngine.cProgramEngine.RemovePrograms(Layers.Layer.ELayers.LAY_PGM_PREVIEW, lastPreviewCategoryNo, lastPreviewGroupNo);
             }
         }
 
@@ -1036,7 +1036,7 @@ namespace EnigmaGUI
                 return;
             }
             // Reacts only to the preview layer and the program currently selected in this dialog.
-            if (e.BeforeChangeProgram.Layer == Layers.Layer.ELayers.PREVIEW &&
+            if (e.BeforeChangeProgram.Layer == Layers.Layer.ELayers.LAY_PGM_PREVIEW &&
                 e.BeforeChangeProgram.Category == pbsd_intern.CategoryNo &&
                 e.BeforeChangeProgram.Group == pbsd_intern.GroupNo &&
                 e.BeforeChangeProgram.PgmNo == pbsd_intern.PgmNo)
@@ -1063,7 +1063,7 @@ namespace EnigmaGUI
                 }));
                 return;
             }
-            if (e.AfterChangeProgram.Layer == Layers.Layer.ELayers.PREVIEW &&
+            if (e.AfterChangeProgram.Layer == Layers.Layer.ELayers.LAY_PGM_PREVIEW &&
                 e.AfterChangeProgram.Category == pbsd_intern.CategoryNo &&
                 e.AfterChangeProgram.Group == pbsd_intern.GroupNo &&
                 e.AfterChangeProgram.PgmNo == pbsd_intern.PgmNo)

@@ -92,7 +92,7 @@ namespace EnigmaGUI
             cbTestDesk.Checked = di_intern.isTestDesk;
 
             cbVLJTriggerSelect.Items.Clear();
-            HashSet<Trigger.TriggerMode> vljtriggermodes = Trigger.GetVLJTriggerModes();
+            HashSet<Trigger.TriggerMode> vljtriggermodes = new HashSet<Trigger.TriggerMode>(Trigger.GetVLJTriggerModes());
             foreach (Trigger.TriggerMode m in vljtriggermodes)
             {
                 string dispname = Trigger.GetDisplayNameFromTrigger(m);
@@ -131,7 +131,7 @@ namespace EnigmaGUI
             foreach (HardwareConfigData.DeskInfo.E_VLJBeatCount val in Enum.GetValues(typeof(HardwareConfigData.DeskInfo.E_VLJBeatCount)))
             {
                 // Negative beat counts are offered only for FROM_TRIGGER.
-                if ((triggermode == Trigger.TriggerMode.FROM_TRIGGER) || ((int)val >= 0))
+                if ((triggermode == Trigger.TriggerMode.TRIG_STEP_BEAT_BEAT) || ((int)val >= 0))
                 {
                     list.Add((int)val);
                 }
@@ -194,7 +194,7 @@ namespace EnigmaGUI
             }
             else
             {
-                cbVLJBeatCount.SelectedIndex = cbVLJBeatCount.FindStringExact(HardwareConfigData.DeskInfo.GetVLJBeatCountDisplayName(HardwareConfigData.DeskInfo.E_VLJBeatCount.VLJ_16));
+                cbVLJBeatCount.SelectedIndex = cbVLJBeatCount.FindStringExact(HardwareConfigData.DeskInfo.GetVLJBeatCountDisplayName(HardwareConfigData.DeskInfo.E_VLJBeatCount.BC_16_Beats));
             }
         }
 
@@ -220,7 +220,7 @@ namespace EnigmaGUI
 
         private void DeskSettings_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            EnigmaHelp.Show(this, EHelpIndex.EHelp_DeskSettings);
+            EnigmaHelp.Show(this, EHelpIndex.DeskSettings);
         }
 
         private void DeskSettings_Paint(object sender, PaintEventArgs e)

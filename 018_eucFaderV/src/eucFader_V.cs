@@ -442,7 +442,11 @@ namespace eucFader_V
         SetToMax,
         SetToMin,
         SetToMiddle,
-        ToggleMinMax
+        ToggleMinMax,
+        /// <summary>
+        /// Right click does nothing (the fader panel's inactive and dimmer faders).
+        /// </summary>
+        NONE
     }
 
     public enum EFaderValueDisplayMode

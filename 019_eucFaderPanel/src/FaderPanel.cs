@@ -138,25 +138,25 @@ namespace eucFaderPanel
 
                         switch (fi.FaderMode)
                         {
-                            case EFaderMode.DIMMER:
-                            case EFaderMode.EFFECT:
-                            case EFaderMode.MASTER:
+                            case EFaderMode.CategoryDimmer:
+                            case EFaderMode.GroupDimmer:
+                            case EFaderMode.MasterDimmer:
                             {
-                                fader.ValueDisplayMode = eucFader_V.EFaderValueDisplayMode.SIGNED;
+                                fader.ValueDisplayMode = eucFader_V.EFaderValueDisplayMode.DimmerPercent;
                                 fader.RightClickMode = eucFader_V.EFaderRightClickMode.NONE;
                                 break;
                             }
-                            case EFaderMode.DIMMER_ON_OFF:
-                            case EFaderMode.DIMMER_DOWN_UP:
-                            case EFaderMode.SPEED:
+                            case EFaderMode.CategorySpeed:
+                            case EFaderMode.GroupSpeed:
+                            case EFaderMode.MasterSpeed:
                             {
-                                fader.ValueDisplayMode = eucFader_V.EFaderValueDisplayMode.SIGNED_NEGAGTIVE;
-                                fader.RightClickMode = eucFader_V.EFaderRightClickMode.SEND_ZERO_ON_RELEASE;
+                                fader.ValueDisplayMode = eucFader_V.EFaderValueDisplayMode.speedFactor;
+                                fader.RightClickMode = eucFader_V.EFaderRightClickMode.SetToMiddle;
                                 break;
                             }
                             default:
                             {
-                                fader.ValueDisplayMode = eucFader_V.EFaderValueDisplayMode.NONE;
+                                fader.ValueDisplayMode = eucFader_V.EFaderValueDisplayMode.NoValue;
                                 fader.RightClickMode = eucFader_V.EFaderRightClickMode.NONE;
                                 break;
                             }
@@ -165,7 +165,7 @@ namespace eucFaderPanel
                         if (fi.IsActive)
                         {
                             // SPEED faders are labelled "MASTER" as well, not with their category.
-                            if (fi.FaderMode == EFaderMode.MASTER || fi.FaderMode == EFaderMode.SPEED)
+                            if (fi.FaderMode == EFaderMode.MasterDimmer || fi.FaderMode == EFaderMode.MasterSpeed)
                             {
                                 fader.Text = "MASTER";
                             }
@@ -210,25 +210,25 @@ namespace eucFaderPanel
 
                         switch (fi.FaderMode)
                         {
-                            case EFaderMode.DIMMER:
-                            case EFaderMode.EFFECT:
-                            case EFaderMode.MASTER:
+                            case EFaderMode.CategoryDimmer:
+                            case EFaderMode.GroupDimmer:
+                            case EFaderMode.MasterDimmer:
                             {
-                                fader.ValueDisplayMode = albeRix.EFaderValueDisplayMode.SIGNED;
+                                fader.ValueDisplayMode = albeRix.EFaderValueDisplayMode.DimmerPercent;
                                 fader.RightClickMode = albeRix.EFaderRightClickMode.NONE;
                                 break;
                             }
-                            case EFaderMode.DIMMER_ON_OFF:
-                            case EFaderMode.DIMMER_DOWN_UP:
-                            case EFaderMode.SPEED:
+                            case EFaderMode.CategorySpeed:
+                            case EFaderMode.GroupSpeed:
+                            case EFaderMode.MasterSpeed:
                             {
-                                fader.ValueDisplayMode = albeRix.EFaderValueDisplayMode.SIGNED_NEGAGTIVE;
-                                fader.RightClickMode = albeRix.EFaderRightClickMode.SEND_ZERO_ON_RELEASE;
+                                fader.ValueDisplayMode = albeRix.EFaderValueDisplayMode.speedFactor;
+                                fader.RightClickMode = albeRix.EFaderRightClickMode.SetToMiddle;
                                 break;
                             }
                             default:
                             {
-                                fader.ValueDisplayMode = albeRix.EFaderValueDisplayMode.NONE;
+                                fader.ValueDisplayMode = albeRix.EFaderValueDisplayMode.NoValue;
                                 fader.RightClickMode = albeRix.EFaderRightClickMode.NONE;
                                 break;
                             }
@@ -236,7 +236,7 @@ namespace eucFaderPanel
 
                         if (fi.IsActive)
                         {
-                            if (fi.FaderMode == EFaderMode.MASTER || fi.FaderMode == EFaderMode.SPEED)
+                            if (fi.FaderMode == EFaderMode.MasterDimmer || fi.FaderMode == EFaderMode.MasterSpeed)
                             {
                                 fader.Text = "MASTER";
                             }
@@ -287,7 +287,7 @@ namespace eucFaderPanel
                 for (int i = _hcd.FaderSaveData.FaderInfoList.Count; i < lastFaderCount; i++)
                 {
                     fi.FaderNo = i;
-                    fi.FaderMode = EFaderMode.NONE;
+                    fi.FaderMode = EFaderMode.Inactive;
                     fi.Value = 0;
                     fi.FeedbackColor = Color.Transparent;
 
@@ -557,7 +557,7 @@ namespace eucFaderPanel
             // Find dimmer Master Faders...
             foreach (FaderInfo fi in _hcd.FaderSaveData.FaderInfoList)
             {
-                if (fi.FaderMode == EFaderMode.MASTER)
+                if (fi.FaderMode == EFaderMode.MasterDimmer)
                 {
                     SetFaderValueExtern(fi.FaderNo, Value);
                 }
@@ -573,7 +573,7 @@ namespace eucFaderPanel
             // Find speed Master Faders...
             foreach (FaderInfo fi in _hcd.FaderSaveData.FaderInfoList)
             {
-                if (fi.FaderMode == EFaderMode.SPEED)
+                if (fi.FaderMode == EFaderMode.MasterSpeed)
                 {
                     // Maps an incoming speed of -100..100 onto the fader range 0..100 with integer
                     // division: -100 gives 0, 0 gives 50, 100 gives 100, and -99 gives 0 because 1

@@ -89,8 +89,8 @@ namespace EnigmaGUI
             {
                 switch((HardwareConfigData.FaderInfo.EFaderMode)cbFaderMode.SelectedValue)
                 {
-                    case HardwareConfigData.FaderInfo.EFaderMode.Category:
-                    case HardwareConfigData.FaderInfo.EFaderMode.MngrCategory:
+                    case HardwareConfigData.FaderInfo.EFaderMode.CategoryDimmer:
+                    case HardwareConfigData.FaderInfo.EFaderMode.CategorySpeed:
                         if(lbCategory.SelectedIndex >= 0)
                         {
                             result = true;
@@ -101,8 +101,8 @@ namespace EnigmaGUI
                             message = "Kategorie muss ausgewählt werden!";
                         }
                         break;
-                    case HardwareConfigData.FaderInfo.EFaderMode.Group:
-                    case HardwareConfigData.FaderInfo.EFaderMode.MngrGroup:
+                    case HardwareConfigData.FaderInfo.EFaderMode.GroupDimmer:
+                    case HardwareConfigData.FaderInfo.EFaderMode.GroupSpeed:
                         if (lbCategory.SelectedIndex < 0)
                         {
                             result = false;
@@ -119,7 +119,7 @@ namespace EnigmaGUI
                         }
                         break;
                     case HardwareConfigData.FaderInfo.EFaderMode.MasterDimmer:
-                    case HardwareConfigData.FaderInfo.EFaderMode.MngrDimmer:
+                    case HardwareConfigData.FaderInfo.EFaderMode.MasterSpeed:
                         result = true;
                         break;
                     default:
@@ -205,7 +205,7 @@ namespace EnigmaGUI
             // With no fader to edit, the mode shows NONE and every editor is cleared and disabled.
             if (fi_actual == null)
             {
-                cbFaderMode.SelectedValue = HardwareConfigData.FaderInfo.EFaderMode.NONE;
+                cbFaderMode.SelectedValue = HardwareConfigData.FaderInfo.EFaderMode.Inactive;
                 cbFaderMode.Enabled = false;
                 lbCategory.Items.Clear();
                 lbCategory.Enabled = false;
@@ -338,7 +338,7 @@ namespace EnigmaGUI
 
         private void FaderPanelSettings_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            EnigmaHelp.Show(this, EHelpIndex.Fader);
+            EnigmaHelp.Show(this, EHelpIndex.FaderPanelSettings);
         }
 
         private void cbFaderMode_SelectedIndexChanged(object sender, EventArgs e)
@@ -349,19 +349,19 @@ namespace EnigmaGUI
                 HardwareConfigData.FaderInfo.EFaderMode newMode = (HardwareConfigData.FaderInfo.EFaderMode)cb.SelectedValue;
                 switch (newMode)
                 {
-                    case HardwareConfigData.FaderInfo.EFaderMode.Category:
-                    case HardwareConfigData.FaderInfo.EFaderMode.MngrCategory:
+                    case HardwareConfigData.FaderInfo.EFaderMode.CategoryDimmer:
+                    case HardwareConfigData.FaderInfo.EFaderMode.CategorySpeed:
                         lbCategory.Enabled = true;
                         lbGroup.ClearSelected();
                         lbGroup.Enabled = false;
                         break;
-                    case HardwareConfigData.FaderInfo.EFaderMode.Group:
-                    case HardwareConfigData.FaderInfo.EFaderMode.MngrGroup:
+                    case HardwareConfigData.FaderInfo.EFaderMode.GroupDimmer:
+                    case HardwareConfigData.FaderInfo.EFaderMode.GroupSpeed:
                         lbCategory.Enabled = true;
                         lbGroup.Enabled = true;
                         break;
                     case HardwareConfigData.FaderInfo.EFaderMode.MasterDimmer:
-                    case HardwareConfigData.FaderInfo.EFaderMode.MngrDimmer:
+                    case HardwareConfigData.FaderInfo.EFaderMode.MasterSpeed:
                         lbCategory.ClearSelected();
                         lbCategory.Enabled = false;
                         lbGroup.ClearSelected();
@@ -379,9 +379,9 @@ namespace EnigmaGUI
                     fi_actual.FaderMode = newMode;
                     switch (newMode)
                     {
-                        case HardwareConfigData.FaderInfo.EFaderMode.MngrCategory:
-                        case HardwareConfigData.FaderInfo.EFaderMode.MngrGroup:
-                        case HardwareConfigData.FaderInfo.EFaderMode.MngrDimmer:
+                        case HardwareConfigData.FaderInfo.EFaderMode.CategorySpeed:
+                        case HardwareConfigData.FaderInfo.EFaderMode.GroupSpeed:
+                        case HardwareConfigData.FaderInfo.EFaderMode.MasterSpeed:
                             // Manager modes start at 50. All other modes start at 100.
                             fi_actual.StartupValue = 50;
                             break;
@@ -419,15 +419,15 @@ namespace EnigmaGUI
                 case HardwareConfigData.FaderInfo.EFaderMode.MasterDimmer:
                     fi.DisplayName = prefix + "Master Dimmer";
                     break;
-                case HardwareConfigData.FaderInfo.EFaderMode.MngrDimmer:
+                case HardwareConfigData.FaderInfo.EFaderMode.MasterSpeed:
                     fi.DisplayName = prefix + "Master Speed";
                     break;
-                case HardwareConfigData.FaderInfo.EFaderMode.Category:
-                case HardwareConfigData.FaderInfo.EFaderMode.MngrCategory:
+                case HardwareConfigData.FaderInfo.EFaderMode.CategoryDimmer:
+                case HardwareConfigData.FaderInfo.EFaderMode.CategorySpeed:
                     fi.DisplayName = prefix + hcd_extern.ModelAssignementDefinition.GetCategoryText(fi.CategoryNo);
                     break;
-                case HardwareConfigData.FaderInfo.EFaderMode.Group:
-                case HardwareConfigData.FaderInfo.EFaderMode.MngrGroup:
+                case HardwareConfigData.FaderInfo.EFaderMode.GroupDimmer:
+                case HardwareConfigData.FaderInfo.EFaderMode.GroupSpeed:
                     fi.DisplayName = prefix + hcd_extern.ModelAssignementDefinition.GetCategoryText(fi.CategoryNo) + " | " + hcd_extern.ModelAssignementDefinition.GetGroupText(fi.CategoryNo, fi.GroupNo);
                     break;
                 default:

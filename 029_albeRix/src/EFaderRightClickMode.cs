@@ -9,6 +9,7 @@ namespace albeRix
 		SetToMax = 0,
 		SetToMin = 1,
 		SetToMiddle = 2,
-		ToggleMinMax = 3
+		ToggleMinMax = 3,
+		NONE = 4
 	}
 }

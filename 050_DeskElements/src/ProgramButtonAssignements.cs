@@ -193,7 +193,7 @@ namespace DeskElements
             bool retval = false;
             for (int i = 0; i < ProgramButtonList.Count; i++)
             {
-                retval = retval || ProgramButtonList[i].AllocationsCheck(true);
+                retval = ProgramButtonList[i].AllocationsCheck(true) || retval;
             }
             if(retval) DebugLog.WriteLogEntry("ProgramButtonAssignements.CheckButtons() FAILED! Errors found!", LogLevel.Error);
             else DebugLog.WriteLogEntry("ProgramButtonAssignements.CheckButtons() Succeed! No Errors found...", LogLevel.Info);
@@ -505,7 +505,7 @@ namespace DeskElements
                     {
                         // With onlyToggleButtons set, checked entries whose mode is not TOGGLE are
                         // skipped.
-                        if(ProgramButtonList[btnPgrAssIndex].Mode != ProgramButtonSaveData.DeskButtonMode.TOGGLE)
+                        if(ProgramButtonList[btnPgrAssIndex].Mode != ProgramButtonSaveData.DeskButtonMode.Toggle)
                         {
                             continue;
                         }

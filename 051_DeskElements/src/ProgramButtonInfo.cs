@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using HashTools;
 using ProgramButtonSaveData;
-using eucDeskButton;
+using DeskElements;
 using evreVo;
 using EnigmaSettings;
 
@@ -73,7 +73,7 @@ namespace DeskElements
 
 
         // ### Program Button Properties ###
-        private ProgramButtonSaveData.EKillOtherPrograms _killOtherProgramsMode = ProgramButtonSaveData.EKillOtherPrograms.Kill;
+        private ProgramButtonSaveData.EKillOtherPrograms _killOtherProgramsMode = ProgramButtonSaveData.EKillOtherPrograms.KILL_ALL;
 
         // ### End Program Button Properties ### 
 
@@ -85,7 +85,7 @@ namespace DeskElements
 
         // ### Button mode field
 
-        private ProgramButtonSaveData.DeskButtonMode mode = ProgramButtonSaveData.DeskButtonMode.Momentary;
+        private ProgramButtonSaveData.DeskButtonMode mode = ProgramButtonSaveData.DeskButtonMode.Temporary;
 
 
         // ### Button Feedback Color
@@ -115,7 +115,7 @@ namespace DeskElements
         /// <summary>
         /// Last DeskButtonSizeMode when GEN_DeskButtonSize was not TwoRaws
         /// </summary>
-        private EDeskButtonSizeMode lastDeskButtonSize = EDeskButtonSizeMode.SingleRow;
+        private EDeskButtonSizeMode lastDeskButtonSize = EDeskButtonSizeMode.Size80x80;
 
         // ### update in progress
         private bool updateInProgress = false;
@@ -127,7 +127,7 @@ namespace DeskElements
         {
             // TwoRows is never taken over from the settings; in that case the size stays
             // SingleRow. SetButtonSize can still set TwoRows later.
-            if (Settings.Actual.GEN_DeskButtonSize != EDeskButtonSizeMode.TwoRows)
+            if (Settings.Actual.GEN_DeskButtonSize != EDeskButtonSizeMode.AUTO)
             {
                 this.lastDeskButtonSize = Settings.Actual.GEN_DeskButtonSize;
             }
@@ -1108,13 +1108,13 @@ namespace DeskElements
                 string killChr = string.Empty;
                 switch(saveData.KillOtherProgramsMode)
                 {
-                    case EKillOtherPrograms.Kill:
+                    case EKillOtherPrograms.KILL_ALL:
                         killChr = "K ";
                         break;
-                    case EKillOtherPrograms.KillNoBlend:
+                    case EKillOtherPrograms.KILL_LAYER:
                         killChr = "k ";
                         break;
-                    case EKillOtherPrograms.NoKill:
+                    case EKillOtherPrograms.KILL_NONE:
                         killChr = "";
                         break;
                 }
@@ -1200,7 +1200,7 @@ namespace DeskElements
             deskBtn.InfoText = string.Empty;
 
             //set btn mode
-            deskBtn.Mode = DeskButtonMode.Momentary;
+            deskBtn.Mode = DeskButtonMode.Temporary;
 
             deskBtn.EndUpdate();
         }
@@ -1330,7 +1330,7 @@ namespace DeskElements
 
             // Set default parameters
             newBtn.BitmapStoreExtern = this.ButtonBitmapStore;   // Set the bitmap store
-            newBtn.Mode = DeskButtonMode.Momentary;           // Set mode to Momentary
+            newBtn.Mode = DeskButtonMode.Temporary;           // Set mode to Momentary
 
 
             // The UI events

@@ -63,7 +63,7 @@ namespace JalnoVia
 		/// black. Mid grey (128,128,128) gives a ≈ 0.498, still under 0.5, so black. (37,37,38)
 		/// gives a ≈ 0.85, so white.
 		/// </summary>
-		public static Color ContrastColor(Color backColor)
+		public static Color ContrastColor(this Color backColor)
 		{
 			// a is darkness from 0 (white) to 1 (black). Alpha is ignored.
 			double a = 1 - (0.299 * backColor.R + 0.587 * backColor.G + 0.114 * backColor.B) / 255;

@@ -100,6 +100,7 @@ namespace EnigmaSettings
         public belneVio.EBPMSource GEN_BPMDetectionMode { get => Get(belneVio.EBPMSource.Audio_FullRange); set => Set(value); }
         public lorleTix.Clock.EClockMode GEN_ClockStyle { get => Get(lorleTix.Clock.EClockMode.Digital); set => Set(value); }
         public int GEN_ColumnWidthModifyTable { get => Get(160); set => Set(value); }
+        public DeskElements.EDeskButtonSizeMode GEN_DeskButtonSize { get => Get(DeskElements.EDeskButtonSizeMode.AUTO); set => Set(value); }
         public bool GEN_LastRunCrashed { get => Get(false); set => Set(value); }
         public FormPositionParameters GEN_MainFormPositionPatameters { get => Get(new FormPositionParameters()); set => Set(value); }
         public List<string> GEN_Recent_DMXHardwareConfigFile { get => Get(new List<string>()); set => Set(value); }
