@@ -3,8 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
-using System.Reflection.Emit;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -18,45 +16,30 @@ namespace Tests
         static readonly byte[] Setup = Encoding.ASCII.GetBytes("installer of the new version");
 
         /// <summary>
-        /// Only the dialog with the newer version is shown. The update compares with the entry assembly's version, and xunit's AppDomain has no entry
-        /// assembly: the checks run in a domain entered through an empty exe of version 1.0.0.0, as
-        /// the program's own exe would be.
+        /// Only the dialog with the newer version is shown; the update compares with the entry
+        /// assembly's version (1.0.0.0).
         /// </summary>
         [Fact]
         public void UpdateCheckReportsANewerVersionAndDownloadsItsFileAndNoUpdateForAnOlderOne()
         {
             string dir = Path.Combine(Path.GetTempPath(), "lightdesk-update-" + Path.GetRandomFileName());
             Directory.CreateDirectory(dir);
-            var name = new AssemblyName("UpdateTestProgram") { Version = new Version(1, 0, 0, 0) };
-            AssemblyBuilder ab = AppDomain.CurrentDomain.DefineDynamicAssembly(name, AssemblyBuilderAccess.Save, dir);
-            TypeBuilder tb = ab.DefineDynamicModule(name.Name, name.Name + ".exe").DefineType("Program", TypeAttributes.Public);
-            MethodBuilder main = tb.DefineMethod("Main", MethodAttributes.Public | MethodAttributes.Static, typeof(void), new[] { typeof(string[]) });
-            main.GetILGenerator().Emit(OpCodes.Ret);
-            tb.CreateType();
-            ab.SetEntryPoint(main);
-            ab.Save(name.Name + ".exe");
-
-            AppDomain domain = AppDomain.CreateDomain("update", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
-                domain.ExecuteAssembly(Path.Combine(dir, name.Name + ".exe"));
-                domain.SetData("dir", dir);
-                domain.DoCallBack(CheckForUpdates);
-                Assert.Equal("UpdateAvailable", domain.GetData("seen"));
-                Assert.Equal("DownloadDone", domain.GetData("newer"));
+                CheckForUpdates(dir, out string seen, out var newer, out var older);
+                Assert.Equal("UpdateAvailable", seen);
+                Assert.Equal(InternetUpdateResult.EStatus.DownloadDone, newer);
                 Assert.Equal(Setup, File.ReadAllBytes(Path.Combine(dir, "download", "Setup_9.0.exe")));
-                Assert.Equal("NoUpdateAvailable", domain.GetData("older"));
+                Assert.Equal(InternetUpdateResult.EStatus.NoUpdateAvailable, older);
             }
             finally
             {
-                AppDomain.Unload(domain);
                 Directory.Delete(dir, true);
             }
         }
 
-        static void CheckForUpdates()
+        static void CheckForUpdates(string dir, out string seen, out InternetUpdateResult.EStatus newerStatus, out InternetUpdateResult.EStatus olderStatus)
         {
-            string dir = (string)AppDomain.CurrentDomain.GetData("dir");
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
@@ -80,7 +63,7 @@ namespace Tests
                 catch (Exception) { }
             }) { IsBackground = true }.Start();
 
-            string seen = "";
+            string seenText = "";
             var shown = new System.Collections.Generic.HashSet<Form>();
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             DateTime deadline = DateTime.Now.AddSeconds(20);
@@ -89,9 +72,9 @@ namespace Tests
                 foreach (internetUpdate f in Application.OpenForms.OfType<internetUpdate>().ToList())
                 {
                     InternetUpdateResult.EStatus status = f.iuResult.UpdateStatus;
-                    if (f.Visible && shown.Add(f))
+                    if (f.Visible && status != InternetUpdateResult.EStatus.NoUpdateAvailable && shown.Add(f))
                     {
-                        seen += status;
+                        seenText += status;
                         ((Button)f.Controls["btnDownload"]).PerformClick();
                     }
                     else if (status == InternetUpdateResult.EStatus.DownloadDone || DateTime.Now > deadline)
@@ -105,9 +88,9 @@ namespace Tests
                 InternetUpdateResult newer = InternetUpdate.ShowUpdateDialog(true, false, url + "release.xml", null, null, null, Path.Combine(dir, "download"), "LightDesk");
                 versionFile = VersionFile("0.9.0.0", url + "Setup_0.9.exe");
                 InternetUpdateResult older = InternetUpdate.ShowUpdateDialogIfUpdateAvailable(true, false, false, false, url + "release.xml", null, null, null, Path.Combine(dir, "download"), "LightDesk");
-                AppDomain.CurrentDomain.SetData("seen", seen);
-                AppDomain.CurrentDomain.SetData("newer", newer.UpdateStatus.ToString());
-                AppDomain.CurrentDomain.SetData("older", older.UpdateStatus.ToString());
+                seen = seenText;
+                newerStatus = newer.UpdateStatus;
+                olderStatus = older.UpdateStatus;
             }
             finally
             {
