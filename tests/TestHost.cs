@@ -3,6 +3,8 @@ using System.Reflection;
 using Xunit.Sdk;
 
 [assembly: Tests.TestHost]
+// The program's parts share static state (Art-Net port 6454, the licence, the log): one test at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests
 {
@@ -16,6 +18,9 @@ namespace Tests
     {
         public override void Before(MethodInfo methodUnderTest)
         {
+            // The receivers of Art-Net, MIDI and sound-to-light each hold a pool thread while
+            // they live; Mono adds pool threads slowly.
+            System.Threading.ThreadPool.SetMinThreads(64, 64);
             if (Assembly.GetEntryAssembly() == null)
                 AppDomain.CurrentDomain.ExecuteAssembly(typeof(TestHost).Assembly.Location);
         }
