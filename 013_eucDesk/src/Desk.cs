@@ -734,8 +734,9 @@ namespace eucDesk
                         {
                             listView1.Items[count].Text = s2;
                         }
-                        // The square is as tall as the row so it fills the row's image slot.
-                        GenerateFeedbackColorToImageList(count, DeskList[i].FeedbackColor, listView1.GetItemRect(count).Height, ref listViewImageList);
+                        // The square is as tall as the row so it fills the row's image slot. Mono lays
+                        // out no rows inside BeginUpdate (an empty rectangle): then the image list's height.
+                        GenerateFeedbackColorToImageList(count, DeskList[i].FeedbackColor, Math.Max(listView1.GetItemRect(count).Height, listViewImageList.ImageSize.Height), ref listViewImageList);
                         listView1.Items[count].ImageIndex = count;
                         listView1.Items[count].Tag = i;
                         count++;
