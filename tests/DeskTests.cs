@@ -13,6 +13,7 @@ using ModelAssignements;
 using ProgramButtonSaveData;
 using Triggers;
 using Xunit;
+using EnigmaGUI;
 using static ProgramEngine.cProgramEngine;
 
 namespace Tests
@@ -31,6 +32,7 @@ namespace Tests
 
         public DeskTests()
         {
+            UserPermissions.Permissions.SetUser(UserPermissions.EnigmaUsers.Administrator);
             InitializeProgramEngine(ref mad, ref layers);
             mad.WriteAllInitialValuesToDMXLayer(layers);
             SetMasterDimmerProz(100);
@@ -56,11 +58,18 @@ namespace Tests
 
         public void Dispose()
         {
+            Drain();
             OnProgramAdd -= desk.ActiveProgramAdded;
             OnProgramRemove -= desk.ActiveProgramRemoved;
             OnProgramChange -= desk.ActiveProgramChanged;
             form.Dispose();
         }
+
+        // The engine hands its events to the desk and the dialogs on this thread: they run out
+        // before a form leaves, so the engine's event thread is not left waiting on it.
+        static void Drain() =>
+            Run(() => !ProgramEngine.ProgramChangeQueue.isDataAvailable && (ProgramEngine.ProgramChangeQueue.ThreadIsInSleep
+                || (ProgramEngine.ProgramChangeQueue.PollingThread.ThreadState & System.Threading.ThreadState.Unstarted) != 0));
 
         // Pumps the form's messages until done() holds or ms have passed.
         static bool Run(Func<bool> done, int ms = 3000)
@@ -102,11 +111,10 @@ namespace Tests
             desk.AssignButtonProgram(0, 0, Button(DeskButtonMode.Toggle));
             var b = ButtonOnDesk(0);
             Mouse(b, "MouseDown"); Mouse(b, "MouseUp");
-            Assert.True(Run(Running));
-            Assert.True(b.Checked);
+            Assert.True(Run(() => Running() && b.Checked));
+            Shot("Desk");
             Mouse(b, "MouseDown"); Mouse(b, "MouseUp");
-            Assert.True(Run(() => !Running()));
-            Assert.False(b.Checked);
+            Assert.True(Run(() => !Running() && !b.Checked));
         }
 
         [Fact]
@@ -117,8 +125,7 @@ namespace Tests
             Mouse(b, "MouseDown");
             Assert.True(Run(Running));
             Mouse(b, "MouseUp");
-            Assert.True(Run(() => !Running()));
-            Assert.False(b.Checked);
+            Assert.True(Run(() => !Running() && !b.Checked));
         }
 
         [Fact]
@@ -132,6 +139,114 @@ namespace Tests
             Assert.True(Run(() => b.Checked));
             RemoveExactSingleProgram(Layer.ELayers.LAY_PGM_NORMAL, 1, 1, TestModel.Pgm, Trigger.TriggerMode.TRIG_STEP_PRESET_PSE, 0, 0, 1.0, false, false, 0, source, true, true);
             Assert.True(Run(() => !b.Checked));
+        }
+        static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true)[0];
+
+        // A dialog as its owner shows it, but not modal: shown, its messages run, then the
+        // controls are checked for a place and a size inside it.
+        static void Open(Form dialog)
+        {
+            dialog.Show();
+            Run(() => false, 200);
+            Shot(dialog.GetType().Name);
+            foreach (Control c in Controls(dialog).Where(c => c.Visible && (c.Parent is Form || c.Parent is GroupBox)))
+            {
+                Assert.True(c.Width > 0 && c.Height > 0, c.Name + " has no size");
+                Assert.True(c.Right <= c.Parent.ClientSize.Width && c.Bottom <= c.Parent.ClientSize.Height, c.Name + " lies outside " + c.Parent.Name);
+            }
+        }
+
+        static void Shot(string name)
+        {
+            if (Environment.GetEnvironmentVariable("DESK_SHOTS") != null)
+                Process.Start("import", "-window root /tmp/desk-" + name + ".png").WaitForExit();
+        }
+
+        [Fact]
+        public void FaderSetsItsGroupsDimmingAndTheEngineOutputFollows()
+        {
+            var hcd = new cHardwareConfigData { ModelAssignementDefinition = mad };
+            hcd.FaderSaveData.FaderInfoList.Add(new FaderInfo { FaderNo = 0, FaderMode = FaderInfo.EFaderMode.GroupDimmer, CategoryNo = 1, GroupNo = 1, StartupValue = 100 });
+            using (var panel = new eucFaderPanel.FaderPanel())
+            {
+                // the main window's handler: a group dimmer fader sets its group's dimming
+                panel.FaderValueChanged += (s, e) => mad.Category[e.Fi.CategoryNo].Group[e.Fi.GroupNo].SetDimmerLevelProz(e.Fi.Value);
+                panel.HardwareConfigData = hcd;
+                panel.Show(form);
+                Open(panel);
+                AddProgram(Layer.ELayers.LAY_PGM_NORMAL, 1, 1, TestModel.Pgm, Trigger.TriggerMode.TRIG_STEP_PRESET_PSE, 0, 0, 1.0, false, false, 0, EKillOtherPrograms.KILL_LAYER, new ActivePgmSource(ActivePgmSource.SourceType.System, 0, 0, 0));
+                var fader = Controls(panel).OfType<eucFader_V.Fader_V>().Single();
+                Assert.Equal("Wash" + Environment.NewLine + "Front", fader.Text);
+                byte[] dmx = new byte[512];
+                ProcessActivePrograms(new EnigmaSoundToLight.SoundToLight.cS2LChanels(), TimeSpan.FromMilliseconds(100), out _);
+                layers[0].ProccessLayer(ref dmx, 0.1);
+                Assert.Equal(200, dmx[0]);
+                fader.Value = 50;
+                Assert.Equal(50, hcd.FaderSaveData.FaderInfoList[0].Value);
+                ProcessActivePrograms(new EnigmaSoundToLight.SoundToLight.cS2LChanels(), TimeSpan.FromMilliseconds(100), out _);
+                layers[0].ProccessLayer(ref dmx, 0.1);
+                Assert.Equal(100, dmx[0]);
+                Assert.Equal(10, dmx[1]);
+                mad.Category[1].Group[1].SetDimmerLevelProz(100);
+            }
+        }
+
+        [Fact]
+        public void FaderPanelSettingsAddsAFaderForAGroup()
+        {
+            var hcd = new cHardwareConfigData { ModelAssignementDefinition = mad };
+            using (var dialog = new FaderPanelSettings(hcd))
+            {
+                Open(dialog);
+                Find<Button>(dialog, "btnAdd").PerformClick();
+                Find<ComboBox>(dialog, "cbFaderMode").SelectedValue = FaderInfo.EFaderMode.GroupSpeed;
+                Find<ListBox>(dialog, "lbCategory").SelectedIndex = 0; // "1: Wash"
+                Find<ListBox>(dialog, "lbGroup").SelectedIndex = 0; // "1: Front"
+                Find<Button>(dialog, "btnOK").PerformClick();
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                var fi = dialog.GetData().FaderInfoList.Single();
+                Assert.Equal((FaderInfo.EFaderMode.GroupSpeed, 1, 1, 50), (fi.FaderMode, fi.CategoryNo, fi.GroupNo, fi.StartupValue));
+            }
+        }
+
+        [Fact]
+        public void DeskSettingsReturnsTheEditedNameAndVirtualLightJockey()
+        {
+            var di = new DeskInfo { Name = "Old" };
+            using (var dialog = new DeskSettings(di))
+            {
+                Open(dialog);
+                Find<TextBox>(dialog, "tbName").Text = "Show";
+                Find<CheckBox>(dialog, "cbVLJDesk").Checked = true;
+                Find<NumericUpDown>(dialog, "nudVLJSelectCount").Value = 2;
+                Find<Button>(dialog, "btnOK").PerformClick();
+                Assert.Equal(("Show", true, 2), (di.Name, di.isVLJDesk, di.VLJSelectCount));
+            }
+        }
+
+        [Fact]
+        public void DeskButtonSettingsPreviewsOnThePreviewLayerAndReturnsTheEdits()
+        {
+            desk.AssignButtonProgram(0, 3, Button(DeskButtonMode.Toggle));
+            using (var dialog = new DeskButtonSettings(Button(DeskButtonMode.Toggle), desk.GetText, ButtonOnDesk(3)))
+            {
+                Open(dialog);
+                var preview = Find<DeskButton>(dialog, "deskButton1");
+                Mouse(preview, "MouseDown"); Mouse(preview, "MouseUp");
+                Assert.True(Run(() => isActiveProgram(Layer.ELayers.LAY_PGM_PREVIEW, 1, 1, TestModel.Pgm)));
+                Assert.False(Running());
+                Drain();
+                Find<CheckBox>(dialog, "chkBoxToggle").Checked = false;
+                Find<NumericUpDown>(dialog, "nudDimmingLevel").Value = 40;
+                Find<ComboBox>(dialog, "cbLayer").SelectedIndex = 0;
+                Drain();
+                Find<Button>(dialog, "btnOK").PerformClick();
+                Assert.True(dialog.DataChanged);
+                var pbsd = dialog.GetData();
+                Assert.Equal((DeskButtonMode.Temporary, 0.4, (int)Layer.ELayers.LAY_PGM_TOP, TestModel.Pgm), (pbsd.Mode, pbsd.DimmingLevel, pbsd.LayerNo, pbsd.PgmNo));
+                dialog.killPreviewProgram();
+                Assert.False(isActiveProgram(Layer.ELayers.LAY_PGM_PREVIEW, 1, 1, TestModel.Pgm));
+            }
         }
     }
 }
