@@ -248,5 +248,110 @@ namespace Tests
                 Assert.False(isActiveProgram(Layer.ELayers.LAY_PGM_PREVIEW, 1, 1, TestModel.Pgm));
             }
         }
+
+        // The button's context menu (the one its right click shows): shown, the item clicked
+        // if it is enabled; returns whether it was.
+        bool Menu(int button, string text)
+        {
+            var b = ButtonOnDesk(button);
+            using (var cms = (ContextMenuStrip)typeof(Desk).GetMethod("generateButtonContextMenuStrip", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(desk, new object[] { b }))
+            {
+                cms.Show(b, 5, 5);
+                var item = cms.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == text);
+                if (item.Enabled)
+                    item.PerformClick();
+                cms.Close();
+                return item.Enabled;
+            }
+        }
+
+        [Fact]
+        public void CutCopyPasteAndDeleteMoveTheProgramBetweenButtons()
+        {
+            desk.AssignButtonProgram(0, 0, Button(DeskButtonMode.Toggle));
+            Assert.True(Menu(0, "Kopieren"));
+            Assert.True(Menu(5, "Einfügen"));
+            Assert.Equal(TestModel.Pgm, Desk.GetButtonSaveData(5).PgmNo);
+            Assert.True(Menu(0, "Ausschneiden"));
+            Assert.False(Menu(0, "Löschen"));
+            Assert.True(Menu(6, "Einfügen"));
+            Assert.Equal(TestModel.Pgm, Desk.GetButtonSaveData(6).PgmNo);
+            Assert.True(Menu(5, "Löschen"));
+            Assert.Equal(new[] { 6 }, desk.GetProgramAssignements(1, 1, TestModel.Pgm));
+        }
+
+        [Fact]
+        public void ProgramDraggedOntoAnEmptyButtonProgramsIt()
+        {
+            var b = ButtonOnDesk(4);
+            var data = new DeskButton.DeskButtonDragDropData { ButtonIsProgrammed = true, Pbsd = Button(DeskButtonMode.Toggle) }; // as the program editor drags it
+            var args = new DragEventArgs(new DataObject(data), 0, 10, 10, DragDropEffects.Link | DragDropEffects.Copy, DragDropEffects.None);
+            typeof(Control).GetMethod("OnDragOver", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(b, new object[] { args });
+            Assert.Equal(DragDropEffects.Link, args.Effect);
+            typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(b, new object[] { args });
+            Assert.Equal(new[] { 4 }, desk.GetProgramAssignements(1, 1, TestModel.Pgm));
+            var programmed = ButtonOnDesk(4);
+            Mouse(programmed, "MouseDown"); Mouse(programmed, "MouseUp");
+            Assert.True(Run(Running));
+        }
+
+        static MidiIO.MidiKeyInputInfo Key(MidiIO.EMidiFunctionType type, uint index, byte value) =>
+            new MidiIO.MidiKeyInputInfo { MidiFuntionType = type, MidiFunctionIndex = index, Value = value };
+
+        void Midi(MidiIO.EMidiFunctionType type, byte value) => desk.ProcessMidiInput(Key(type, 0, value), DeskButton.DeskButtonLastCheckDevice.Midi);
+
+        [Fact]
+        public void MidiKeysPressButtonsOfTheShownPageExceptOnALockedDesk()
+        {
+            desk.DeskAdd(new DeskInfo { Name = "Page 2", FeedbackColor = Color.White });
+            desk.AssignButtonProgram(1, 0, Button(DeskButtonMode.Temporary));
+            Midi(MidiIO.EMidiFunctionType.GO_TO_DESK, 127);
+            Assert.Equal(0, desk.ActualDeskIndex);
+            Midi(MidiIO.EMidiFunctionType.MIDI_ON_OFF, 127);
+            Assert.False(Run(Running, 300)); // no program on page 1
+            Midi(MidiIO.EMidiFunctionType.MIDI_ON_OFF, 0);
+            Midi(MidiIO.EMidiFunctionType.GO_TO_NEXT_DESK, 127);
+            Assert.Equal(1, desk.ActualDeskIndex);
+            desk.DeskLocked = true;
+            Midi(MidiIO.EMidiFunctionType.MIDI_ON_OFF, 127);
+            Assert.False(Run(Running, 300));
+            Midi(MidiIO.EMidiFunctionType.MIDI_ON_OFF, 0);
+            desk.DeskLocked = false;
+            Midi(MidiIO.EMidiFunctionType.MIDI_ON_OFF, 127);
+            Assert.True(Run(Running));
+            Midi(MidiIO.EMidiFunctionType.MIDI_ON_OFF, 0);
+            Assert.True(Run(() => !Running()));
+        }
+
+        [Fact]
+        public void AutostartDeskStartsItsProgramsAndALayoutChangeKeepsThem()
+        {
+            desk.DeskRename(0, "[autostart]");
+            desk.AssignButtonProgram(0, 2, Button(DeskButtonMode.Toggle));
+            desk.DeskLayout = Desk.eDeskLayout.GRID_8x8;
+            Assert.Equal(64, desk.deskButtonCount);
+            Assert.Equal(new[] { 2 }, desk.GetProgramAssignements(1, 1, TestModel.Pgm));
+            desk.StartAutoStartPrograms();
+            Assert.True(Run(Running));
+        }
+
+        [Fact]
+        public void VirtualLightJockeyStepsThroughTheDesksProgramsInItsSelectMode()
+        {
+            desk.DeskAdd(new DeskInfo { Name = "VLJ", isVLJDesk = true, VLJSelectMode = DeskInfo.E_VLJSelectMode.SM_Forward, VLJSelectCount = 1 });
+            for (int i = 0; i < 3; i++)
+            {
+                var pbsd = Button(DeskButtonMode.Toggle);
+                pbsd.PgmNo = 19 + i; // 19 and 20 are built in, 21 the test program
+                desk.AssignButtonProgram(1, i, pbsd);
+            }
+            var vlj = desk.GetVirtualLJDesks().Single();
+            desk.VirtualLJInit();
+            foreach (int pgm in new[] { 19, 20, 21, 19 })
+            {
+                desk.VirtualLJStartNextProgram(vlj);
+                Assert.True(Run(() => isActiveProgram(Layer.ELayers.LAY_PGM_NORMAL, 1, 1, pgm) && desk.GetCheckedButtons().Count == 1), "program " + pgm);
+            }
+        }
     }
 }
