@@ -353,5 +353,62 @@ namespace Tests
                 Assert.True(Run(() => isActiveProgram(Layer.ELayers.LAY_PGM_NORMAL, 1, 1, pgm) && desk.GetCheckedButtons().Count == 1), "program " + pgm);
             }
         }
+
+        [Fact]
+        public void EffectPreviewDrawsTheEffectsFigureAndRunsItsSpotRound()
+        {
+            using (var f = new Form { ClientSize = new Size(200, 200) })
+            {
+                var preview = new eucEffectPreview.eucEffectPreview { Dock = DockStyle.Fill };
+                f.Controls.Add(preview);
+                f.Show();
+                Run(() => false, 100);
+                Assert.True(Find<Label>(preview, "lblNoData").Visible);
+                preview.EffectValues = EffectData.EffectList.Effects[0]; // the circle
+                var frame = Find<Label>(preview, "lblFrame");
+                Assert.True(Run(() => frame.Text.StartsWith("Angle: ") && int.Parse(frame.Text.Substring(7).TrimEnd('°')) >= 10), frame.Text);
+                Assert.False(Find<Label>(preview, "lblNoData").Visible);
+                Shot("EffectPreview");
+                using (var screen = new Bitmap(200, 200))
+                {
+                    using (var g = Graphics.FromImage(screen))
+                        g.CopyFromScreen(preview.PointToScreen(Point.Empty), Point.Empty, screen.Size);
+                    // the circle's leftmost point in the figure's grey, the middle black
+                    Assert.Equal(Color.DimGray.ToArgb(), screen.GetPixel(7, 100).ToArgb());
+                    Assert.Equal(Color.Black.ToArgb(), screen.GetPixel(60, 60).ToArgb());
+                }
+            }
+        }
+
+        [Fact]
+        public void EnterTextDialogReturnsTheTypedText()
+        {
+            using (var dialog = new EnterTextDialog("Desk umbenennen", "Neuer Desk Name:", "Old", false, false))
+            {
+                Open(dialog);
+                Controls(dialog).OfType<TextBox>().Single().Text = "Show";
+                Controls(dialog).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                Assert.Equal((DialogResult.OK, "Show"), (dialog.DialogResult, dialog.NewText));
+            }
+        }
+
+        [Fact]
+        public void UsagesFormListsTheDesksAndMastersUsingAProgram()
+        {
+            var desks = new System.Collections.Generic.List<cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry>
+            {
+                new cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry(cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.DirectButton, 3, 0, "Test", "A4")
+            };
+            var usages = new cHardwareConfigData.ProgramUsageResult(1, 1, TestModel.Pgm, "Wash", "Front", "Wash: moving heads", "Front", "Two steps", desks, null);
+            using (var dialog = new eucUsagesForm.UsagesForm())
+            {
+                ListView list = null;
+                var close = new System.Windows.Forms.Timer { Interval = 300 };
+                close.Tick += (s, e) => { close.Dispose(); list = Controls(dialog).OfType<ListView>().Single(); Shot("UsagesForm"); dialog.Close(); };
+                dialog.Shown += (s, e) => close.Start();
+                dialog.ShowDialog(form, usages);
+                Assert.Equal(new[] { "Desk", "Test", "A4" }, list.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(i => i.Text));
+            }
+        }
     }
 }
