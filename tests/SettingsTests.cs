@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using EnigmaSettings;
+using MidiIO;
 using UserPermissions;
 using Xunit;
 
@@ -86,6 +87,73 @@ namespace Tests
             }
             // A value set again unchanged raises nothing; Load raises "ALL" once.
             Assert.Equal(new[] { "GEN_ShowClock", "ALL" }, names);
+        }
+
+        [Fact]
+        public void SettingsFormEditsAValueAndSavesIt()
+        {
+            Settings.Filename = TempFile();
+            Settings.Init();
+            using (var frm = new eucSettingsForm.SettingsForm())
+            {
+                frm.Show();
+                ((CheckBox)frm.Controls.Find("ART_Enable", true)[0]).Checked = false;
+                ((NumericUpDown)frm.Controls.Find("DMX_RefreshRate", true)[0]).Value = 30;
+                ((ComboBox)frm.Controls.Find("ART_ArtPoll_BroadcastMode", true)[0]).SelectedItem = ArtNET.ArtNetCommunication.EArtPollBroadcastMode.LimitedBroadcast;
+                ((TextBox)frm.Controls.Find("PGM_AUTO_OpenSearchStringsXml", true)[0]).Lines = new[] { "open", "shutter" };
+                ((Button)frm.AcceptButton).PerformClick();
+            }
+            Settings.Init();
+            Settings.Load();
+            Assert.False(Settings.Actual.ART_Enable);
+            Assert.Equal(30, Settings.Actual.DMX_RefreshRate);
+            Assert.Equal(ArtNET.ArtNetCommunication.EArtPollBroadcastMode.LimitedBroadcast, Settings.Actual.ART_ArtPoll_BroadcastMode);
+            Assert.Equal(new[] { "open", "shutter" }, Settings.Actual.PGM_AUTO_OpenSearchStrings);
+        }
+
+        [Fact]
+        public void MidiMappingEditedExportedAndImportedInTheFormIsSavedAndRaisesItsChange()
+        {
+            Settings.Filename = TempFile();
+            Settings.Init();
+            string export = Path.Combine(Directory.CreateDirectory(Path.GetDirectoryName(Settings.Filename)).FullName, "map.xml");
+            var names = new List<string>();
+            PropertyChangedEventHandler h = (s, e) => names.Add(e.PropertyName);
+            using (var frm = new eucSettingsForm.SettingsForm())
+            {
+                frm.Show();
+                var select = (ComboBox)frm.Controls.Find("cbMapping", true)[0];
+                var ctl = (eucMidiMappingSettings.eucMidiMappingSettings)frm.Controls.Find("midiMapping", true)[0];
+                select.SelectedIndex = 1;
+                ((NumericUpDown)ctl.Controls.Find("nudFeedbackLEDDimFactor", true)[0]).Value = 25;
+                ctl.MappingData.Entries.Add(new MidiMappingEntry { MidiFunctionType = EMidiFunctionType.ON_OFF, MidiFunctionIndex = 3, InputDataText = "90 3C", FeedbackDataText = "90 3C" });
+                ctl.MappingData.ColorTable[2][1].MidiColorNo_normal = 9;
+                Assert.Equal(0, ctl.ExportMapping(export));
+                select.SelectedIndex = 0;
+                Assert.Equal(0, ctl.Import(export));
+                Settings.PropertyChanged += h;
+                try
+                {
+                    ((Button)frm.AcceptButton).PerformClick();
+                }
+                finally
+                {
+                    Settings.PropertyChanged -= h;
+                }
+            }
+            // The main window reconnects and sets the feedback of its MIDI ports on this name.
+            Assert.Equal(new[] { "MIDI_MAP_List" }, names);
+            Settings.Init();
+            Settings.Load();
+            var maps = Settings.Actual.MIDI_MAP_List;
+            Assert.Equal(4, maps.Count);
+            Assert.Equal(25, maps[1].FeedbackLEDDimFactorPercent);
+            Assert.Equal("90 3C", maps[1].Entries.Single().InputDataText);
+            Assert.Equal(9, maps[1].ColorTable[2][1].MidiColorNo_normal);
+            var xs = new System.Xml.Serialization.XmlSerializer(typeof(MidiMappingData));
+            System.Func<MidiMappingData, string> xml = m => { var w = new StringWriter(); xs.Serialize(w, m); return w.ToString(); };
+            Assert.Equal(xml(maps[1]), xml(maps[0]));
+            Assert.Empty(maps[2].Entries);
         }
 
         [Fact]

@@ -213,7 +213,7 @@ namespace Enigma2Kxx
 
 
             //SETTINGS FOR SOUND2LIGHT
-            if (ALL || sname.Substring(0, 3) == "S2L")
+            if (ALL || sname.StartsWith("S2L"))
             {
                 if (S2LSettingsForm != null)
                 {
@@ -300,7 +300,7 @@ namespace Enigma2Kxx
             if (ALL || sname == "ART_ArtPoll_BroadcastMode")
             {
                 // Same write-and-read-back pattern for the ArtPoll broadcast flags.
-                ArtNET.ArtPoll.BroadcastMode_Flags flags = EnigmaSettings.Settings.Actual.ART_ArtPoll_BroadcastMode;
+                ArtNET.ArtNetCommunication.EArtPollBroadcastMode flags = EnigmaSettings.Settings.Actual.ART_ArtPoll_BroadcastMode;
                 DMXInterface.Settings.ArtNet.ArtPollBroadcastMode = flags;
                 if (DMXInterface.Settings.ArtNet.ArtPollBroadcastMode != EnigmaSettings.Settings.Actual.ART_ArtPoll_BroadcastMode)
                 { EnigmaSettings.Settings.Actual.ART_ArtPoll_BroadcastMode = DMXInterface.Settings.ArtNet.ArtPollBroadcastMode; }

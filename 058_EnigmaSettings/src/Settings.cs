@@ -124,6 +124,7 @@ namespace EnigmaSettings
         // Art-Net
         public bool ART_Enable { get => Get(true); set => Set(value); }
         public int ART_ArtPoll_Interval_ms { get => Get(2500); set => Set(value); }
+        public ArtNET.ArtNetCommunication.EArtPollBroadcastMode ART_ArtPoll_BroadcastMode { get => Get(ArtNET.ArtNetCommunication.EArtPollBroadcastMode.Both); set => Set(value); }
         public int ART_Max_Send_Interval_ms { get => Get(1000); set => Set(value); }
         public bool ART_Synchronize_Dmx { get => Get(false); set => Set(value); }
         public ushort ART_Oem_Code { get => Get((ushort)0); set => Set(value); }
@@ -147,6 +148,12 @@ namespace EnigmaSettings
 
         // MIDI
         public int MIDI_GEN_OutSendTimeout_ms { get => Get(1000); set => Set(value); }
+        // One mapping per MIDI port the main window opens (ConnectMidiPorts); stored as an array
+        // like the lists below.
+        [XmlIgnore]
+        public List<MidiIO.MidiMappingData> MIDI_MAP_List { get => Get(Enumerable.Range(0, 4).Select(i => new MidiIO.MidiMappingData { DeviceName = "None" }).ToList()); set => Set(value); }
+        [XmlArray("MIDI_MAP_List")]
+        public MidiIO.MidiMappingData[] MIDI_MAP_ListXml { get => MIDI_MAP_List.ToArray(); set => MIDI_MAP_List = value.ToList(); }
 
         // Automatic program generation. XmlSerializer adds the read items to the list the getter
         // returns, so these lists go to the file as arrays, which it assigns whole.
