@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -203,6 +204,41 @@ namespace Tests
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(10);
             }
+        }
+
+        [Fact]
+        public void MappingExportedAndImportedBackIsEqual()
+        {
+            var data = Mapping("GO_TO_DESK", 2, "B0 10", "B0 10");
+            data.Entries.Add(new MidiMappingEntry { MidiFunctionType = EMidiFunctionType.PitchBend, InputDataText = "E1", AnalogMinValue = 3, AnalogMaxValue = 100 });
+            data.InitialisationCommands.Add(new MidiMappingInitialisationCommand { InitDataText = "F0 7E 7F 06 01 F7", Comment = "identity" });
+            data.ColorTable[4][2].MidiColorNo_normal = 9;
+            data.ColorTable[4][2].MidiColorNo_dimmed = 8;
+            data.DisableFeedback = true;
+            data.FeedbackLEDDimFactorPercent = 20;
+            data.FeedbackMaxUpdateMessageCount = 16;
+            string file = Path.Combine(Path.GetTempPath(), "lightdesk-test-" + Path.GetRandomFileName() + ".midimap");
+            try
+            {
+                using (var settings = new eucMidiMappingSettings.eucMidiMappingSettings { MappingData = data })
+                    Assert.Equal(0, settings.ExportMapping(file));
+                var imported = new MidiMappingData();
+                imported.CheckColorTable();
+                using (var settings = new eucMidiMappingSettings.eucMidiMappingSettings { MappingData = imported })
+                    Assert.Equal(0, settings.Import(file));
+                Assert.Equal(Xml(data), Xml(imported));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        static string Xml(MidiMappingData data)
+        {
+            var writer = new StringWriter();
+            new System.Xml.Serialization.XmlSerializer(typeof(MidiMappingData)).Serialize(writer, data);
+            return writer.ToString();
         }
     }
 }

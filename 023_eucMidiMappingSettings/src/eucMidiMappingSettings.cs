@@ -378,6 +378,10 @@ namespace eucMidiMappingSettings
             int result = FileHandling.ReadObjectFromFile(ref mapping, filename);
             if (result == 0)
             {
+                // The grids are unbound while Import refills the lists (Mono's DataGridView takes
+                // a row added to a bound empty list for a user-added row); refreshGUI binds them again.
+                dgvInitData.DataSource = null;
+                dgvMappingEntries.DataSource = null;
                 _mappingData.Import((MidiMappingData)mapping);                
                 refreshGUI();
             }          
