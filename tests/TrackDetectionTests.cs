@@ -86,8 +86,9 @@ namespace Tests
                 Assert.True(WaitFor(() => { lock (statuses) return statuses.Count >= 7; }));
                 ad.Stop();
 
-                // After the result the next start and its failed recording race each other.
-                Assert.Equal(new[] { S.WaitingForNextStart, S.Error, S.Sending, S.WaitingForResponse, S.GotResult }, statuses.Take(5).ToArray());
+                // Each wait for the next start and its failed recording race each other.
+                Assert.Equal(new[] { S.Error, S.WaitingForNextStart }, statuses.Take(2).OrderBy(x => x).ToArray());
+                Assert.Equal(new[] { S.Sending, S.WaitingForResponse, S.GotResult }, statuses.Skip(2).Take(3).ToArray());
                 Assert.Equal(new[] { S.Error, S.WaitingForNextStart }, statuses.Skip(5).Take(2).OrderBy(x => x).ToArray());
                 Assert.Equal(S.Stopped, statuses.Last());
                 // the whole snippet reaches the service (the writer is flushed before sending)
