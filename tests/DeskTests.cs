@@ -112,7 +112,6 @@ namespace Tests
             var b = ButtonOnDesk(0);
             Mouse(b, "MouseDown"); Mouse(b, "MouseUp");
             Assert.True(Run(() => Running() && b.Checked));
-            Shot("Desk");
             Mouse(b, "MouseDown"); Mouse(b, "MouseUp");
             Assert.True(Run(() => !Running() && !b.Checked));
         }
@@ -148,18 +147,11 @@ namespace Tests
         {
             dialog.Show();
             Run(() => false, 200);
-            Shot(dialog.GetType().Name);
             foreach (Control c in Controls(dialog).Where(c => c.Visible && (c.Parent is Form || c.Parent is GroupBox)))
             {
                 Assert.True(c.Width > 0 && c.Height > 0, c.Name + " has no size");
                 Assert.True(c.Right <= c.Parent.ClientSize.Width && c.Bottom <= c.Parent.ClientSize.Height, c.Name + " lies outside " + c.Parent.Name);
             }
-        }
-
-        static void Shot(string name)
-        {
-            if (Environment.GetEnvironmentVariable("DESK_SHOTS") != null)
-                Process.Start("import", "-window root /tmp/desk-" + name + ".png").WaitForExit();
         }
 
         [Fact]
@@ -368,7 +360,6 @@ namespace Tests
                 var frame = Find<Label>(preview, "lblFrame");
                 Assert.True(Run(() => frame.Text.StartsWith("Angle: ") && int.Parse(frame.Text.Substring(7).TrimEnd('°')) >= 10), frame.Text);
                 Assert.False(Find<Label>(preview, "lblNoData").Visible);
-                Shot("EffectPreview");
                 using (var screen = new Bitmap(200, 200))
                 {
                     using (var g = Graphics.FromImage(screen))
@@ -404,10 +395,30 @@ namespace Tests
             {
                 ListView list = null;
                 var close = new System.Windows.Forms.Timer { Interval = 300 };
-                close.Tick += (s, e) => { close.Dispose(); list = Controls(dialog).OfType<ListView>().Single(); Shot("UsagesForm"); dialog.Close(); };
+                close.Tick += (s, e) => { close.Dispose(); list = Controls(dialog).OfType<ListView>().Single(); dialog.Close(); };
                 dialog.Shown += (s, e) => close.Start();
                 dialog.ShowDialog(form, usages);
                 Assert.Equal(new[] { "Desk", "Test", "A4" }, list.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(i => i.Text));
+            }
+        }
+
+        [Fact]
+        public void BeatTriggerLimitsTheStepTimeToBeatFractions()
+        {
+            using (var dialog = new DeskButtonSettings(Button(DeskButtonMode.Toggle), desk.GetText, ButtonOnDesk(3)))
+            {
+                Open(dialog);
+                Find<ComboBox>(dialog, "cbTriggerSelect").SelectedValue = (int)Trigger.TriggerMode.TRIG_STEP_BEAT_BEAT;
+                var step = Find<FractionalUpDown>(dialog, "fudStepTime");
+                Assert.True(step.Visible);
+                Assert.Equal(0.25m, step.Value);
+                step.UpButton();
+                Assert.Equal(0.5m, step.Value);
+                step.Value = 0.3m; // typed: the nearest beat fraction
+                Assert.Equal(0.25m, step.Value);
+                Drain();
+                Find<Button>(dialog, "btnOK").PerformClick();
+                Assert.Equal(((int)Trigger.TriggerMode.TRIG_STEP_BEAT_BEAT, 0.25), (dialog.GetData().TriggerNo, dialog.GetData().StepTime));
             }
         }
     }

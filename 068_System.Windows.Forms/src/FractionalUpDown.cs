@@ -43,7 +43,7 @@ namespace System.Windows.Forms
 
         public override void DownButton()
         {
-            if (Restricted(Value) || (Mode == EMode.ONLY_BELOW_THRESHOLD && AllowedFractionalValues.Count > 0 && Value - Increment <= AllowedFractionalValues.Max()))
+            if (Restricted(Value - Increment))
             {
                 var lower = AllowedFractionalValues.Where(v => v < Value).ToList();
                 if (lower.Count > 0)
