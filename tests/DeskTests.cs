@@ -341,6 +341,7 @@ namespace Tests
             desk.VirtualLJInit();
             foreach (int pgm in new[] { 19, 20, 21, 19 })
             {
+                Drain(); // a step per beat: the last step's engine events are through
                 desk.VirtualLJStartNextProgram(vlj);
                 Assert.True(Run(() => isActiveProgram(Layer.ELayers.LAY_PGM_NORMAL, 1, 1, pgm) && desk.GetCheckedButtons().Count == 1), "program " + pgm);
             }
