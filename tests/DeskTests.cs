@@ -422,5 +422,42 @@ namespace Tests
                 Assert.Equal(((int)Trigger.TriggerMode.TRIG_STEP_BEAT_BEAT, 0.25), (dialog.GetData().TriggerNo, dialog.GetData().StepTime));
             }
         }
+
+        [Fact]
+        public void SavedDesksLoadBackAndABeatButtonWithoutStepTimeGetsAQuarterBeat()
+        {
+            desk.DeskAdd(new DeskInfo { Name = "Page 2", FeedbackColor = Color.White });
+            var beat = Button(DeskButtonMode.Toggle);
+            beat.TriggerNo = (int)Trigger.TriggerMode.TRIG_STEP_BEAT_BEAT;
+            desk.AssignButtonProgram(1, 5, beat);
+            var saved = desk.SaveAllDesks();
+            desk.DeskDeleteAll(true);
+            Assert.Empty(desk.GetProgramAssignements(1, 1, TestModel.Pgm));
+            desk.LoadAllDesks(saved);
+            Assert.Equal("Page 2", desk.GetDeskName(1));
+            int index = desk.GetProgramAssignements(1, 1, TestModel.Pgm).Single();
+            Assert.Equal((1, 5, 0.25), (desk.GetDeskIndexFromButtonIndex(index), desk.GetDeskButtonIndex(index), Desk.GetButtonSaveData(index).StepTime));
+        }
+
+        [Fact]
+        public void HorizontalMasterFaderSetsTheMasterDimmer()
+        {
+            var hcd = new cHardwareConfigData { ModelAssignementDefinition = mad };
+            hcd.FaderSaveData.FaderInfoList.Add(new FaderInfo { FaderNo = 0, FaderMode = FaderInfo.EFaderMode.MasterDimmer, StartupValue = 100 });
+            using (var panel = new eucFaderPanel.FaderPanel())
+            {
+                // the main window's handler: the master fader moves the master dimmer
+                panel.FaderValueChanged += (s, e) => SetMasterDimmerProz(e.Fi.Value);
+                panel.HardwareConfigData = hcd;
+                panel.Show(form);
+                Find<CheckBox>(panel, "chkBoxVertical").Checked = false;
+                var fader = Controls(panel).OfType<albeRix.SelmeRen>().Single();
+                Assert.Equal("MASTER", fader.Text);
+                fader.Value = 30;
+                Assert.Equal(30, GetMasterDimmerProz());
+                Find<CheckBox>(panel, "chkBoxVertical").Checked = true;
+                SetMasterDimmerProz(100);
+            }
+        }
     }
 }
