@@ -62,7 +62,8 @@ namespace eucEffectPreview
                 DrawPosition(ref tempGfx, EffectValues.X[i], EffectValues.Y[i], previewColor, gfxDotSize / 2);
             }
             DrawPosition(ref tempGfx, EffectValues.X[ActualFrame], EffectValues.Y[ActualFrame], spotColor, gfxDotSize);
-            try { gfxExtern.DrawImage(MirrorBitmap, 0, 0); } catch { }
+            // Mono draws through a CreateGraphics Graphics only when it is flushed.
+            try { gfxExtern.DrawImage(MirrorBitmap, 0, 0); gfxExtern.Flush(); } catch { }
             MirrorBitmap.Dispose();
             tempGfx.Dispose();
 
