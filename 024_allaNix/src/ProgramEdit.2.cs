@@ -630,7 +630,7 @@ namespace allaNix
                 Trigger cTrigger = cProgramEngine.getActivePreviewProgramTrigger(ManualSelectedCategory, ManualSelectedGroup, ManualSelectedPgmNo);
                 // An OnComplete trigger is not copied into ManualSelectedTrigger, and it shows the
                 // program as output but not playing.
-                if (cTrigger.Mode != Trigger.TriggerMode.OnComplete)
+                if (cTrigger.Mode != Trigger.TriggerMode._TRIG_PGM_PREVIEW_PREV)
                 {
                     ManualSelectedTrigger = cTrigger;
                 }

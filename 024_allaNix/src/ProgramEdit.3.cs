@@ -4,9 +4,7 @@ using EffectData;
 using torroRa;
 using FileUtils;
 using HardwareConfigData;
-using LanguageTexts;
 using ModelAssignements;
-using ProgramButtonInfo;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -14,7 +12,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using JalnoVia;
-using triggers;
 
 namespace allaNix{  public partial class ProgramEdit : UserControl  {
 
@@ -164,7 +161,7 @@ namespace allaNix{  public partial class ProgramEdit : UserControl  {
       menuItemList.Add(new ToolStripMenuItem("Copy to all") { Tag = enumCMSSpecialValues.CopyToAll });
       menuItemList.Add(new ToolStripMenuItem("Copy to all program steps") { Tag = enumCMSSpecialValues.CopyToAllProgramSteps });
 
-      if (SlaveFunction.XFadeType != cDMXSlave.enumDMXSlaveFunctionXFadeType.Fix)
+      if (SlaveFunction.XFadeType != cDMXSlave.enumDMXSlaveFunctionXFadeType.XFadeDisabled)
         {
         menuItemList.Add(new ToolStripSeparator());
         menuItemList.Add(new ToolStripMenuItem("Enable X-Fade") { Tag = enumCMSSpecialValues.EnableXFade });
@@ -189,14 +186,14 @@ namespace allaNix{  public partial class ProgramEdit : UserControl  {
       // This lookup is indexed by the track bar value, so the array must cover every value from 0
       // to 255.
       BitmapSaveData bmpsd = ManualFunctionBitmapSaveDataArray[cmsValueTrackBar.Value];
-      if (bmpsd != null) cmsValueTrackBar.Image = bmpsd.GetBitmap(16, BitmapGenerator.EShape.Hexagon);
+      if (bmpsd != null) cmsValueTrackBar.Image = bmpsd.GetBitmap(16, BitmapGenerator.EShape.Circle);
       else cmsValueTrackBar.Image = null;
 
       menuItemList.Add(cmsValueTrackBar);
       //**************************************  Value-Menu
 
 
-      if (SlaveFunction.NumberType == cDMXSlave.enumDMXSlaveFunctionNumerType.FixedValues)
+      if (SlaveFunction.NumberType == cDMXSlave.enumDMXSlaveFunctionNumerType.FixedList)
         {
         menuItemList.Add(new ToolStripSeparator());
         for (int t = 0; t < SlaveFunction.FixedValueList.Count; t++)
@@ -217,7 +214,7 @@ namespace allaNix{  public partial class ProgramEdit : UserControl  {
             // Convert.ToInt32 keeps the tag a boxed int, because the click handler unboxes it with
             // (int).
             if (SlaveFunction.FixedValueList[t].BitmapSaveData != null)
-              menuItemList.Add(new ToolStripMenuItem(text, SlaveFunction.FixedValueList[t].BitmapSaveData.GetBitmap(16, BitmapGenerator.EShape.Hexagon)) { Tag = Convert.ToInt32(SlaveFunction.FixedValueList[t].Value) } );
+              menuItemList.Add(new ToolStripMenuItem(text, SlaveFunction.FixedValueList[t].BitmapSaveData.GetBitmap(16, BitmapGenerator.EShape.Circle)) { Tag = Convert.ToInt32(SlaveFunction.FixedValueList[t].Value) } );
             else
               menuItemList.Add(new ToolStripMenuItem(text) { Tag = Convert.ToInt32(SlaveFunction.FixedValueList[t].Value) });
             }
@@ -246,8 +243,8 @@ namespace allaNix{  public partial class ProgramEdit : UserControl  {
         switch (SlaveFunction.NumberType)
           {
           // Only these two number types always list 128.
-          case cDMXSlave.enumDMXSlaveFunctionNumerType.Version2_128:
-          case cDMXSlave.enumDMXSlaveFunctionNumerType.Version2:
+          case cDMXSlave.enumDMXSlaveFunctionNumerType.RawSigned:
+          case cDMXSlave.enumDMXSlaveFunctionNumerType.PercentSigned:
             {
             text = ManualFunctionValueArray[128] + ": " + ManualFunctionTextArray[128];
             if (SlaveFunction.ZeroValue == ManualFunctionValueArray[128]) text += " (default)";
@@ -498,7 +495,7 @@ namespace allaNix{  public partial class ProgramEdit : UserControl  {
     dgv.Rows[Row].Height = 40;
     dgv.Rows[Row].HeaderCell = new TextAndImageRowHeaderCell { Value = prefix + function.Name };
     if (function.BitmapSaveData != null)
-      (dgv.Rows[Row].HeaderCell as TextAndImageRowHeaderCell).Image = function.BitmapSaveData.GetBitmap(32, BitmapGenerator.EShape.Hexagon);
+      (dgv.Rows[Row].HeaderCell as TextAndImageRowHeaderCell).Image = function.BitmapSaveData.GetBitmap(32, BitmapGenerator.EShape.Circle);
     else
       (dgv.Rows[Row].HeaderCell as TextAndImageRowHeaderCell).Image = BitmapSaveData.GetEmptyBitmap(32);
 

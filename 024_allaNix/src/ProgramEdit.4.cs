@@ -240,11 +240,11 @@ namespace allaNix
 				// type before that, the last index seen is kept.
 				for (int i = 0; i < Slave.FunctionList.Count; i++)
 				{
-					if (Slave.FunctionList[i].Type == cDMXSlave.enumDMXSlaveFunction.PositionPan)
+					if (Slave.FunctionList[i].Type == cDMXSlave.enumDMXSlaveFunction.Pan8Bit)
 					{
 						ManualSelectedPanFunctionNo = i;
 					}
-					if (Slave.FunctionList[i].Type == cDMXSlave.enumDMXSlaveFunction.PositionTilt)
+					if (Slave.FunctionList[i].Type == cDMXSlave.enumDMXSlaveFunction.Tilt8Bit)
 					{
 						ManualSelectedTiltFunctionNo = i;
 					}
@@ -305,7 +305,7 @@ namespace allaNix
 			}
 			// Continuous is preselected; this only works if its display name is not null and so
 			// was added to the list above.
-			comboBoxPreviewTriggerSelect.SelectedItem = Triggers.Trigger.GetDisplayNameFromTrigger(Triggers.Trigger.TriggerMode.Continuous);
+			comboBoxPreviewTriggerSelect.SelectedItem = Triggers.Trigger.GetDisplayNameFromTrigger(Triggers.Trigger.TriggerMode.TRIG_STEP_PRESET_PSE);
 			cbButton_PGM_PreviewPlay.Enabled = true;
 		}
         #region Value handling
@@ -355,10 +355,10 @@ namespace allaNix
 							}
 						}
 						break;
-					case EffectData.EffectHelpers.FunctionType.Offset:
-					case EffectData.EffectHelpers.FunctionType.Size:
-					case EffectData.EffectHelpers.FunctionType.Speed:
-					case EffectData.EffectHelpers.FunctionType.Shape:
+					case EffectData.EffectHelpers.FunctionType.EffectControllerPhaseOffsetFunction:
+					case EffectData.EffectHelpers.FunctionType.EffectControllerSizeFunction:
+					case EffectData.EffectHelpers.FunctionType.EffectControllerSpeedFunction:
+					case EffectData.EffectHelpers.FunctionType.EffectControllerSelectFunction:
 						// Virtual function rows follow the normal functions, e.g. with 10
 						// functions row 11 maps to virtual function 0.
 						int VirtFuncIndex = row - 1- hcd.ModelAssignementDefinition.Category[ManualSelectedCategory].Group[ManualSelectedGroup].ProgramList.PGM[ManualSelectedPgmNo].Step[pgmStep].Device[column].Function.Count;
@@ -378,14 +378,14 @@ namespace allaNix
 					//If Manual Step, make sure program is enabled (like in jamming)
 					bool isPgmEmpty = hcd.ModelAssignementDefinition.Category[ManualSelectedCategory].Group[ManualSelectedGroup].ProgramList.PGM[ManualSelectedPgmNo].IsEmpty;
 					bool isPgmRunning = ProgramEngine.cProgramEngine.isActiveProgram(
-							Layers.Layer.ELayers.Manual, ManualSelectedCategory, ManualSelectedGroup, ManualSelectedPgmNo);
+							Layers.Layer.ELayers.LAY_MANUAL, ManualSelectedCategory, ManualSelectedGroup, ManualSelectedPgmNo);
 					if (isPgmEmpty)
 					{
 						if (isPgmRunning)
 						{
 							ProgramEngine.cProgramEngine.RemoveManualProgram(
 								new ProgramEngine.cProgramEngine.ActivePgmSource(
-										ProgramEngine.cProgramEngine.ActivePgmSource.SourceType.Manual, 0, 0, 0),
+										ProgramEngine.cProgramEngine.ActivePgmSource.SourceType.ProgramPreview, 0, 0, 0),
 										ManualSelectedCategory, ManualSelectedGroup);
 						}
 					}
@@ -395,7 +395,7 @@ namespace allaNix
 						{
 							ProgramEngine.cProgramEngine.AddManualProgram(
 									new ProgramEngine.cProgramEngine.ActivePgmSource(
-											ProgramEngine.cProgramEngine.ActivePgmSource.SourceType.Manual, 0, 0, 0),
+											ProgramEngine.cProgramEngine.ActivePgmSource.SourceType.ProgramPreview, 0, 0, 0),
 											ManualSelectedCategory, ManualSelectedGroup);
 						}
 					}
@@ -598,7 +598,7 @@ namespace allaNix
 
 			// With a music beat trigger the field offers only the predefined beat fractions; for
 			// any other trigger the list is cleared and free input is allowed.
-			if (triggerMode == Trigger.TriggerMode.MusicBeat)
+			if (triggerMode == Trigger.TriggerMode.TRIG_STEP_BEAT_BEAT)
 			{
 				switch (mode)
 				{
@@ -609,12 +609,12 @@ namespace allaNix
 						Trigger.SetAllowedBeatFadeTimes(fud.AllowedFractionalValues);
 						break;
 				}
-				fud.Mode = FractionalUpDown.EMode.Predefined;
+				fud.Mode = FractionalUpDown.EMode.ONLY_BELOW_THRESHOLD;
 			}
 			else
 			{
 				fud.AllowedFractionalValues.Clear();
-				fud.Mode = FractionalUpDown.EMode.Free;
+				fud.Mode = FractionalUpDown.EMode.ARBITRARY;
 			}
 		}
 
@@ -718,7 +718,7 @@ namespace allaNix
 			}
 			else
 			{
-				previewTrigger = new Trigger(Trigger.TriggerMode.Pause);
+				previewTrigger = new Trigger(Trigger.TriggerMode._TRIG_PGM_PREVIEW_PREV);
 				if (ignoreFadeAtPause)
 				{
 					// A fade of -1 is passed when paused with "ignore fade at pause" checked.
@@ -732,19 +732,19 @@ namespace allaNix
 				if (show)
 				{
 					ProgramEngine.cProgramEngine.AddProgram(
-																	Layers.Layer.ELayers.Preview,
+																	Layers.Layer.ELayers.LAY_PGM_PREVIEW,
 																	ManualSelectedCategory, ManualSelectedGroup, ManualSelectedPgmNo,
 																	previewTrigger.Mode,
 																	ManualSelectedStepTime, fade, ManualSelectedDimmingLevel,
 																	false, false, ManualSelectedRepetitions,
-																	ProgramButtonSaveData.EKillOtherPrograms.Preview,
+																	ProgramButtonSaveData.EKillOtherPrograms.KILL_LAYER,
 																	new ProgramEngine.cProgramEngine.ActivePgmSource(
-																			ProgramEngine.cProgramEngine.ActivePgmSource.SourceType.Manual, 0, 0, 0),
+																			ProgramEngine.cProgramEngine.ActivePgmSource.SourceType.ProgramPreview, 0, 0, 0),
 																	ManualSelectedStep);
 				}
 				else
 				{
-					ProgramEngine.cProgramEngine.RemovePrograms(	Layers.Layer.ELayers.Preview,
+					ProgramEngine.cProgramEngine.RemovePrograms(	Layers.Layer.ELayers.LAY_PGM_PREVIEW,
 					                                           	ManualSelectedCategory, ManualSelectedGroup);
 				}
 			}
@@ -765,7 +765,7 @@ namespace allaNix
 			}
 			// When the engine drops the previewed program, the output button is unchecked so it
 			// matches the engine.
-			if (e.BeforeChangeProgram.Layer == Layers.Layer.ELayers.Preview
+			if (e.BeforeChangeProgram.Layer == Layers.Layer.ELayers.LAY_PGM_PREVIEW
 					&& e.BeforeChangeProgram.Category == ManualSelectedCategory && e.BeforeChangeProgram.Group == ManualSelectedGroup
 					&& e.BeforeChangeProgram.PgmNo == ManualSelectedPgmNo)
 			{
@@ -773,7 +773,7 @@ namespace allaNix
 				cbButton_PGM_PreviewOutput.Checked = false;
 				disableAddRemoveProgram = false;
 			}
-			if (e.BeforeChangeProgram.Layer == Layers.Layer.ELayers.Manual && e.BeforeChangeProgram.PgmNo == 0
+			if (e.BeforeChangeProgram.Layer == Layers.Layer.ELayers.LAY_MANUAL && e.BeforeChangeProgram.PgmNo == 0
 					&& e.BeforeChangeProgram.Category >= 0 && e.BeforeChangeProgram.Category < hcd.ModelAssignementDefinition.Category.Count
 					&& e.BeforeChangeProgram.Group >= 0 && e.BeforeChangeProgram.Group < hcd.ModelAssignementDefinition.Category[e.BeforeChangeProgram.Category].Group.Count
 					&& e.BeforeChangeProgram.PgmNo >= 0 && e.BeforeChangeProgram.PgmNo < hcd.ModelAssignementDefinition.Category[e.BeforeChangeProgram.Category].Group[e.BeforeChangeProgram.Group].ProgramList.PGM.Count

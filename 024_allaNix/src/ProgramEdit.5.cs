@@ -57,7 +57,7 @@ namespace allaNix
 
             // Only reacts when the changed program is exactly the one edited here: same layer,
             // category, group and program number.
-            if (e.AfterChangeProgram.Layer == Layers.Layer.ELayers.eulPGM && e.AfterChangeProgram.Category == this.ManualSelectedCategory && e.AfterChangeProgram.Group == this.ManualSelectedGroup && e.AfterChangeProgram.PgmNo == this.ManualSelectedPgmNo)
+            if (e.AfterChangeProgram.Layer == Layers.Layer.ELayers.LAY_PGM_PREVIEW && e.AfterChangeProgram.Category == this.ManualSelectedCategory && e.AfterChangeProgram.Group == this.ManualSelectedGroup && e.AfterChangeProgram.PgmNo == this.ManualSelectedPgmNo)
             {
                 //Das editieren(doc)-Programm wurde changed...
                 this.disableAddRemoveProgram = true;
@@ -65,8 +65,8 @@ namespace allaNix
                 // handlers can then tell this sync from a user click, and it must be reset
                 // afterwards or later clicks are ignored.
                 cbButton_PGM_PreviewOutput.Checked = true;
-                // Play is shown as running for every trigger mode except tpmDOC.
-                cbButton_PGM_PreviewPlay.Checked = (e.AfterChangeProgram.Trigger.Mode != Triggers.Trigger.TriggerMode.tpmDOC);
+                // Play is shown as running for every trigger mode except the paused preview (the step chosen by hand).
+                cbButton_PGM_PreviewPlay.Checked = (e.AfterChangeProgram.Trigger.Mode != Triggers.Trigger.TriggerMode._TRIG_PGM_PREVIEW_PREV);
                 this.disableAddRemoveProgram = false;
             }
         }

@@ -21,16 +21,16 @@ namespace allaNix
             e.Effect = DragDropEffects.None;
             if (e.Data.GetDataPresent(typeof(iuValueTextPair.ValueTextPair)))
             {
-                // The WinForms key state bits are read through the WPF flags. Control is tested
-                // before Shift, so holding both gives Move.
-                System.Windows.DragDropKeyStates dk = (System.Windows.DragDropKeyStates)e.KeyState;
-                if (dk.HasFlag(System.Windows.DragDropKeyStates.ControlKey) &&
+                // The key state bits: 4 = Shift, 8 = Ctrl. Control is tested before Shift, so
+                // holding both gives Move.
+                int dk = e.KeyState;
+                if ((dk & 8) == 8 &&
                     e.AllowedEffect.HasFlag(DragDropEffects.Move))
                 {
                     e.Effect = DragDropEffects.Move;
                 }
                 else
-                if (dk.HasFlag(System.Windows.DragDropKeyStates.ShiftKey) &&
+                if ((dk & 4) == 4 &&
                        e.AllowedEffect.HasFlag(DragDropEffects.Copy))
                 {
                     e.Effect = DragDropEffects.Copy;

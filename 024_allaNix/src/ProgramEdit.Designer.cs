@@ -426,7 +426,7 @@ namespace allaNix
             0,
             0,
             0});
-            this.fud_PGM_PreviewFade.Mode = System.Windows.Forms.FractionalUpDown.EMode.FTPosHours;
+            this.fud_PGM_PreviewFade.Mode = System.Windows.Forms.FractionalUpDown.EMode.ARBITRARY;
             this.fud_PGM_PreviewFade.Name = "fud_PGM_PreviewFade";
             this.fud_PGM_PreviewFade.ValueChanged += new System.EventHandler(this.fud_PGM_PreviewFade_ValueChanged);
             // 
@@ -444,7 +444,7 @@ namespace allaNix
             0,
             0,
             0});
-            this.fud_PGM_PreviewStep.Mode = System.Windows.Forms.FractionalUpDown.EMode.FTPosHours;
+            this.fud_PGM_PreviewStep.Mode = System.Windows.Forms.FractionalUpDown.EMode.ARBITRARY;
             this.fud_PGM_PreviewStep.Name = "fud_PGM_PreviewStep";
             this.fud_PGM_PreviewStep.ValueChanged += new System.EventHandler(this.fud_PGM_PreviewStep_ValueChanged);
             // 
@@ -662,12 +662,12 @@ namespace allaNix
             this.deskButton1.Holded = false;
             this.deskButton1.InfoText = "";
             this.deskButton1.LayerText = "<Layer>";
-            this.deskButton1.Mode = ProgramButtonSaveData.DeskButtonMode.Button;
+            this.deskButton1.Mode = ProgramButtonSaveData.DeskButtonMode.Temporary;
             this.deskButton1.Name = "deskButton1";
-            this.deskButton1.PaintMode = DeskElements.EDeskButtonPaintMode.eColored;
+            this.deskButton1.PaintMode = DeskElements.EDeskButtonPaintMode.DirectDraw;
             this.deskButton1.ProgramText = "<Program>";
             this.deskButton1.ShowGridPosition = false;
-            this.deskButton1.SizeMode = DeskElements.EDeskButtonSizeMode.eBlackMedium;
+            this.deskButton1.SizeMode = DeskElements.EDeskButtonSizeMode.Size100x80;
             this.deskButton1.TriggerText = "<Trigger>";
             this.deskButton1.UseVisualStyleBackColor = true;
             // 

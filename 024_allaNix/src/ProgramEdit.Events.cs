@@ -34,12 +34,12 @@ namespace allaNix
                             // X-fade back to its default.
                             ManualValueToDataGridView
                             (
-                                value_txt: string.Empty,
-                                value_no: byte.MinValue,
-                                value_data: null,
-                                isManualValue: false,
-                                isXFade: false,
-                                setXFadeMode: SetXFadeMode.SetToDefault
+                                text: string.Empty,
+                                value: byte.MinValue,
+                                bitmapSaveData: null,
+                                active: false,
+                                toAll: false,
+                                XFadeMode: SetXFadeMode.SetToDefault
                             );
                             e.SuppressKeyPress = true;
                         break;
@@ -270,12 +270,12 @@ namespace allaNix
             cmsValueAtOpening.Value = value;
             ManualValueToDataGridView
             (
-                value_txt: ManualFunctionTextArray[value],
-                value_no: value,
-                value_data: ManualFunctionBitmapSaveDataArray[value],
-                isManualValue: true,
-                isXFade: false,
-                setXFadeMode: SetXFadeMode.SetToDefaultIfItWasInactive
+                text: ManualFunctionTextArray[value],
+                value: value,
+                bitmapSaveData: ManualFunctionBitmapSaveDataArray[value],
+                active: true,
+                toAll: false,
+                XFadeMode: SetXFadeMode.SetToDefaultIfItWasInactive
             );
 
             // Remember Pan &  Tilt last Value, if used
@@ -470,11 +470,11 @@ namespace allaNix
                     DimmingLevel = ManualSelectedDimmingLevel,
                     FadeTime = ManualSelectedFadeTime,
                     LayerNo = 2,
-                    Mode = ProgramButtonSaveData.DeskButtonMode.PGM,
+                    Mode = ProgramButtonSaveData.DeskButtonMode.Toggle,
                     Repetitions = ManualSelectedRepetitions,
                     StepTime = ManualSelectedStepTime,
                     FeedbackColor = Color.White,
-                    KillOtherProgramsMode = ProgramButtonSaveData.EKillOtherPrograms.KillAll,
+                    KillOtherProgramsMode = ProgramButtonSaveData.EKillOtherPrograms.KILL_ALL,
                     IgnoreMasterDimmer = false,
                     IgnoreSpeedOverride = false
                 };
@@ -746,7 +746,7 @@ namespace allaNix
                             {
                                 for (int j = 0; j < ActualResult.DeskUsages.Count; j++)
                                 {
-                                    if (ActualResult.DeskUsages[j].UsageMode == HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.Preset)
+                                    if (ActualResult.DeskUsages[j].UsageMode == HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.DirectButton)
                                     {
                                         PresetUsageCount++;
                                     }
@@ -879,11 +879,11 @@ namespace allaNix
                 DimmingLevel = ManualSelectedDimmingLevel,
                 FadeTime = ManualSelectedFadeTime,
                 LayerNo = 2,
-                Mode = ProgramButtonSaveData.DeskButtonMode.PGM,
+                Mode = ProgramButtonSaveData.DeskButtonMode.Toggle,
                 Repetitions = ManualSelectedRepetitions,
                 StepTime = ManualSelectedStepTime,
                 FeedbackColor = Color.White,
-                KillOtherProgramsMode = ProgramButtonSaveData.EKillOtherPrograms.KillAll,
+                KillOtherProgramsMode = ProgramButtonSaveData.EKillOtherPrograms.KILL_ALL,
                 IgnoreMasterDimmer = false,
                 IgnoreSpeedOverride = false
             };

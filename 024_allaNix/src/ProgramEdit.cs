@@ -11,15 +11,11 @@ namespace allaNix
 {
     public partial class ProgramEdit : UserControl
     {
-        public delegate void ProgramRenamedDelegate(GroupPrograms.cGroupPrograms.ProgramRenameHint renameHint);
-
         public ProgramRenamedDelegate ProgramRenamed;
-
-        public delegate bool CheckProgramUsageDelegate(HardwareConfigData.cHardwareConfigData hcd, int Category, int Group, int Program);
 
         public CheckProgramUsageDelegate CheckProgramUsage;
 
-        public delegate ModelAssignements.cModelAssignements.cCategory.cGroup.cProgram[] GetProgramUsagesDelegate(ushort UniverseNoToCheck, int ChannelNoToCheck, ushort ChannelLength);
+        public delegate HardwareConfigData.cHardwareConfigData.ProgramUsageResult GetProgramUsagesDelegate(int CategoryNo, int GroupNo, int PgmNo);
 
         public GetProgramUsagesDelegate GetProgramUsages;
 
@@ -48,7 +44,7 @@ namespace allaNix
         private double ManualSelectedFadeTime = 0d;
         private int ManualSelectedRepetitions;
         private double ManualSelectedDimmingLevel = 1;
-        private Trigger ManualSelectedTrigger = new Trigger(Trigger.TriggerMode.Disabled);
+        private Trigger ManualSelectedTrigger = new Trigger(Trigger.TriggerMode._TRIG_PGM_PREVIEW_PREV);
 
         public int ColumnWidth = 160;
 
@@ -677,7 +673,7 @@ namespace allaNix
                             {
                                 var old = (GroupPrograms.cGroupPrograms.cDefinedByteValue)cell;
                                 if (!old.isActivated && newDefinedValue.isActivated)
-                                    newDefinedValue.CanXFade = func.XFadeType == DMX_Slave.cDMXSlave.enumDMXSlaveFunctionXFadeType.CanXFade;
+                                    newDefinedValue.CanXFade = func.XFadeType == DMX_Slave.cDMXSlave.enumDMXSlaveFunctionXFadeType.XFadeDefaultON;
                                 else
                                     newDefinedValue.CanXFade = old.CanXFade;
                             }
@@ -686,7 +682,7 @@ namespace allaNix
                     }
                 case SetXFadeMode.SetToDefault:
                     {
-                        newDefinedValue.CanXFade = func.XFadeType == DMX_Slave.cDMXSlave.enumDMXSlaveFunctionXFadeType.CanXFade;
+                        newDefinedValue.CanXFade = func.XFadeType == DMX_Slave.cDMXSlave.enumDMXSlaveFunctionXFadeType.XFadeDefaultON;
                         break;
                     }
 
