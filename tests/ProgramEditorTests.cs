@@ -31,6 +31,7 @@ namespace Tests
         readonly ProgramEditForm form = new ProgramEditForm();
         readonly ProgramEdit editor;
         readonly List<string> renamed = new List<string>();
+        bool inUse;
 
         public ProgramEditorTests()
         {
@@ -41,7 +42,7 @@ namespace Tests
             hcd.ConfigDMXLineList.Add(line);
             editor = Field<ProgramEdit>(form, "programEdit1");
             form.DMXOut = new DMXOut.cDMXout(1);
-            form.SetHCD(hcd, (c, g, p, o, n) => renamed.Add(c + "/" + g + "/" + p + ": " + o + " -> " + n), (c, g, p, a) => false, null);
+            form.SetHCD(hcd, (c, g, p, o, n) => renamed.Add(c + "/" + g + "/" + p + ": " + o + " -> " + n), (c, g, p, a) => inUse, null);
             form.Show();
             Application.DoEvents();
             form.SelectProgram(1, 1, TestModel.Pgm, 0);
@@ -162,6 +163,25 @@ namespace Tests
         }
 
         [Fact]
+        public void DuplicatedProgramIsACopyAndADeleteAskedForRemovesItUnlessItIsInUse()
+        {
+            int copy = mad.Category[1].Group[1].ProgramList.PGM.Count;
+            Answer(() => Click("tsButton_PGMDuplicate_Click"), "OK", "Copy");
+            var slave = mad.Category[1].Group[1].GetGroupSlave();
+            Assert.Equal(copy, SelectedPgm);
+            Assert.Equal("Copy", Program(copy).Name);
+            Assert.Equal(Program(TestModel.Pgm).ExportToString(slave, 0).Replace("Two steps", "Copy"), Program(copy).ExportToString(slave, 0));
+
+            inUse = true;   // e.g. on a desk button: the main window refuses
+            Answer(() => Click("tsButton_PGMDelete_Click"), "Yes");
+            Assert.Equal(copy + 1, mad.Category[1].Group[1].ProgramList.PGM.Count);
+            inUse = false;
+            Answer(() => Click("tsButton_PGMDelete_Click"), "Yes");
+            Assert.Equal(copy, mad.Category[1].Group[1].ProgramList.PGM.Count);
+            Assert.Equal(copy - 1, SelectedPgm);
+        }
+
+        [Fact]
         public void DeletedStepIsGone()
         {
             Field<ListBox>(editor, "lbStep").SelectedIndex = 0;
@@ -170,6 +190,100 @@ namespace Tests
             Assert.Single(p.Step);
             Assert.Equal(100, p.Step[0].Device[0].Function[0].Value);   // the former step 2
             Assert.Equal(1, Field<ListBox>(editor, "lbStep").Items.Count);
+        }
+        [Fact]
+        public void StepsMoveDragCopyByShiftAndClear()
+        {
+            var lbStep = Field<ListBox>(editor, "lbStep");
+            lbStep.SelectedIndex = 0;
+            Call("TsButton_PGMStepDown_Click", Field<ToolStripButton>(editor, "tsButton_PGMStepDown"), EventArgs.Empty);
+            var p = Program(TestModel.Pgm);
+            Assert.Equal(new byte[] { 100, 200 }, p.Step.Select(st => st.Device[0].Function[0].Value));
+
+            // Step 2 (now 200) dragged with Shift onto step 1: a copy is inserted there; Ctrl moves.
+            var data = new DataObject(new iuValueTextPair.ValueTextPair(1, "STEP 2"));
+            var at = lbStep.PointToScreen(new System.Drawing.Point(5, lbStep.GetItemRectangle(0).Top + 2));
+            var over = new DragEventArgs(data, 4, at.X, at.Y, DragDropEffects.All, DragDropEffects.None);
+            Call("LbStep_DragOver", lbStep, over);
+            Assert.Equal(DragDropEffects.Copy, over.Effect);
+            Call("LbStep_DragOver", lbStep, over = new DragEventArgs(data, 8, at.X, at.Y, DragDropEffects.All, DragDropEffects.None));
+            Assert.Equal(DragDropEffects.Move, over.Effect);
+            Call("LbStep_DragDrop", lbStep, new DragEventArgs(data, 4, at.X, at.Y, DragDropEffects.All, DragDropEffects.Copy));
+            Assert.Equal(new byte[] { 200, 100, 200 }, p.Step.Select(st => st.Device[0].Function[0].Value));
+            Assert.NotSame(p.Step[0], p.Step[2]);
+
+            Answer(() => Click("tsButton_PGMStepClear_Click"), "Yes");
+            Assert.All(p.Step[0].Device.SelectMany(d => d.Function), v => Assert.False(v.isActivated));
+            Assert.Equal(200, p.Step[2].Device[0].Function[0].Value);
+        }
+
+        // A click on a menu item (Mono's PerformClick raises no ItemClicked).
+        void Pick(ContextMenuStrip menu, Func<ToolStripItem, bool> item) => Call("cmsValue_ItemClicked", menu, new ToolStripItemClickedEventArgs(menu.Items.Cast<ToolStripItem>().First(item)));
+
+        [Fact]
+        public void ContextMenuSetsValuesAndCrossFadeFlags()
+        {
+            var dgv = Field<DataGridView>(editor, "dgvValueView");
+            dgv.CurrentCell = dgv.Rows[2].Cells[1];   // color of device 2
+            Call("ShowCellContextMenu", 2, 1, false);
+            var menu = dgv.Rows[2].ContextMenuStrip;
+            Pick(menu, i => i.Tag is int v && v == 255);
+            var value = Program(TestModel.Pgm).Step[0].Device[1].Function[1];
+            Assert.Equal(255, value.Value);
+            Assert.True(value.isActivated);
+            Assert.False(value.CanXFade);   // the color's default: no cross-fade
+
+            Call("ShowCellContextMenu", 2, 1, false);
+            Pick(menu, i => i.Text == "Enable X-Fade");
+            Assert.True(Program(TestModel.Pgm).Step[0].Device[1].Function[1].CanXFade);
+            Call("dgvValueView_KeyDown", dgv, new KeyEventArgs(Keys.X));   // X toggles it back
+            Assert.False(Program(TestModel.Pgm).Step[0].Device[1].Function[1].CanXFade);
+            menu.Close();
+        }
+
+        [Fact]
+        public void InactiveCellsMirrorTheLiveDmxOutput()
+        {
+            var line = Field<Array>(form.DMXOut, "dmxOut").GetValue(0);
+            var live = (byte[])line.GetType().GetField("data").GetValue(line);
+            live[2] = 77;   // pan of device 1 (address 3), inactive in step 1
+            live[0] = 9;    // dimmer of device 1: programmed, stays
+            form.EnableReadActualValuesToDGV = true;
+            Field<CheckBox>(editor, "cb_ShowInactiveValues").Checked = true;
+            Call("timerActualDMXValuesToDGV_Tick", editor, EventArgs.Empty);
+
+            var dgv = Field<DataGridView>(editor, "dgvValueView");
+            var pan = (cGroupPrograms.cDefinedByteValue)dgv.Rows[3].Cells[0].Tag;
+            Assert.Equal(77, pan.Value);
+            Assert.False(pan.isActivated);
+            Assert.Equal(200, ((cGroupPrograms.cDefinedByteValue)dgv.Rows[1].Cells[0].Tag).Value);
+        }
+
+        [Fact]
+        public void JoystickButtonsSetTheSelectedValue()
+        {
+            var pad = new SharpDX.DirectInput.DeviceInstance();
+            lock (SharpDX.DirectInput.DirectInput.Attached) SharpDX.DirectInput.DirectInput.Attached.Add(pad);
+            try
+            {
+                var callback = (JoystickDevice.JoystickDevice.JoystickUpdateCallback)Delegate.CreateDelegate(typeof(JoystickDevice.JoystickDevice.JoystickUpdateCallback), editor, "JoystickUpdateCallback");
+                Assert.Equal(0, JoystickDevice.JoystickDevice.Connect(callback));
+                var dgv = Field<DataGridView>(editor, "dgvValueView");
+                dgv.CurrentCell = dgv.Rows[1].Cells[0];
+                SharpDX.DirectInput.Joystick.Send(pad.InstanceGuid, new SharpDX.DirectInput.JoystickUpdate { Offset = SharpDX.DirectInput.JoystickOffset.Buttons0, Value = 128 });
+                var value = Program(TestModel.Pgm).Step[0].Device[0];
+                var clock = Stopwatch.StartNew();
+                while (value.Function[0].Value != 255 && clock.ElapsedMilliseconds < 5000)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+                Assert.Equal(255, value.Function[0].Value);
+            }
+            finally
+            {
+                lock (SharpDX.DirectInput.DirectInput.Attached) SharpDX.DirectInput.DirectInput.Attached.Remove(pad);   // its poll thread ends
+            }
         }
     }
 }
