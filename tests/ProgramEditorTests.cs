@@ -141,6 +141,7 @@ namespace Tests
             Assert.Equal(100, p.Step[1].Device[1].Function[0].Value);
             Assert.Equal(new[] { "1/1/" + TestModel.Pgm + ": Two steps -> Renamed" }, renamed);
             Assert.Contains("Renamed", Field<ListBox>(editor, "lbPgm").Text);
+            Assert.Contains("Renamed", Field<DeskElements.DeskButton>(editor, "deskButton1").ProgramText);   // what a drag puts on a desk button
         }
 
         [Fact]

@@ -84,8 +84,14 @@ namespace allaNix
 
         protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex, DataGridViewElementStates cellState, object value, object formattedValue, string errorText, DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
         {
-            base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts);
+            // The text is drawn here, right of the image (the base cell ignores the padding).
+            base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts & ~DataGridViewPaintParts.ContentForeground);
             TextAndImageCell.PaintImage(graphics, cellBounds, image, cellStyle.Padding.Left);
+            if ((paintParts & DataGridViewPaintParts.ContentForeground) != 0)
+            {
+                Rectangle text = new Rectangle(cellBounds.X + cellStyle.Padding.Left + 2, cellBounds.Y, cellBounds.Width - cellStyle.Padding.Left - 2, cellBounds.Height);
+                TextRenderer.DrawText(graphics, formattedValue as string, cellStyle.Font, text, cellStyle.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.WordBreak);
+            }
         }
     }
 }
