@@ -34,10 +34,9 @@ using EnigmaSoundToLight.Properties;
 using EnigmaSoundToLight;
 using Syroot.Windows.IO;
 using GoogleAnalyticsEventTracking;
-using eucEffectDesigner;
 using System.Diagnostics;
 using JalnoVia;
-using ByteSize;
+using ByteSizeLib;
 using EnigmaSettings;
 using Enigma2Kxx.Properties;
 using FileUtils;
@@ -52,30 +51,8 @@ namespace Enigma2Kxx
       {
 
       #region Fields and Properties
-      private List<MidiPort> MidiPorts = new List<MidiPort>();   // Liste aller aktuellen Midi eingänge bzw. ausgänge
-
-      readonly string BackupPath = System.IO.Path.Combine(KnownFolders.RoamingAppData.ExpandedPath, Application.CompanyName, Application.ProductName, "Backup");
-
-      internal EnigmaSoundToLight.SoundToLight.cS2LChanels S2LChanels = new EnigmaSoundToLight.SoundToLight.cS2LChanels();
-      internal EnigmaSoundToLight.SoundToLightSettingsForm S2LSettingsForm = null;
-
-      internal AutoDetection shazamAutoDetection = new AutoDetection(false, -2);
-      internal ShazamTrackListForm shazamTrackListForm = null;
-      internal ShazamSoundToLightSettingsForm shazamSoundToLightSettingsForm = null;
       internal bool showShazamTrackListAfterloading = false;
       internal bool showShazamSoundToLightSettingsFormAfterloading = false;
-
-      allaNixForm.ProgramEditForm ProgramEditForm = new ProgramEditForm();
-      eucMasterEditForm.MasterProgramEditForm MasterEditForm = new MasterProgramEditForm();
-
-      eucFaderPanel.FaderPanel fp = new FaderPanel();
-
-      byte[] lastRemoteControlData = new byte[512];
-
-      ArtPoll lastReceivedArtPoll = null;
-
-      HardwareConfigData.HardwareConfigData HardwareConfigData { get; set; }
-
 
       #endregion fields and propetys
 
@@ -166,7 +143,7 @@ namespace Enigma2Kxx
                             ((AssemblyProductAttribute)Attribute.GetCustomAttribute((Assembly.GetEntryAssembly()), typeof(AssemblyProductAttribute), false)).Product +
                             "   V" + InternetUpdate.VersionToString(ApplicationVersion) + "   Build: " + BuildDateString + "   " +
                             ((AssemblyCopyrightAttribute)Attribute.GetCustomAttribute((Assembly.GetEntryAssembly()), typeof(AssemblyCopyrightAttribute), false)).Copyright;
-            DebugToLogAndSetSplashText("Application Version = " + VersionString);
+            DebugToLogAndSetSplashText("Application Version = " + VersionString, LogLevel.Information);
             }
          // Two help file locations are set: one in the parent of the startup folder and one below
          // the startup folder.
@@ -299,7 +276,7 @@ namespace Enigma2Kxx
             cProgramEngine.OnManualTrigger += ManualTriggered;
             cProgramEngine.OnBeatTrigger += BeatTriggered;
             DebugToLogAndSetSplashText("Creating DMX Thread Info Form", LogLevel.Debug);
-            DMXthreadInfoForm = new lorveLinInfoForm("DMX Thread Info")
+            DMXthreadInfoForm = new lorveLinInfoForm("DMX Thread Info", 500)
                {
                RefreshTimeText_ms = 400,
                RefreshTimeChart_ms = 100
@@ -355,7 +332,7 @@ namespace Enigma2Kxx
             PrimaryDesk.ShowTestDesks = Settings.Actual.GEN_ShowTestDesks;
             PrimaryDesk.ShowTestDesksChanged += PrimaryDesk_ShowTestDesksChanged;
             PrimaryDesk.DeskSettingsChanged += PrimaryDesk_DeskSettingsChanged;
-            PrimaryDesk.DeskLayout = Desk.eDeskLayout.E15xM4;
+            PrimaryDesk.DeskLayout = Desk.eDeskLayout.GRID_16x4;
             PrimaryDesk.delegateMidiFeedback += MidiFeedbackDesk;
             PrimaryDesk.delegateStartProgram += StartProgram;
             PrimaryDesk.delegateStopProgram += StopProgram;

@@ -1,4 +1,4 @@
-using HardwareConfig;
+using EnigmaHardwareConig;
 
 using DMXOut;
 
@@ -17,7 +17,7 @@ using MidiIO;
 using DMXInterface;
 
 using Microsoft.Win32;
-using iudeblog;
+using evreVo;
 
 using GoogleAnalyticsEventTracking;
 

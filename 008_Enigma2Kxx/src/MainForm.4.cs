@@ -17,19 +17,17 @@ using ralnoRia;
 using EnigmaSoundToLight;
 using normeRo;
 using DMXSlave;
-using ByteSize;
+using ByteSizeLib;
 using TelteTro;
 using static TelteTro.iuClassUtils;
 using ProgramEngine;
 using MidiIO;
-using ConvertHelp;
-using LayerClass;
+using Layers;
 using System.Net;
 using iuInternetUpdate;
-using ftpUtils;
 using GoogleAnalyticsEventTracking;
 using Shazam;
-using CynerelDebugLog;
+using evreVo;
 
 
 namespace Enigma2Kxx
@@ -206,6 +204,7 @@ namespace Enigma2Kxx
             // The thread init comes before the interfaces are assigned, and both happen before the
             // first ProcessDMXThread call.
             DMXout.InitDMXThread();
+            DMXin.InitDMXThread();
 
             foreach (cConfigDMXLine DMXLine in HardwareConfigData.ConfigDMXLineList)
             {
@@ -239,6 +238,7 @@ namespace Enigma2Kxx
                 // for the rest of the cycle.
                 ProgramEngine.cProgramEngine.ProcessActivePrograms(S2LChanels, VisuTimerTickTime, out TimerTick);  //hier wird das eigentlich arbeitende Feuerwerk erzeugt
                 DMXout.ProcessDMXThread();
+                DMXin.ProcessDMXThread();
 
 
                 // firstRun is true for the first call only. It is cleared right after.

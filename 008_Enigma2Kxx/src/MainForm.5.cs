@@ -8,14 +8,13 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using ArtNET.ArtNetCommunication;
-using DeskElements.DeskButton;
+using static ArtNET.ArtNetCommunication;
+using static DeskElements.DeskButton;
 using DMXIn;
 using DMXOut;
 using eucDesk;
 using eucFaderPanel;
 using eucMasterEditForm;
-using eucMasterProgramEdit;
 using allaNix;
 using allaNixForm;
 using FileUtils;
@@ -29,7 +28,7 @@ using Layers;
 using MidiIO;
 using ModelAssignements;
 using ProgramEngine;
-using ProgramButtonInfo;
+using DeskElements;
 using ProgramButtonSaveData;
 using EnigmaSettings;
 using EnigmaSoundToLight;
@@ -152,6 +151,7 @@ namespace Enigma2Kxx {
                 HardwareConfigData.ModelAssignementDefinition.CheckAllPrograms();
 
                 DMXout = new cDMXout(HardwareConfigData.ConfigDMXLineList.Count);
+                DMXin = new cDMXin(HardwareConfigData.ConfigDMXLineList.Count);
 
                 // Generiere das DMXDataView Fenster neu
                 string[] tmpStringArray = new string[HardwareConfigData.ConfigDMXLineList.Count];
@@ -238,7 +238,7 @@ namespace Enigma2Kxx {
                                                       tmpActivePrograms[i].FadeTime, tmpActivePrograms[i].DimmingLevel,
                                                       tmpActivePrograms[i].IgnoreMasterDimmer,
                                                       tmpActivePrograms[i].IgnoreSpeedOverride,
-                                                      tmpActivePrograms[i].Repetitions, EKillOtherPrograms.Disabled,
+                                                      tmpActivePrograms[i].Repetitions, EKillOtherPrograms.KILL_NONE,
                                                       tmpActivePrograms[i].SourceInfo);
                         }
                     }
@@ -650,7 +650,7 @@ namespace Enigma2Kxx {
                         Value = (byte)(value / 2)
                     };
 
-                    ProcessExternalInput(keyInfo, DeskButtonLastCheckDevice.CtrlART);
+                    ProcessExternalInput(keyInfo, DeskButtonLastCheckDevice.Dmx);
 
                     lastRemoteControlData[ndx] = value;
                 }
@@ -658,7 +658,7 @@ namespace Enigma2Kxx {
         }
 
         private void MidiReceive(object sender, MidiDataReceivedEventArgs e) {
-            ProcessExternalInput(e.MidiKeyInputInfo, DeskButtonLastCheckDevice.CtrlMIDI);
+            ProcessExternalInput(e.MidiKeyInputInfo, DeskButtonLastCheckDevice.Midi);
         }
 
         private void ProcessExternalInput(MidiKeyInputInfo keyInfo, DeskButtonLastCheckDevice device) {

@@ -13,7 +13,7 @@ using System.Diagnostics;
 using System.IO.Ports;
 using Syroot.Windows.IO;
 
-using Enigma2Kxx.Themes;
+using JalnoVia;
 
 namespace Enigma2Kxx
 {
@@ -272,7 +272,7 @@ namespace Enigma2Kxx
             List<int> ButtonNos = PrimaryDesk.GetProgramAssignements(CategoryNo, GroupNo, PgmNo);
             for (int i = 0; i < ButtonNos.Count; i++)
             {
-                DeskUsages.Add(new HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry(HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.Direct, ButtonNos[i], PrimaryDesk.GetDeskIndexFromButtonIndex(ButtonNos[i]), PrimaryDesk.GetDeskName(PrimaryDesk.GetDeskIndexFromButtonIndex(ButtonNos[i])), PrimaryDesk.GetButtonGridPositionText(PrimaryDesk.GetDeskButtonIndex(ButtonNos[i]))));
+                DeskUsages.Add(new global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry(global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.Direct, ButtonNos[i], PrimaryDesk.GetDeskIndexFromButtonIndex(ButtonNos[i]), PrimaryDesk.GetDeskName(PrimaryDesk.GetDeskIndexFromButtonIndex(ButtonNos[i])), PrimaryDesk.GetButtonGridPositionText(PrimaryDesk.GetDeskButtonIndex(ButtonNos[i]))));
             }
 
             List<int> allMasterButNos = new List<int>();
@@ -288,10 +288,10 @@ namespace Enigma2Kxx
             allMasterButNos = allMasterButNos.Distinct().ToList();
             for (int i = 0; i < allMasterButNos.Count; i++)
             {
-                DeskUsages.Add(new HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry(HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.InMaster, allMasterButNos[i], PrimaryDesk.GetDeskIndexFromButtonIndex(allMasterButNos[i]), PrimaryDesk.GetDeskName(PrimaryDesk.GetDeskIndexFromButtonIndex(allMasterButNos[i])), PrimaryDesk.GetButtonGridPositionText(PrimaryDesk.GetDeskButtonIndex(allMasterButNos[i]))));
+                DeskUsages.Add(new global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry(global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.InMaster, allMasterButNos[i], PrimaryDesk.GetDeskIndexFromButtonIndex(allMasterButNos[i]), PrimaryDesk.GetDeskName(PrimaryDesk.GetDeskIndexFromButtonIndex(allMasterButNos[i])), PrimaryDesk.GetButtonGridPositionText(PrimaryDesk.GetDeskButtonIndex(allMasterButNos[i]))));
             }
 
-            HardwareConfigData.cHardwareConfigData.ProgramUsageResult res = new HardwareConfigData.cHardwareConfigData.ProgramUsageResult(
+            global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult res = new global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult(
                 CategoryNo,
                 GroupNo,
                 PgmNo,
@@ -358,7 +358,7 @@ namespace Enigma2Kxx
                 for (int io = 0; io < res.DeskUsages.Count; io++)
                 {
                     Info += "\n" + (i++).ToString() + ": Desk " + res.DeskUsages[io].DeskNo.ToString() + ": " + res.DeskUsages[io].DeskName + " Position " + res.DeskUsages[io].ButtonGridPosText;
-                    if (res.DeskUsages[io].UsageMode == HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.InMaster)
+                    if (res.DeskUsages[io].UsageMode == global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.InMaster)
                     {
                         Info += " (in Master-Schritt)";
                     }
@@ -391,7 +391,7 @@ namespace Enigma2Kxx
             {
                 for (int io = 0; io < res.DeskUsages.Count; io++)
                 {
-                    if (res.DeskUsages[io].UsageMode == HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.Direct)
+                    if (res.DeskUsages[io].UsageMode == global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.Direct)
                     {
                         PrimaryDesk.ClearButton(res.DeskUsages[io].ButtonPosIndex);
                     }
@@ -484,18 +484,18 @@ namespace Enigma2Kxx
                 // the detection range. Tap and any other mode use the DMX master BPM and leave the
                 // range as it is.
                 case belneVio.EBPMSource.Audio_FullRange:
-                    ProgramEngine.cProgramEngine.SetMasterBPMSource(ProgramEngine.cProgramEngine.MasterBeatSource.ExtMasterBPM);
+                    ProgramEngine.cProgramEngine.SetMasterBPMSource(ProgramEngine.cProgramEngine.MasterBeatSource.external);
                     EnigmaSoundToLight.SoundToLight.SetBPMRange(60, 240);
                     break;
                 case belneVio.EBPMSource.Audio_HipHop:
-                    ProgramEngine.cProgramEngine.SetMasterBPMSource(ProgramEngine.cProgramEngine.MasterBeatSource.ExtMasterBPM);
+                    ProgramEngine.cProgramEngine.SetMasterBPMSource(ProgramEngine.cProgramEngine.MasterBeatSource.external);
                     EnigmaSoundToLight.SoundToLight.SetBPMRange(70, 135);
                     break;
                 case belneVio.EBPMSource.Manual:
-                    ProgramEngine.cProgramEngine.SetMasterBPMSource(ProgramEngine.cProgramEngine.MasterBeatSource.DMXMasterBPM);
+                    ProgramEngine.cProgramEngine.SetMasterBPMSource(ProgramEngine.cProgramEngine.MasterBeatSource.Tap);
                     break;
                 default:
-                    ProgramEngine.cProgramEngine.SetMasterBPMSource(ProgramEngine.cProgramEngine.MasterBeatSource.DMXMasterBPM);
+                    ProgramEngine.cProgramEngine.SetMasterBPMSource(ProgramEngine.cProgramEngine.MasterBeatSource.Tap);
                     break;
             }
 
@@ -516,7 +516,7 @@ namespace Enigma2Kxx
         {
             if (e.Button == MouseButtons.Left)
             {
-                ProgramEngine.cProgramEngine.TapMasterBeat(ProgramEngine.cProgramEngine.TapMode.OverrideActualBPM_AsTapTactBesideMasterTakt, 1);
+                ProgramEngine.cProgramEngine.TapMasterBeat(ProgramEngine.cProgramEngine.TapMode.SingleBeat, 1);
                 ProgramEngine.cProgramEngine.SetManualTriggerPulse();
             }
         }
@@ -607,7 +607,7 @@ namespace Enigma2Kxx
                     }
                 case MidiIO.EMidiFunctionType.MasterTapLBN:
                     {
-                        ProgramEngine.cProgramEngine.TapMasterBeat(ProgramEngine.cProgramEngine.TapMode.OverrideActualBPM_AsTapTactBesideMasterTakt, 1);
+                        ProgramEngine.cProgramEngine.TapMasterBeat(ProgramEngine.cProgramEngine.TapMode.SingleBeat, 1);
                         ProgramEngine.cProgramEngine.SetManualTriggerPulse();
                         break;
                     }

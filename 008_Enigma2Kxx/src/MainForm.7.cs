@@ -1,4 +1,3 @@
-using DMXDataView;
 using DMXIn;
 using DMXInterface;
 using DMXOut;
@@ -11,7 +10,7 @@ using ralnoRia;
 using eucMasterEditForm;
 using allaNixForm;
 using eucSettingsForm;
-using GoogleAnalytics;
+using GoogleAnalyticsEventTracking;
 using HardwareConfigData;
 using static TelteTro.iuClassUtils;
 using evreVo;
@@ -235,7 +234,7 @@ namespace Enigma2Kxx
 			// VLJ is switched off first so a pending trigger cannot start a new program after the
 			// programs have been removed.
 			toolStripVLJView.VLJOn = false;
-			cProgramEngine.RemovePrograms(new cProgramEngine.ActivePgmSource(cProgramEngine.ActivePgmSource.SourceType.ActiveProgram));
+			cProgramEngine.RemovePrograms(new cProgramEngine.ActivePgmSource(cProgramEngine.ActivePgmSource.SourceType.System, 0, 0, 0));
 			HardwareConfigData.ModelAssignementDefinition.WriteAllInitialValuesToDMXLayer(DMXout.dmxLayer);
 		}
 
@@ -279,7 +278,7 @@ namespace Enigma2Kxx
 
 					// Each handler only advances the VLJ when the selected desk is set to its own
 					// trigger mode; other sources are ignored.
-					if (this.VirtualLJSelectedDesk.VLJTriggerMode != Trigger.TriggerMode.Low) { return; }
+					if (this.VirtualLJSelectedDesk.VLJTriggerMode != Trigger.TriggerMode.TRIG_STEP_AUDIO_LOW_AULO) { return; }
 
 					VirtualLJTigger(this.VirtualLJSelectedDesk);
 				}
@@ -309,7 +308,7 @@ namespace Enigma2Kxx
 
 					if (toolStripVLJView.VLJOn == false) { return; }
 
-					if (this.VirtualLJSelectedDesk.VLJTriggerMode != Trigger.TriggerMode.Mid) { return; }
+					if (this.VirtualLJSelectedDesk.VLJTriggerMode != Trigger.TriggerMode.TRIG_STEP_AUDIO_MID_AUMI) { return; }
 
 					VirtualLJTigger(this.VirtualLJSelectedDesk);
 				}
@@ -339,7 +338,7 @@ namespace Enigma2Kxx
 
 					if (toolStripVLJView.VLJOn == false) { return; }
 
-					if (this.VirtualLJSelectedDesk.VLJTriggerMode != Trigger.TriggerMode.High) { return; }
+					if (this.VirtualLJSelectedDesk.VLJTriggerMode != Trigger.TriggerMode.TRIG_STEP_AUDIO_HIGH_AUHI) { return; }
 
 					VirtualLJTigger(this.VirtualLJSelectedDesk);
 				}
@@ -369,7 +368,7 @@ namespace Enigma2Kxx
 
 					if (toolStripVLJView.VLJOn == false) { return; }
 
-					if (this.VirtualLJSelectedDesk.VLJTriggerMode != Trigger.TriggerMode.AutoTrigger) { return; }
+					if (this.VirtualLJSelectedDesk.VLJTriggerMode != Trigger.TriggerMode.TRIG_STEP_AUDIO_AUTO_AUTO) { return; }
 
 					VirtualLJTigger(this.VirtualLJSelectedDesk);
 				}
@@ -399,7 +398,7 @@ namespace Enigma2Kxx
 
 					if (toolStripVLJView.VLJOn == false) { return; }
 
-					if (this.VirtualLJSelectedDesk.VLJTriggerMode != Trigger.TriggerMode.Manual) { return; }
+					if (this.VirtualLJSelectedDesk.VLJTriggerMode != Trigger.TriggerMode.TRIG_STEP_MANUAL_MAN) { return; }
 
 					VirtualLJTigger(this.VirtualLJSelectedDesk);
 				}
@@ -429,7 +428,7 @@ namespace Enigma2Kxx
 
 					if (toolStripVLJView.VLJOn == false) { return; }
 
-					if (this.VirtualLJSelectedDesk.VLJTriggerMode != Trigger.TriggerMode.Beat) { return; }
+					if (this.VirtualLJSelectedDesk.VLJTriggerMode != Trigger.TriggerMode.TRIG_STEP_BEAT_BEAT) { return; }
 
 					VirtualLJTigger(this.VirtualLJSelectedDesk);
 				}
@@ -448,7 +447,7 @@ namespace Enigma2Kxx
 			// The counter is shared by all trigger sources, but only the source matching the
 			// desk's trigger mode reaches here, so it counts only those events.
 			this.VirtualLJTriggerCount++;
-			if (deskInfo.VLJTriggerMode == Trigger.TriggerMode.Beat)
+			if (deskInfo.VLJTriggerMode == Trigger.TriggerMode.TRIG_STEP_BEAT_BEAT)
 			{
 				int VLJBeatCount = (int)deskInfo.VLJBeatCount;
 				if (VLJBeatCount < 0)
@@ -810,7 +809,7 @@ namespace Enigma2Kxx
 
 		private void openHelpfileToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			EnigmaHelp.Show(this, EHelpIndex.__GP__Start);
+			EnigmaHelp.Show(this, EHelpIndex.WelcometoEnigma2Kxx);
 		}
 		#endregion
 
@@ -842,8 +841,8 @@ namespace Enigma2Kxx
 			}
 			switch (fi.FaderMode)
 			{
-				case FaderInfo.EFaderMode.Dimming:
-				case FaderInfo.EFaderMode.DimmingZeroOut:
+				case FaderInfo.EFaderMode.CategoryDimmer:
+				case FaderInfo.EFaderMode.GroupDimmer:
 					{
 						// Category 0 is not a fader target and is ignored. Group 0 means the whole
 						// category, otherwise the single group; indices past the list end are
@@ -868,7 +867,7 @@ namespace Enigma2Kxx
 						hardwareConfigData.ModelAssignementDefinition.Category[fi.CategoryNo].SetDimmerLevelProz(fi.Value);
 						break;
 					}
-				case FaderInfo.EFaderMode.MasterDimming:
+				case FaderInfo.EFaderMode.MasterDimmer:
 					{
 						// The trackbar is written on the GUI thread because fader events can
 						// arrive from elsewhere; Invoke also works when already on it.
@@ -878,8 +877,8 @@ namespace Enigma2Kxx
 						});
 						break;
 					}
-				case FaderInfo.EFaderMode.SpeedOverride:
-				case FaderInfo.EFaderMode.SpeedOverrideFastestTime:
+				case FaderInfo.EFaderMode.CategorySpeed:
+				case FaderInfo.EFaderMode.GroupSpeed:
 					{
 						if (fi.CategoryNo <= 0)
 						{
@@ -906,7 +905,7 @@ namespace Enigma2Kxx
 						hardwareConfigData.ModelAssignementDefinition.Category[fi.CategoryNo].SetSpeedOverrideNorm(speedoverride);
 						break;
 					}
-				case FaderInfo.EFaderMode.MasterSpeedOverride:
+				case FaderInfo.EFaderMode.MasterSpeed:
 					{
 						this.Invoke((MethodInvoker)delegate ()
 						{

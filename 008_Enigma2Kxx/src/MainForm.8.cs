@@ -1,8 +1,8 @@
-using Enigma2Kxx.ProgramButtonSaveData;
+using ProgramButtonSaveData;
 using GoogleAnalyticsEventTracking;
 using evreVo;
 using License;
-using Syroot.KnownFolders;
+using Syroot.Windows.IO;
 using System;
 using System.Diagnostics;
 using System.Drawing;
@@ -13,9 +13,6 @@ using System.Linq;
 using System.Windows.Forms;
 using UserPermissions;
 using ZipFile = System.IO.Compression.ZipFile;
-using u = iuClassUtils.classUtils;
-using m = iuClassUtils.PInvoke.Native_Methods;
-using Midi;
 using DMXOut;
 using DMXIn;
 using Shazam;
@@ -25,7 +22,6 @@ using eucFaderPanel;
 using JalnoVia;
 using EnigmaSettings;
 using Clipboard = System.Windows.Forms.Clipboard;
-using eucDeskButton.HostInformation;
 
 namespace Enigma2Kxx
 {

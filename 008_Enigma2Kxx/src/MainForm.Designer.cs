@@ -721,7 +721,7 @@ namespace Enigma2Kxx
             this.Name = "MainForm";
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Show;
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
-            this.DpiChanged += new System.Windows.Forms.DpiChangedEventHandler(this.MainForm_DpiChanged);
+            if (Type.GetType("Mono.Runtime") == null) AddDpiChangedHandler();
             this.ResizeBegin += new System.EventHandler(this.MainForm_ResizeBegin);
             this.ResizeEnd += new System.EventHandler(this.MainForm_ResizeEnd);
             this.Paint += new System.Windows.Forms.PaintEventHandler(this.MainForm_Paint);
@@ -734,6 +734,12 @@ namespace Enigma2Kxx
             this.ResumeLayout(false);
             this.PerformLayout();
 
+        }
+
+        // Mono's Form has no DpiChanged (.NET 4.7): kept apart so InitializeComponent compiles there.
+        private void AddDpiChangedHandler()
+        {
+            this.DpiChanged += new System.Windows.Forms.DpiChangedEventHandler(this.MainForm_DpiChanged);
         }
     }
 }

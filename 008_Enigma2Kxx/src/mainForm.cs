@@ -19,8 +19,8 @@ using ModelAssignements;
 using ProgramEngine;
 using shazam;
 using EnigmaSoundToLight;
-using Syroot.KnownFolders;
-using eucFileUtils;
+using Syroot.Windows.IO;
+using FileUtils;
 
 namespace Enigma2Kxx {
 	public partial class MainForm : Form {
@@ -32,19 +32,19 @@ namespace Enigma2Kxx {
 		/// They are never replaced while the window exists, so code may hold on to them instead of
 		/// looking them up again.
 		/// </summary>
-		private readonly allaNixForm.ProgramEditForm ProgramEditForm;
-		private readonly eucMasterEditForm.MasterProgramEditForm MasterEditForm;
-		private readonly eucFaderPanel.FaderPanel fp;
+		private readonly allaNixForm.ProgramEditForm ProgramEditForm = new ProgramEditForm();
+		private readonly eucMasterEditForm.MasterProgramEditForm MasterEditForm = new MasterProgramEditForm();
+		private readonly eucFaderPanel.FaderPanel fp = new eucFaderPanel.FaderPanel();
 		private DMXDataView formDMXDataView;
 
 		private HardwareConfigData.cHardwareConfigData HardwareConfigData;
 
 		private readonly normeRo.lorveLinInfoForm DMXthreadInfoForm;
-		private readonly SoundToLightSettingsForm S2LSettingsForm;
+		private readonly SoundToLightSettingsForm S2LSettingsForm = null;
 		private readonly ActiveProgramsViewForm ActiveProgramsView;
 		private readonly SplashScreen.SplashScreen splashForm;
 
-		public List<MidiPort> MidiPorts;
+		public List<MidiPort> MidiPorts = new List<MidiPort>();   // Liste aller aktuellen Midi eingänge bzw. ausgänge
 
 		/// <summary>
 		/// The version and backup path are fixed once the form is constructed.
@@ -76,18 +76,18 @@ namespace Enigma2Kxx {
 			set { _currentConfigurationFileNichtVerwenden = value; speichernToolStripMenuItem.Enabled = !string.IsNullOrEmpty(value); SetTitelzeile(); }
 		}
 
-		private readonly string BackupPath;
+		private readonly string BackupPath = System.IO.Path.Combine(KnownFolders.RoamingAppData.ExpandedPath, Application.CompanyName, Application.ProductName, "Backup");
 		private bool MainFormClosing;
 
-		public SoundToLight.cS2LChanels S2LChanels;
-		private readonly Shazam.AutoDetection shazamAutoDetection;
-		private TrackListForm shazamTrackListForm;
+		public SoundToLight.cS2LChanels S2LChanels = new EnigmaSoundToLight.SoundToLight.cS2LChanels();
+		private readonly Shazam.AutoDetection shazamAutoDetection = new Shazam.AutoDetection(false, -2);
+		private TrackListForm shazamTrackListForm = null;
 
 		/// <summary>
 		/// Only the array reference is readonly. Its contents can still be overwritten in place, so
 		/// the buffer keeps its length while the stored bytes change.
 		/// </summary>
-		private readonly byte[] lastRemoteControlData;
+		private readonly byte[] lastRemoteControlData = new byte[512];
 		private DateTime lastMidiControlKeyPressedTime;
 		private EMidiFunctionType lastMidiFunctionType;
 		private int VirtualLJTriggerCount;
