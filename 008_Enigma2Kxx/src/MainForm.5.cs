@@ -646,7 +646,7 @@ namespace Enigma2Kxx {
                     MidiKeyInputInfo keyInfo = new MidiKeyInputInfo
                     {
                         MidiFunctionIndex = (uint)channel,
-                        MidiFuntionType = EMidiFunctionType.Note,
+                        MidiFuntionType = EMidiFunctionType.MIDI_ON_OFF,
                         Value = (byte)(value / 2)
                     };
 

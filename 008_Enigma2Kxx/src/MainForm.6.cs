@@ -272,7 +272,7 @@ namespace Enigma2Kxx
             List<int> ButtonNos = PrimaryDesk.GetProgramAssignements(CategoryNo, GroupNo, PgmNo);
             for (int i = 0; i < ButtonNos.Count; i++)
             {
-                DeskUsages.Add(new global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry(global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.Direct, ButtonNos[i], PrimaryDesk.GetDeskIndexFromButtonIndex(ButtonNos[i]), PrimaryDesk.GetDeskName(PrimaryDesk.GetDeskIndexFromButtonIndex(ButtonNos[i])), PrimaryDesk.GetButtonGridPositionText(PrimaryDesk.GetDeskButtonIndex(ButtonNos[i]))));
+                DeskUsages.Add(new global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry(global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.DirectButton, ButtonNos[i], PrimaryDesk.GetDeskIndexFromButtonIndex(ButtonNos[i]), PrimaryDesk.GetDeskName(PrimaryDesk.GetDeskIndexFromButtonIndex(ButtonNos[i])), PrimaryDesk.GetButtonGridPositionText(PrimaryDesk.GetDeskButtonIndex(ButtonNos[i]))));
             }
 
             List<int> allMasterButNos = new List<int>();
@@ -288,7 +288,7 @@ namespace Enigma2Kxx
             allMasterButNos = allMasterButNos.Distinct().ToList();
             for (int i = 0; i < allMasterButNos.Count; i++)
             {
-                DeskUsages.Add(new global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry(global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.InMaster, allMasterButNos[i], PrimaryDesk.GetDeskIndexFromButtonIndex(allMasterButNos[i]), PrimaryDesk.GetDeskName(PrimaryDesk.GetDeskIndexFromButtonIndex(allMasterButNos[i])), PrimaryDesk.GetButtonGridPositionText(PrimaryDesk.GetDeskButtonIndex(allMasterButNos[i]))));
+                DeskUsages.Add(new global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry(global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.UsedInMaster, allMasterButNos[i], PrimaryDesk.GetDeskIndexFromButtonIndex(allMasterButNos[i]), PrimaryDesk.GetDeskName(PrimaryDesk.GetDeskIndexFromButtonIndex(allMasterButNos[i])), PrimaryDesk.GetButtonGridPositionText(PrimaryDesk.GetDeskButtonIndex(allMasterButNos[i]))));
             }
 
             global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult res = new global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult(
@@ -358,7 +358,7 @@ namespace Enigma2Kxx
                 for (int io = 0; io < res.DeskUsages.Count; io++)
                 {
                     Info += "\n" + (i++).ToString() + ": Desk " + res.DeskUsages[io].DeskNo.ToString() + ": " + res.DeskUsages[io].DeskName + " Position " + res.DeskUsages[io].ButtonGridPosText;
-                    if (res.DeskUsages[io].UsageMode == global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.InMaster)
+                    if (res.DeskUsages[io].UsageMode == global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.UsedInMaster)
                     {
                         Info += " (in Master-Schritt)";
                     }
@@ -391,7 +391,7 @@ namespace Enigma2Kxx
             {
                 for (int io = 0; io < res.DeskUsages.Count; io++)
                 {
-                    if (res.DeskUsages[io].UsageMode == global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.Direct)
+                    if (res.DeskUsages[io].UsageMode == global::HardwareConfigData.cHardwareConfigData.ProgramUsageResult.DeskProgramUsageResultEntry.EUsageMode.DirectButton)
                     {
                         PrimaryDesk.ClearButton(res.DeskUsages[io].ButtonPosIndex);
                     }
