@@ -13,7 +13,7 @@ using ralnoRia;
 using eucMasterEditForm;
 using allaNixForm;
 using ralriVia;
-using Language;
+using Lang;
 using MidiIO;
 using ModelAssignements;
 using ProgramEngine;
