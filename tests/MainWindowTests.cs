@@ -47,6 +47,8 @@ namespace Tests
                 LicenceTests.Field("AppStartDT").SetValue(null, DateTime.MinValue);
                 LicenceTests.Field("LicenseStartDT").SetValue(null, DateTime.MinValue);
             }
+            // The log too may have been started by another test class; the window starts it.
+            typeof(evreVo.DebugLog).GetField("initialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
             var shown = new ManualResetEventSlim();
             Exception error = null;
             ui = new Thread(() =>
