@@ -1521,10 +1521,14 @@ namespace eucDesk
                         if (StartStopProgramQueue.IsEmpty)
                         {
                             // The flag is set before sleeping; an Interrupt that arrives between
-                            // here and Sleep stays pending and ends the Sleep at once.
+                            // here and Sleep stays pending and ends the Sleep at once. The queue
+                            // is checked again under the lock: an action queued after the check
+                            // above finds no sleeping thread to wake.
+                            bool sleep;
                             lock (StartStopProgramThreadIsInSleepLockObject)
-                                StartStopProgramThreadIsInSleep = true;
-                            Thread.Sleep(System.Threading.Timeout.Infinite);
+                                sleep = StartStopProgramThreadIsInSleep = StartStopProgramQueue.IsEmpty;
+                            if (sleep)
+                                Thread.Sleep(System.Threading.Timeout.Infinite);
                         }
                     }
                     catch (ThreadInterruptedException)

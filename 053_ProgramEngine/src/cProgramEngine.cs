@@ -2710,11 +2710,15 @@ namespace ProgramEngine
                     // restarts the loop.
                     if (!ProgramChangeQueue.isDataAvailable)
                     {
+                        bool sleep;
+                        // Checked again under the lock: an Enqueue after the check above finds no
+                        // sleeping thread to wake, and its entry would wait for the next one.
                         lock (ProgramChangeQueue.ThreadIsInSleepLockObject)
                         {
-                            ProgramChangeQueue.ThreadIsInSleep = true;
+                            sleep = ProgramChangeQueue.ThreadIsInSleep = !ProgramChangeQueue.isDataAvailable;
                         }
-                        Thread.Sleep(Timeout.Infinite);
+                        if (sleep)
+                            Thread.Sleep(Timeout.Infinite);
                     }
                 }
                 catch (ThreadInterruptedException)
