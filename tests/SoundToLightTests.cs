@@ -15,7 +15,7 @@ using Xunit;
 public class SoundToLightCollection { }
 
 [Collection("SoundToLight")]
-public class SoundToLightTests : IDisposable
+public class SoundToLightTests
 {
     // A 45 Hz kick (decaying sine) every 500 ms from 0.1 s on, for pulseSeconds, then silence.
     static string Wav(double pulseSeconds, double seconds)
@@ -31,13 +31,6 @@ public class SoundToLightTests : IDisposable
         return path;
     }
 
-    // The engine hands its outputs on through the synchronization context it starts on. Mono's
-    // WinForms context posts to the first thread that made one, which need not be this test's, so
-    // the tests run the engine on the plain context (the thread pool).
-    readonly SynchronizationContext previous = SynchronizationContext.Current;
-
-    public void Dispose() => SynchronizationContext.SetSynchronizationContext(previous);
-
     // The settings form as the main window opens it, on the given input, with the engine's
     // defaults (its "load default" button); saved collects what its "save" button hands on.
     static SoundToLightSettingsForm Open(string wav, out SoundToLight.cS2LChanels chanels, List<SoundToLight.Settings> saved)
@@ -46,14 +39,12 @@ public class SoundToLightTests : IDisposable
         chanels = new SoundToLight.cS2LChanels();
         var form = new SoundToLightSettingsForm(false, ref chanels, () => new SoundToLight.Settings(), s => saved.Add(s), null);
         Click(form, "btnLoadDefault");
-        SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
         return form;
     }
 
     static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
 
-    // A button clicks only while its form is shown; the form stays hidden otherwise, so the engine
-    // draws no views from the pool threads.
+    // A button clicks only while its form is shown; the form stays hidden otherwise.
     static void Click(Form form, string name)
     {
         form.Show();

@@ -3,6 +3,7 @@ using System.Reflection;
 using Xunit.Sdk;
 
 [assembly: Tests.TestHost]
+[assembly: Xunit.TestFramework("Tests.OneThreadFramework", "Tests")]
 // The program's parts share static state (Art-Net port 6454, the licence, the log): one test at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -26,5 +27,29 @@ namespace Tests
         }
 
         static void Main() { }
+    }
+}
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs every test on one thread, as the program runs its forms: Mono's WinForms hands posted
+    /// work (BackgroundWorker, WebClient events) to the thread that made its first control, so a
+    /// test on another pool thread never gets it, and views drawn from a pool thread crash cairo.
+    /// </summary>
+    public class OneThreadFramework : Xunit.Sdk.XunitTestFramework
+    {
+        public OneThreadFramework(Xunit.Abstractions.IMessageSink sink) : base(sink) { }
+
+        protected override Xunit.Abstractions.ITestFrameworkExecutor CreateExecutor(AssemblyName assemblyName) =>
+            new Executor(assemblyName, SourceInformationProvider, DiagnosticMessageSink);
+
+        class Executor : Xunit.Sdk.XunitTestFrameworkExecutor
+        {
+            public Executor(AssemblyName name, Xunit.Abstractions.ISourceInformationProvider info, Xunit.Abstractions.IMessageSink sink) : base(name, info, sink) { }
+
+            protected override void RunTestCases(System.Collections.Generic.IEnumerable<Xunit.Sdk.IXunitTestCase> testCases, Xunit.Abstractions.IMessageSink sink, Xunit.Abstractions.ITestFrameworkExecutionOptions options) =>
+                new MaxConcurrencySyncContext(1).Post(_ => base.RunTestCases(testCases, sink, options), null);
+        }
     }
 }
