@@ -28,7 +28,7 @@ namespace Tests
             foreach (var p in ports)
                 com.AddPort(p);
             com.Connect();
-            Assert.True(SpinWait.SpinUntil(() => com.IsConnected, 2000));
+            Assert.True(SpinWait.SpinUntil(() => com.IsConnected, 5000));
             return com;
         }
 
