@@ -32,17 +32,17 @@ namespace Tests
             return com;
         }
 
-        static UdpClient Bind(IPAddress ip)
+        internal static UdpClient Bind(IPAddress ip, int receiveTimeout_ms = 3000)
         {
             var u = new UdpClient();
             u.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             u.Client.Bind(new IPEndPoint(ip, 6454));
-            u.Client.ReceiveTimeout = 3000;
+            u.Client.ReceiveTimeout = receiveTimeout_ms;
             return u;
         }
 
         /// <summary>Reads until a packet with the given OpCode (low byte first at 8-9) arrives.</summary>
-        static byte[] Receive(UdpClient u, ushort opCode)
+        internal static byte[] Receive(UdpClient u, ushort opCode)
         {
             var ep = new IPEndPoint(IPAddress.Any, 0);
             for (int i = 0; i < 20; i++)
@@ -54,7 +54,7 @@ namespace Tests
             throw new TimeoutException();
         }
 
-        static byte[] Packet(int size, ushort opCode)
+        internal static byte[] Packet(int size, ushort opCode)
         {
             var p = new byte[size];
             Encoding.ASCII.GetBytes("Art-Net").CopyTo(p, 0);

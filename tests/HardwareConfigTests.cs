@@ -91,6 +91,9 @@ namespace Tests
 
         static HardwareConfig Open(bool withRgb = true)
         {
+            // Mono's file dialog opens in the folder it remembers from an earlier run (~/.mono/mwf_config),
+            // and refuses every name while that folder is gone.
+            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue").Invoke(null, new object[] { "FileDialog", "LastFolder", Path.GetTempPath() });
             Directory.CreateDirectory(UserModels);
             userModelsBefore = Directory.GetFiles(UserModels);
             var hc = new HardwareConfig(new cDMXout(1), null, new cHardwareConfigData());
@@ -138,8 +141,8 @@ namespace Tests
         public void ArtNetLineWithFixedIpAndPatchedRgbFixtureIsSentToThatIp()
         {
             var target = IPAddress.Parse("127.0.0.3");
-            using (var node = Bind(IPAddress.Parse("127.255.255.255")))
-            using (var wire = Bind(target))
+            using (var node = ArtNetTests.Bind(IPAddress.Parse("127.255.255.255"), 10000))
+            using (var wire = ArtNetTests.Bind(target, 10000))
             {
                 // the test node answers each ArtPoll of the search: one DMX output on universe 0x13
                 bool searching = true;
@@ -149,7 +152,7 @@ namespace Tests
                 node.Client.ReceiveTimeout = 500;
                 Task answer = Task.Run(() =>
                 {
-                    byte[] reply = Packet(239, 0x2100);
+                    byte[] reply = ArtNetTests.Packet(239, 0x2100);
                     IPAddress.Parse("127.0.0.2").GetAddressBytes().CopyTo(reply, 10);
                     reply[14] = 0x36; reply[15] = 0x19;
                     reply[19] = 1;
@@ -160,7 +163,7 @@ namespace Tests
                     while (searching)
                         try
                         {
-                            Receive(node, 0x2000);
+                            ArtNetTests.Receive(node, 0x2000);
                             using (var u = new UdpClient())
                                 u.Send(reply, reply.Length, new IPEndPoint(IPAddress.Loopback, 6454));
                             answered++;
@@ -203,7 +206,7 @@ namespace Tests
                         while (p == null && sw.ElapsedMilliseconds < 5000)
                         {
                             o.ProcessDMXThread();
-                            try { p = Receive(wire, 0x5000); } catch (SocketException) { } catch (TimeoutException) { }
+                            try { p = ArtNetTests.Receive(wire, 0x5000); } catch (SocketException) { } catch (TimeoutException) { }
                         }
                         Assert.NotNull(p);
                         // the node's universe (SubUni, Net), then the fixture's channels
@@ -329,7 +332,7 @@ namespace Tests
         [Fact]
         public void NodeIpDialogSendsArtIpProgToTheNode()
         {
-            using (var node = Bind(IPAddress.Parse("127.0.0.2")))
+            using (var node = ArtNetTests.Bind(IPAddress.Parse("127.0.0.2"), 10000))
             {
                 // the test node answers each ArtIpProg: a query (command 0) with its address, else
                 // with the programmed one
@@ -341,9 +344,9 @@ namespace Tests
                     while (running)
                         try
                         {
-                            byte[] p = Receive(node, 0xF800);
+                            byte[] p = ArtNetTests.Receive(node, 0xF800);
                             lock (received) received.Add(p);
-                            byte[] reply = Packet(34, 0xF900);
+                            byte[] reply = ArtNetTests.Packet(34, 0xF900);
                             if (p[14] == 0)
                                 new byte[] { 127, 0, 0, 2, 255, 0, 0, 0, 0x19, 0x36 }.CopyTo(reply, 16);
                             else
@@ -393,37 +396,6 @@ namespace Tests
             var w = new StringWriter();
             new System.Xml.Serialization.XmlSerializer(typeof(cDMXSlave)).Serialize(w, s);
             return string.Join("\n", w.ToString().Split('\n').Where(l => l.Trim() != "<FixedValueList />"));
-        }
-
-        static UdpClient Bind(IPAddress ip)
-        {
-            var u = new UdpClient();
-            u.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-            u.Client.Bind(new IPEndPoint(ip, 6454));
-            u.Client.ReceiveTimeout = 10000;
-            return u;
-        }
-
-        static byte[] Receive(UdpClient u, ushort opCode)
-        {
-            var ep = new IPEndPoint(IPAddress.Any, 0);
-            for (int i = 0; i < 20; i++)
-            {
-                byte[] p = u.Receive(ref ep);
-                if (p.Length >= 10 && p[8] == (opCode & 0xFF) && p[9] == opCode >> 8)
-                    return p;
-            }
-            throw new TimeoutException();
-        }
-
-        static byte[] Packet(int size, ushort opCode)
-        {
-            var p = new byte[size];
-            Encoding.ASCII.GetBytes("Art-Net").CopyTo(p, 0);
-            p[8] = (byte)opCode;
-            p[9] = (byte)(opCode >> 8);
-            p[11] = 14;
-            return p;
         }
     }
 }
