@@ -87,7 +87,7 @@ namespace Tests
             pa.FixedIPs.Add(Local);
             using (var reader = Bind(Local))
             {
-                var com = Connect(EStyleCode.StNode);
+                var com = Connect(EStyleCode.StController);
                 try
                 {
                     Assert.Equal(1, com.SendDMX(pa, new byte[] { 10, 20, 30 }, 3));
@@ -107,7 +107,7 @@ namespace Tests
         public void ArtDmxForAnOwnOutputPortRaisesDmxDataReceived()
         {
             var received = new List<byte[]>();
-            var com = Connect(EStyleCode.StNode, new ArtNetOutputPort(new PortAddress(0, 0x13), PortType.EPortMode.DMX512));
+            var com = Connect(EStyleCode.StController, new ArtNetOutputPort(new PortAddress(0, 0x13), PortType.EPortMode.DMX512));
             com.DmxDataReceived += (s, e) => { lock (received) received.Add(e.Data.DmxBytes.Take(3).ToArray()); };
             try
             {
@@ -195,7 +195,7 @@ namespace Tests
         public void ReceiverDropsWrongIdWrongOpCodeOrderAndUnwatchedUniverses()
         {
             var received = new List<byte>();
-            var com = Connect(EStyleCode.StNode, new ArtNetOutputPort(new PortAddress(0, 0x14), PortType.EPortMode.DMX512));
+            var com = Connect(EStyleCode.StController, new ArtNetOutputPort(new PortAddress(0, 0x14), PortType.EPortMode.DMX512));
             com.DmxDataReceived += (s, e) => { lock (received) received.Add(e.Data.DmxBytes[0]); };
             try
             {
@@ -226,7 +226,7 @@ namespace Tests
             pa.FixedIPs.Add(Local);
             using (var reader = Bind(Local))
             {
-                var com = Connect(EStyleCode.StNode);
+                var com = Connect(EStyleCode.StController);
                 int interval = com.MaxSendInterval_ms;
                 try
                 {

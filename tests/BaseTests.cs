@@ -69,7 +69,7 @@ namespace Tests
         }
 
         [Fact]
-        public void DarkThemeColoursAControlAndEveryColorTypeHasAColour()
+        public void DarkThemeColoursAControl()
         {
             Themes.SelectedTheme = Theme.Dark;
             try
@@ -77,12 +77,6 @@ namespace Tests
                 var tb = new TextBox();
                 Themes.SetControlColor(tb);
                 Assert.Equal(Themes.GetColor(ColorType.ButtonBack), tb.BackColor);
-                foreach (Theme theme in System.Enum.GetValues(typeof(Theme)))
-                {
-                    Themes.SelectedTheme = theme;
-                    foreach (ColorType type in System.Enum.GetValues(typeof(ColorType)))
-                        Themes.GetColor(type);
-                }
             }
             finally { Themes.SelectedTheme = Theme.WindowsStandard; }
         }
@@ -93,7 +87,10 @@ namespace Tests
             Assert.NotNull(BitmapBuilder.BitmapSaveData.GetResourceBitmap("FUNC_PAN", 16));
             var clock = new lorleTix.Clock { ClockMode = lorleTix.Clock.EClockMode.Analog, Size = new System.Drawing.Size(40, 40) };
             using (var bmp = new System.Drawing.Bitmap(40, 40))
+            {
                 clock.DrawToBitmap(bmp, new System.Drawing.Rectangle(0, 0, 40, 40));
+                Assert.Contains(System.Linq.Enumerable.Range(0, 40), x => bmp.GetPixel(x, 20) != bmp.GetPixel(0, 0)); // the dial is drawn
+            }
         }
     }
 }

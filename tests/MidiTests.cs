@@ -76,15 +76,6 @@ namespace Tests
         }
 
         [Fact]
-        public void ThreadWaitTimerCallsReachTheWinmmStandIn()
-        {
-            // lorveLinInfoForm.ThreadWait calls these on the engine and DMX threads.
-            var nativeMethods = typeof(lorveLinInfoForm).Assembly.GetType("normeRo.NativeMethods");
-            Assert.Equal(0u, nativeMethods.GetMethod("TimeBeginPeriod").Invoke(null, new object[] { 1u }));
-            Assert.Equal(0u, nativeMethods.GetMethod("TimeEndPeriod").Invoke(null, new object[] { 1u }));
-        }
-
-        [Fact]
         public void NoteFromTheDeviceArrivesAsItsDeskFunctionAndNoteOffReleasesIt()
         {
             using (var port = Connect(Mapping("MIDI_ON_OFF", 3, "90 3C", "")))

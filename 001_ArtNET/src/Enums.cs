@@ -35,9 +35,6 @@ namespace ArtNET
     public enum EPriorityCode : byte
     {
         DpLow = 0x10,
-        DpMed = 0x40,
-        DpHigh = 0x80,
-        DpCritical = 0xE0,
         DpVolatile = 0xF0
     }
 
@@ -62,7 +59,6 @@ namespace ArtNET
 
     public enum EStyleCode : byte
     {
-        StNode = 0,
         StController = 1
     }
 
@@ -98,7 +94,6 @@ namespace ArtNET
     public enum EArtIpProgCommand : byte
     {
         EMPTY = 0,
-        PROGRAM_PORT = 0x01,
         PROGRAM_SUBNET = 0x02,
         PROGRAM_IP = 0x04,
         RESET_TO_DEFAULT = 0x08,

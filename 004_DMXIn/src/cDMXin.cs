@@ -121,7 +121,7 @@ namespace DMXIn
                         EInterfaceConnectState status = 
                             cEnttec.Connect(ref dmx_line[dmx_line[index].master_line].handle, dmx_line[dmx_line[index].master_line].id, dmx_line[dmx_line[index].master_line].master_port_count, dmx_line[index].port, EPortModes.DMX_OUTPUT);
                         dmx_line[index].DTLastConnectionTry = DateTime.Now;
-                        // PortRegisteredButNotWorking also counts as success, so such a line is
+                        // AlreadyConnected (its interface opened before) also counts as success, so such a line is
                         // retried every interval instead of being given up.
                         if (status == EInterfaceConnectState.JustConnected || status == EInterfaceConnectState.AlreadyConnected)
                             dmx_line[index].wasSuccessfulConnected = true;

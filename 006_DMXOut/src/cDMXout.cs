@@ -160,8 +160,8 @@ namespace DMXOut
 						break;
 					}
 				case enumInterfaceType.ENTTEC_DMX_USB_PRO: // Enttec Pro DMX USB Pro
-				case enumInterfaceType.ENTTEC_DMX_USB_PRO_Mk2: // Enttec Pro Open DMX USB Pro
-				case enumInterfaceType.ENTTEC_COMPATIBLE: // Enttec Pro Open DMX USB 1 Universe
+				case enumInterfaceType.ENTTEC_DMX_USB_PRO_Mk2:
+				case enumInterfaceType.ENTTEC_COMPATIBLE:
 					{
 						if ((DateTime.Now - dmx_line[index].DTLastConnectionTry).TotalMilliseconds > DELAY_RECONNECT)
 						{
@@ -249,8 +249,8 @@ namespace DMXOut
 					}
 
 				case enumInterfaceType.ENTTEC_DMX_USB_PRO: // Enttec Pro DMX USB Pro
-				case enumInterfaceType.ENTTEC_DMX_USB_PRO_Mk2: // Enttec Pro Open DMX USB Pro
-				case enumInterfaceType.ENTTEC_COMPATIBLE: // Enttec Pro Open DMX USB 1 Universe
+				case enumInterfaceType.ENTTEC_DMX_USB_PRO_Mk2:
+				case enumInterfaceType.ENTTEC_COMPATIBLE:
 				{
 						cEnttec.Disconnect(ref dmx_line[dmx_line[index].master_line].handle);
 						break;
@@ -305,8 +305,8 @@ namespace DMXOut
 					}
 
 				case enumInterfaceType.ENTTEC_DMX_USB_PRO: // Enttec Pro DMX USB Pro
-				case enumInterfaceType.ENTTEC_DMX_USB_PRO_Mk2: // Enttec Pro Open DMX USB Pro
-				case enumInterfaceType.ENTTEC_COMPATIBLE: // Enttec Pro Open DMX USB 1 Universe
+				case enumInterfaceType.ENTTEC_DMX_USB_PRO_Mk2:
+				case enumInterfaceType.ENTTEC_COMPATIBLE:
 				{
 						int port;
 						bool port_error = false;

@@ -480,7 +480,7 @@ namespace Enigma2Kxx
         {
             switch (toolStripBeatView1.Mode)
             {
-                // The "Actual" and 70–135 modes both follow the external BPM and differ only in
+                // The full-range and hip-hop (70–135) modes both follow the external BPM and differ only in
                 // the detection range. Tap and any other mode use the DMX master BPM and leave the
                 // range as it is.
                 case belneVio.EBPMSource.Audio_FullRange:

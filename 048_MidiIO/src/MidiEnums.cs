@@ -52,13 +52,7 @@ namespace MidiIO
     /// </summary>
     public enum EMidiDeviceTechnology
     {
-        MidiPort = 1,
-        Synth = 2,
-        SquareWaveSynth = 3,
-        FmSynth = 4,
-        MidiMapper = 5,
-        WavetableSynth = 6,
-        SoftwareSynth = 7
+        MidiPort = 1
     }
 
     /// <summary>
@@ -67,7 +61,6 @@ namespace MidiIO
     public enum EMidiFunctionType
     {
         Undefined,
-        Note,
         PitchBend,
         FADER_ON_OFF,
         TOUCH_DOWN_UP,

@@ -9,12 +9,12 @@ namespace CSCore.CoreAudioAPI
 {
     public enum DataFlow { Render, Capture, All }
 
-    public enum Role { Console, Multimedia, Communications }
+    public enum Role { Multimedia }
 
     [Flags]
-    public enum DeviceState { Active = 1, Disabled = 2, NotPresent = 4, UnPlugged = 8, All = 15 }
+    public enum DeviceState { Active = 1 }
 
-    public enum AudioClientShareMode { Shared, Exclusive }
+    public enum AudioClientShareMode { Shared }
 
     public class MMDevice
     {

@@ -8,8 +8,7 @@ namespace CSCore.DSP
 {
     public enum FftSize
     {
-        Fft64 = 64, Fft128 = 128, Fft256 = 256, Fft512 = 512, Fft1024 = 1024,
-        Fft2048 = 2048, Fft4096 = 4096, Fft8192 = 8192, Fft16384 = 16384
+        Fft2048 = 2048
     }
 
     public delegate float WindowFunction(int index, int width);

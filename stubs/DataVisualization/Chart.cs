@@ -10,10 +10,10 @@ using System.Linq;
 
 namespace System.Windows.Forms.DataVisualization.Charting
 {
-    public enum ChartDashStyle { NotSet, Dash, DashDot, DashDotDot, Dot, Solid }
-    public enum DateTimeIntervalType { Auto, Number, Years, Months, Weeks, Days, Hours, Minutes, Seconds, Milliseconds, NotSet }
-    public enum IntervalAutoMode { FixedCount, VariableCount }
-    public enum SeriesChartType { Point, FastPoint, Line, Spline, Area, SplineArea }
+    public enum ChartDashStyle { NotSet }
+    public enum DateTimeIntervalType { Auto }
+    public enum IntervalAutoMode { VariableCount }
+    public enum SeriesChartType { Area, SplineArea }
 
     public class LabelStyle
     {

@@ -13,7 +13,6 @@ namespace Utils.MessageBoxExLib
         Information,
         Question,
         Warning,
-        Error,
         Shield
     }
 
@@ -62,7 +61,7 @@ namespace Utils.MessageBoxExLib
             {
                 var layout = new TableLayoutPanel { AutoSize = true, ColumnCount = 2, Dock = DockStyle.Fill, Padding = new Padding(10) };
                 Icon icon = Icon == MessageBoxExIcon.Question ? SystemIcons.Question : Icon == MessageBoxExIcon.Warning ? SystemIcons.Warning
-                    : Icon == MessageBoxExIcon.Error ? SystemIcons.Error : Icon == MessageBoxExIcon.Shield ? SystemIcons.Shield
+                    : Icon == MessageBoxExIcon.Shield ? SystemIcons.Shield
                     : Icon == MessageBoxExIcon.Information ? SystemIcons.Information : null;
                 layout.Controls.Add(new PictureBox { Image = icon?.ToBitmap(), Size = new Size(40, 40) }, 0, 0);
                 layout.Controls.Add(new Label { Text = Text, AutoSize = true, MaximumSize = new Size(600, 0) }, 1, 0);

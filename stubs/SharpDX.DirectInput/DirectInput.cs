@@ -7,14 +7,13 @@ using System.Linq;
 
 namespace SharpDX.DirectInput
 {
-    public enum DeviceType { Device = 17, Mouse, Keyboard, Joystick, Gamepad, Driving, Flight, FirstPerson, ControlDevice, ScreenPointer, Remote, Supplemental }
+    public enum DeviceType { Joystick = 20, Gamepad }
 
-    public enum DeviceEnumerationFlags { AllDevices = 0, AttachedOnly = 1 }
+    public enum DeviceEnumerationFlags { AllDevices = 0 }
 
     public enum JoystickOffset
     {
-        X = 0, Y = 4, Z = 8, RotationX = 12, RotationY = 16, RotationZ = 20, Sliders0 = 24, Sliders1 = 28,
-        PointOfViewControllers0 = 32, PointOfViewControllers1 = 36, PointOfViewControllers2 = 40, PointOfViewControllers3 = 44,
+        X = 0, Y = 4, Z = 8, RotationZ = 20, PointOfViewControllers0 = 32,
         Buttons0 = 48, Buttons1, Buttons2, Buttons3, Buttons4, Buttons5, Buttons6, Buttons7, Buttons8, Buttons9, Buttons10, Buttons11
     }
 
