@@ -390,6 +390,29 @@ namespace Tests
             finally { EnigmaSettings.Settings.Actual.ART_EnableRemoteControl = false; }
         }
 
+        [Fact]
+        public void MidiMappingSetInTheSettingsReachesItsPortWithoutARestart()
+        {
+            OpenRecent(Configuration(Path.Combine(w.Home, "midi")));
+            var maps = Enumerable.Range(0, 4).Select(i => new MidiIO.MidiMappingData { DeviceName = "None" }).ToList();
+            maps[0].DeviceName = "Stand-in MIDI";
+            maps[0].CheckColorTable();
+            foreach (var colour in maps[0].ColorTable[0])
+                colour.MidiColorNo_normal = 5; // any lit colour
+            maps[0].Entries.Add(new MidiIO.MidiMappingEntry { MidiFunctionType = MidiIO.EMidiFunctionType.MIDI_ON_OFF, InputDataText = "90 3C", FeedbackDataText = "90 3C" });
+            using (UdpClient udp = Node())
+            {
+                w.Ui(() => EnigmaSettings.Settings.Actual.MIDI_MAP_List = maps);
+                MidiTests.DeviceReceived();
+                MidiTests.winmm_stub_midi_in_write(new byte[] { 0x90, 0x3C, 0x7F, 0x80, 0x3C, 0x40 }, 6);
+                Assert.True(ArtDmx(udp, d => d[0] == 200 && d[4] == 200) != null, "the mapped note starts the button's program");
+                var sent = new List<byte>();
+                Assert.True(SpinWait.SpinUntil(() => { sent.AddRange(MidiTests.DeviceReceived()); return BitConverter.ToString(sent.ToArray()).Contains("90-3C-05"); }, 5000), "its LED lit");
+                w.Do("tsbtnBlackoutMaster");
+            }
+            w.Ui(() => EnigmaSettings.Settings.Actual.MIDI_MAP_List = Enumerable.Range(0, 4).Select(i => new MidiIO.MidiMappingData { DeviceName = "None" }).ToList());
+        }
+
         static IEnumerable<Control> AllControls(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(AllControls(x)));
     }
 }

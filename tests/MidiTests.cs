@@ -20,12 +20,12 @@ namespace Tests
         const string Device = "Stand-in MIDI";
 
         [DllImport("winmm.dll")]
-        static extern int winmm_stub_midi_in_write(byte[] data, int len);
+        internal static extern int winmm_stub_midi_in_write(byte[] data, int len);
 
         [DllImport("winmm.dll")]
         static extern int winmm_stub_midi_out_read(byte[] data, int max);
 
-        static byte[] DeviceReceived()
+        internal static byte[] DeviceReceived()
         {
             var buffer = new byte[65536];
             int n = winmm_stub_midi_out_read(buffer, buffer.Length);

@@ -201,6 +201,8 @@ namespace Enigma2Kxx
                             MidiPorts[zz].LEDDimFactorPercent = EnigmaSettings.Settings.Actual.MIDI_MAP_List[zz].FeedbackLEDDimFactorPercent;
                         }
 
+                        // The edited mapping goes to the port, as in ConnectMidiPorts.
+                        MidiPorts[zz].Mapping.Import(EnigmaSettings.Settings.Actual.MIDI_MAP_List[zz]);
 
                     }
                 }
