@@ -157,6 +157,26 @@ namespace Tests
         }
 
         [Fact]
+        public void MidiMappingRowTypedIntoTheGridIsKeptAfterOK()
+        {
+            Settings.Filename = TempFile();
+            Settings.Init();
+            using (var frm = new eucSettingsForm.SettingsForm())
+            {
+                frm.Show();
+                var grid = (DataGridView)frm.Controls.Find("dgvMappingEntries", true)[0];
+                grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["Input Data [hex]"];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "90 3C";
+                grid.EndEdit();
+                ((Button)frm.AcceptButton).PerformClick();
+            }
+            Settings.Init();
+            Settings.Load();
+            Assert.Equal("90 3C", Settings.Actual.MIDI_MAP_List[0].Entries.Single().InputDataText);
+        }
+
+        [Fact]
         public void UserRightsFollowTheUser()
         {
             Permissions.SetUser(EnigmaUsers.None);

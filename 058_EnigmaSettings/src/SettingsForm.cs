@@ -64,12 +64,9 @@ namespace eucSettingsForm
                     table.Controls.Add(midiMapping);
                     table.SetColumnSpan(midiMapping, 2);
                     mappings = Clone(Settings.Actual.MIDI_MAP_List);
-                    // Mono's DataGridView fails on items added to the list it shows (the control's
-                    // Import); with the lists silent it shows them when the control binds again.
                     for (int i = 0; i < mappings.Count; i++)
                     {
                         mappings[i].CheckColorTable();
-                        mappings[i].RaisePropertyChangedEvents = false;
                         cbMapping.Items.Add("MIDI " + (i + 1));
                     }
                     mappingsXml = Xml(mappings);
@@ -135,7 +132,6 @@ namespace eucSettingsForm
                 if (!(value is string[] lines && lines.SequenceEqual((string[])e.Key.GetValue(Settings.Actual))))
                     e.Key.SetValue(Settings.Actual, value);
             }
-            mappings.ForEach(m => m.RaisePropertyChangedEvents = true);
             if (Xml(mappings) != mappingsXml)
                 Settings.Actual.MIDI_MAP_List = mappings;
         }
