@@ -72,11 +72,12 @@ namespace Tests
             try
             {
                 shazam.ShazamClient.ServerUrl = url;
-                // No audio device here: the selected input is a WaveInEvent whose recording fails
+                // No audio device here (auto-select finds no wave input, and the loopback capture
+                // needs Windows' audio service): the input is a WaveInEvent whose recording fails
                 // to start (Error); what it would record is handed to the detection's own handler.
                 typeof(AutoDetection).GetField("lineInStream", BindingFlags.NonPublic | BindingFlags.Instance)
                     .SetValue(ad, new WaveInEvent { WaveFormat = new WaveFormat(8000, 16, 1) });
-                ad.Start(0);
+                ad.Start(-2);
                 Assert.True(WaitFor(() => { lock (statuses) return statuses.Count >= 2; }));
                 byte[] pcm = new byte[16000];
                 for (int i = 0; i < 8000; i++)
@@ -105,6 +106,13 @@ namespace Tests
                 ad.Dispose();
                 listener.Close();
             }
+        }
+
+        [Fact]
+        public void AudioInputsAreCountedThroughWinmm()
+        {
+            // No wave input device here: only auto-select and the loopback capture are offered.
+            Assert.Equal(new[] { -2, -1 }, AutoDetection.GetAudioInterfaces().Select(i => i.Value));
         }
 
         [Fact]

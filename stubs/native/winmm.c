@@ -1,6 +1,7 @@
 /*
  * Stand-in for Windows' winmm.dll, built as libwinmm.so (Mono finds it for [DllImport("winmm.dll")]).
  * - timeBeginPeriod/timeEndPeriod: nothing to set on Linux, they return TIMERR_NOERROR.
+ * - No wave input device: waveInGetNumDevs answers 0 (track detection then takes the loopback capture).
  * - A plain MIDI device with one input ("Stand-in MIDI") and one output of the same name.
  *   Bytes written with winmm_stub_midi_in_write reach the open, started input's callback:
  *   one MIM_DATA per short message (running status kept); SysEx goes nowhere, since no
@@ -55,6 +56,8 @@ static char in_handle, out_handle; /* their addresses are the handles */
 
 uint32_t timeBeginPeriod(uint32_t period) { return 0; }
 uint32_t timeEndPeriod(uint32_t period) { return 0; }
+
+uint32_t waveInGetNumDevs(void) { return 0; }
 
 uint32_t midiInGetNumDevs(void) { return 1; }
 uint32_t midiOutGetNumDevs(void) { return 1; }
