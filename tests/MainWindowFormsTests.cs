@@ -106,6 +106,43 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void MasterEditorsEmptyRowAddsOnlyALineFilledInWithAnExistingProgram()
+        {
+            var hcd = new cHardwareConfigData { ModelAssignementDefinition = TestModel.Build() };
+            var master = new cMasterPrograms.cMasterProgram("Show");
+            master.Steps.Add(new cMasterPrograms.cMasterStep("Step 1"));
+            var lines = master.Steps[0].GroupPrograms;
+            lines.Add(new cMasterPrograms.cMasterStepPGM { CategoryNo = 1, GroupNo = 1, PgmNo = TestModel.Pgm });
+            hcd.ModelAssignementDefinition.MasterPrograms.MasterProgramsList.Add(master);
+            using (var form = new eucMasterEditForm.MasterProgramEditForm())
+            {
+                form.SetHCD(hcd, (c, g, p, oldName, newName) => { }, (c, g, p, ask) => false, (c, g, p) => default(cHardwareConfigData.ProgramUsageResult));
+                form.Show();
+                var grids = form.Controls.OfType<DataGridView>().ToArray();
+                foreach (DataGridView grid in grids)
+                {
+                    grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells[0];
+                    grid.CurrentCell = grid.Rows[0].Cells[0];
+                }
+                Application.DoEvents();
+                Assert.Equal((1, 1, 1), (hcd.ModelAssignementDefinition.MasterPrograms.MasterProgramsList.Count, master.Steps.Count, lines.Count));
+
+                DataGridView groupPrograms = grids[0];
+                groupPrograms.Focus();
+                groupPrograms.CurrentCell = groupPrograms.Rows[groupPrograms.NewRowIndex].Cells[0];
+                Edit(groupPrograms, 0, "1");
+                Edit(groupPrograms, 1, "1");
+                Edit(groupPrograms, 2, TestModel.Pgm.ToString());
+                groupPrograms.CurrentCell = groupPrograms.Rows[0].Cells[0];
+                groupPrograms.CurrentCell = groupPrograms.Rows[groupPrograms.NewRowIndex].Cells[2];
+                Edit(groupPrograms, 2, "99"); // no such program: refused once its row is left
+                groupPrograms.CurrentCell = groupPrograms.Rows[0].Cells[0];
+                WaitFor(() => lines.Count == 2);
+                Assert.Equal((1, 1, TestModel.Pgm), (lines[1].CategoryNo, lines[1].GroupNo, lines[1].PgmNo));
+            }
+        }
+
         static void Edit(DataGridView grid, int column, string text)
         {
             grid.CurrentCell = grid.CurrentRow.Cells[column];
