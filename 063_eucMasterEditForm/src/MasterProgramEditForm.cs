@@ -87,6 +87,8 @@ namespace eucMasterEditForm
             FormClosing += (s, e) =>
             {
                 Validate();
+                // Leaving the line checks it.
+                dgvGroupPrograms.CurrentCell = null;
                 // Hide instead of closing when the user clicks the X
                 if (e.CloseReason == CloseReason.UserClosing)
                 {
