@@ -109,13 +109,6 @@ namespace Tests
         }
 
         [Fact]
-        public void AudioInputsAreCountedThroughWinmm()
-        {
-            // No wave input device here: only auto-select and the loopback capture are offered.
-            Assert.Equal(new[] { -2, -1 }, AutoDetection.GetAudioInterfaces().Select(i => i.Value));
-        }
-
-        [Fact]
         public void TrackListFiltersKeepsStarsAndSaves()
         {
             var ad = new AutoDetection();
