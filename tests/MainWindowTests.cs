@@ -390,6 +390,29 @@ namespace Tests
             finally { EnigmaSettings.Settings.Actual.ART_EnableRemoteControl = false; }
         }
 
+        [Fact]
+        public void ToolbarShowsEveryItemWhole()
+        {
+            var strip = (ToolStrip)w.Field("toolStrip");
+            w.Ui(() =>
+            {
+                ((ToolStripItem)w.Field("toolStripVLJView")).Visible = true; // as with a VLJ desk
+                // The window at its size from the resources (the tests' screen may be narrower).
+                w.Form.ClientSize = (System.Drawing.Size)new System.ComponentModel.ComponentResourceManager(typeof(MainForm)).GetObject("$this.ClientSize");
+                return 0;
+            });
+            foreach (ToolStripItem item in w.Ui(() => strip.Items.Cast<ToolStripItem>().Where(i => i.Available).ToList()))
+                w.Ui(() =>
+                {
+                    Assert.True(item.Placement == ToolStripItemPlacement.Main && item.Width > 1 && strip.DisplayRectangle.Contains(item.Bounds), item.Name + " " + item.Bounds);
+                    var host = item as ToolStripControlHost;
+                    host?.Control.Refresh(); // the volume meter lays its lamps out when it paints
+                    foreach (Control c in host?.Control.Controls.Cast<Control>().Where(c => c.Visible) ?? new Control[0])
+                        Assert.True(host.Control.ClientRectangle.Contains(c.Bounds) && host.Control.GetChildAtPoint(new System.Drawing.Point(c.Left + c.Width / 2, c.Top + c.Height / 2)) == c, item.Name + ": " + c.Name + " " + c.Bounds);
+                    return 0;
+                });
+        }
+
         static IEnumerable<Control> AllControls(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(AllControls(x)));
     }
 }

@@ -19,6 +19,11 @@ namespace lorleTix
 
         Clock clock { get { return Control as Clock; } }
 
+        // Mono lays a host out at its control's preferred size, 0x0 for a Clock: a host that is
+        // not auto-sized keeps its own Size.
+        public override System.Drawing.Size GetPreferredSize(System.Drawing.Size constrainingSize) =>
+            AutoSize ? base.GetPreferredSize(constrainingSize) : Size;
+
         public Clock.EClockMode ClockMode
         {
             get => clock.ClockMode;

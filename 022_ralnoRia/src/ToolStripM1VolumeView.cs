@@ -109,6 +109,10 @@ namespace ralnoRia
                 VolumeView.Orientation = value;
             }
         }
+        // Mono lays a host out at its control's preferred size, which the meter changes only when
+        // it first paints: a host that is not auto-sized keeps its own Size.
+        public override Size GetPreferredSize(Size constrainingSize) =>
+            AutoSize ? base.GetPreferredSize(constrainingSize) : Size;
         [DefaultValue(true)]
         public bool AutoSize
         {

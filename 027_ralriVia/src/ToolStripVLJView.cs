@@ -32,6 +32,11 @@ namespace ralriVia
             }
         }
 
+        // Mono lays a host out at its control's preferred size, which leaves out the right-anchored
+        // on/off label: a host that is not auto-sized keeps its own Size.
+        public override Size GetPreferredSize(Size constrainingSize) =>
+            AutoSize ? base.GetPreferredSize(constrainingSize) : Size;
+
         [Browsable(true)]
         public event EventHandler SelectionChanged
         {
