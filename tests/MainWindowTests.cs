@@ -300,6 +300,7 @@ namespace Tests
                 ["showDMXThreadInfoToolStripMenuItem"] = "lorveLinInfoForm",
                 ["internetUpdateToolStripMenuItem"] = "internetUpdate",
                 ["showLogfileToolStripMenuItem"] = "evreVoViewer",
+                ["showBackupFilesToolStripMenuItem"] = "MessageBoxForm", // no shell opens the folder: its path
                 ["showLicenseInformationToolStripMenuItem"] = "SplashScreen",
                 ["upgradeLicenseToolStripMenuItem"] = "MessageBoxForm", // no dongle to upgrade
                 ["openHelpfileToolStripMenuItem"] = "MessageBoxForm", // no help file beside the program

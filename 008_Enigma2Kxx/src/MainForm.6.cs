@@ -205,7 +205,16 @@ namespace Enigma2Kxx
             {
                 System.IO.Directory.CreateDirectory(BackupPath);
             }
-            Process.Start(BackupPath);
+            try
+            {
+                Process.Start(BackupPath);
+            }
+            catch (Exception ex)
+            {
+                // Where no shell opens folders (Mono), the start fails: the folder's path is shown.
+                evreVo.DebugLog.WriteLogException(ex, "Error opening the backup folder...");
+                MessageBox.Show(this, BackupPath, "Backup files", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
         }
 
         private void effectDesignerToolStripMenuItem_Click(object sender, EventArgs e)
