@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using evreVo;
 using FileUtils;
@@ -12,11 +13,19 @@ namespace Tests
     {
         public class Sample { public string Name; public int Value; }
 
+        /// <summary>A log of its own for the test (the log starts once in a process).</summary>
+        static string NewLog()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "lightdesk-" + Path.GetRandomFileName(), "test.log");
+            typeof(DebugLog).GetField("initialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+            DebugLog.Initialize(file, LogLevel.Verbose);
+            return file;
+        }
+
         [Fact]
         public void LogWritesAndCapsItsFile()
         {
-            string file = Path.Combine(Path.GetTempPath(), "lightdesk-" + Path.GetRandomFileName(), "test.log");
-            DebugLog.Initialize(file, LogLevel.Verbose);
+            string file = NewLog();
             for (int i = 0; i < 40; i++)
                 DebugLog.WriteLogEntry("entry " + i, LogLevel.Info);
             DebugLog.MaxLogFileSize = 1000;
@@ -26,6 +35,28 @@ namespace Tests
             Assert.Contains("entry 39", text);
             Assert.DoesNotContain("entry 0 ", text);
             Assert.Contains("after the cut", text);
+        }
+
+        [Fact]
+        public void LogViewerAddsOnlyNewEntriesAndOnlyWhileShown()
+        {
+            NewLog();
+            DebugLog.ShowLogFile();
+            var viewer = (Form)typeof(DebugLog).GetField("viewer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            TextBox box = viewer.Controls.OfType<TextBox>().Single();
+            try
+            {
+                DebugLog.WriteLogEntry("while shown", LogLevel.Info);
+                Assert.Contains("while shown", box.Text);
+                box.AppendText("(what was read stays)");
+                viewer.Hide();
+                DebugLog.WriteLogEntry("while hidden", LogLevel.Info);
+                Assert.DoesNotContain("while hidden", box.Text);
+                DebugLog.ShowLogFile();
+                Assert.Contains("(what was read stays)", box.Text);
+                Assert.Contains("while hidden", box.Text);
+            }
+            finally { viewer.Hide(); }
         }
 
         [Fact]

@@ -13,6 +13,7 @@ namespace evreVo
         readonly TextBox tbLog = new TextBox();
         readonly DebugLog.DrawFormBorder drawFormBorder;
         string fileName;
+        long readPosition; // the part of the file that the text box shows
 
         public evreVoViewer(DebugLog.SetTheme setTheme, DebugLog.DrawFormBorder drawFormBorderHandler)
         {
@@ -40,19 +41,27 @@ namespace evreVo
 
         public void ShowLog(string logFileName, bool jumpToEnd, bool show)
         {
+            if (logFileName != fileName)
+            {
+                tbLog.Clear();
+                readPosition = 0;
+            }
             fileName = logFileName;
+            if (show)
+                Show();
             RefreshLogFile();
             if (jumpToEnd)
             {
                 tbLog.SelectionStart = tbLog.TextLength;
                 tbLog.ScrollToCaret();
             }
-            if (show)
-                Show();
         }
 
         public void RefreshLogFile()
         {
+            // Hidden, the viewer does nothing: shown again, it adds what was written meanwhile.
+            if (!Visible)
+                return;
             if (InvokeRequired)
             {
                 BeginInvoke(new Action(RefreshLogFile));
@@ -60,10 +69,20 @@ namespace evreVo
             }
             if (fileName == null || !File.Exists(fileName))
                 return;
-            // The trace listener keeps the file open for writing.
+            // The trace listener keeps the file open for writing. Only what is new is read and
+            // added; a file shorter than what was read is a new or cut one, read from its start.
             using (var fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
-            using (var sr = new StreamReader(fs))
-                tbLog.Text = sr.ReadToEnd();
+            {
+                if (fs.Length < readPosition)
+                {
+                    tbLog.Clear();
+                    readPosition = 0;
+                }
+                fs.Position = readPosition;
+                var sr = new StreamReader(fs);
+                tbLog.AppendText(sr.ReadToEnd());
+                readPosition = fs.Position;
+            }
             tbLog.SelectionStart = tbLog.TextLength;
             tbLog.ScrollToCaret();
         }
