@@ -257,6 +257,27 @@ namespace Tests
             }
         }
 
+        // A right-click's context menu request as the window system sends it, with the pointer
+        // there: a control without a menu of its own hands it on to its parent.
+        static void ContextMenuRequest(Control c, Point p)
+        {
+            Cursor.Position = c.PointToScreen(p);
+            var m = Message.Create(c.Handle, 0x7B /* WM_CONTEXTMENU */, c.Handle, (IntPtr)((Cursor.Position.Y << 16) | Cursor.Position.X));
+            typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { m });
+        }
+
+        [Fact]
+        public void LayoutMenuOpensOnTheFreeDeskButNotOnAButton()
+        {
+            var b = ButtonOnDesk(0);
+            ContextMenuStrip layouts = b.Parent.ContextMenuStrip;
+            ContextMenuRequest(b, new Point(10, 10));
+            Assert.False(Run(() => layouts.Visible, 1000));
+            ContextMenuRequest(b.Parent, new Point(b.Right + 1, b.Top + b.Height / 2)); // between two buttons
+            Assert.True(Run(() => layouts.Visible));
+            layouts.Close();
+        }
+
         [Fact]
         public void CutCopyPasteAndDeleteMoveTheProgramBetweenButtons()
         {

@@ -197,6 +197,7 @@ namespace eucDesk
                     deskContextMenuStrip.Items.Add(tmpTsmi);
                 }
             }
+            deskContextMenuStrip.Opening += DeskContextMenuStrip_Opening;
         }
 
         /// <summary>
@@ -937,6 +938,17 @@ namespace eucDesk
         private void Cms_Opening(object sender, CancelEventArgs e)
         {
             if (!allowUserChanges)
+                e.Cancel = true;
+        }
+
+        /// <summary>
+        /// A right-click on a desk button asks its panel for the layout menu too: the button shows
+        /// its own menu, so the layout menu opens only on the free desk.
+        /// </summary>
+        private void DeskContextMenuStrip_Opening(object sender, CancelEventArgs e)
+        {
+            Control flp = deskContextMenuStrip.SourceControl;
+            if (flp.GetChildAtPoint(flp.PointToClient(Cursor.Position)) is DeskButton)
                 e.Cancel = true;
         }
 
