@@ -16,8 +16,8 @@ namespace eucMidiMappingSettings
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.dgvMappingEntries = new ListDataGridView();
-            this.dgvInitData = new ListDataGridView();
+            this.dgvMappingEntries = new System.Windows.Forms.ListDataGridView();
+            this.dgvInitData = new System.Windows.Forms.ListDataGridView();
             this.cbDevice = new System.Windows.Forms.ComboBox();
             this.label1 = new System.Windows.Forms.Label();
             this.dgvColorTable = new System.Windows.Forms.DataGridView();
@@ -305,8 +305,8 @@ namespace eucMidiMappingSettings
 
         #endregion
 
-        private ListDataGridView dgvMappingEntries;
-        private ListDataGridView dgvInitData;
+        private System.Windows.Forms.ListDataGridView dgvMappingEntries;
+        private System.Windows.Forms.ListDataGridView dgvInitData;
         private System.Windows.Forms.BindingSource midiMappingInitialisationCommandBindingSource;
         private System.Windows.Forms.ComboBox cbDevice;
         private System.Windows.Forms.Label label1;

@@ -450,32 +450,4 @@ namespace eucMidiMappingSettings
             base.Dispose(disposing);
         }
     }
-
-    /// <summary>
-    /// A grid whose new row, once the user edits it, becomes a new item of the bound list: the
-    /// edit moves to the item's row. Mono's grid adds that item itself when its new row is entered
-    /// and fails on it (it removes its new row while the current cell is in it and cancels the item).
-    /// </summary>
-    public class ListDataGridView : DataGridView
-    {
-        protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
-        {
-            if (!(DataSource is IBindingList))
-                base.OnUserAddedRow(e);
-        }
-
-        protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
-        {
-            IBindingList list = DataSource as IBindingList;
-            if (list == null || e.RowIndex != NewRowIndex)
-            {
-                base.OnCellBeginEdit(e);
-                return;
-            }
-            e.Cancel = true;
-            list.AddNew();
-            CurrentCell = this[e.ColumnIndex, list.Count - 1];
-            BeginEdit(true);
-        }
-    }
 }

@@ -105,53 +105,11 @@ namespace eucMasterEditForm
         private static readonly Dictionary<string, int> TriggerNames = Enum.GetValues(typeof(Trigger.TriggerMode)).Cast<Trigger.TriggerMode>()
             .Where(m => Trigger.GetDisplayNameFromTrigger(m) != null).ToDictionary(m => Trigger.GetDisplayNameFromTrigger(m), m => (int)m);
 
-        /// <summary>
-        /// Mono's grid adds the list's new item as soon as its empty row is entered, again each time
-        /// that row is left, and keeps them: here the empty row adds nothing by itself.
-        /// </summary>
-        private class Grid : DataGridView
-        {
-            protected override void OnUserAddedRow(DataGridViewRowEventArgs e) { }
-
-            /// <summary>
-            /// Entering the empty row moves the list's position past its end, which Mono clamps to
-            /// the last item and then moves the grid there: the grid passes the last item first.
-            /// </summary>
-            protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
-            {
-                if (rowIndex > 0 && rowIndex == NewRowIndex && CurrentCellAddress.Y != rowIndex - 1
-                    && !base.SetCurrentCellAddressCore(columnIndex, rowIndex - 1, setAnchorCellAddress, validateCurrentCell, throughMouseClick))
-                {
-                    return false;
-                }
-                return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
-            }
-        }
-
         private static DataGridView NewGrid(DockStyle dock)
         {
-            var dgv = new Grid { Dock = dock, AutoGenerateColumns = false, AllowUserToAddRows = true, AllowUserToDeleteRows = true, MultiSelect = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, RowHeadersWidth = 24 };
+            var dgv = new ListDataGridView { Dock = dock, AutoGenerateColumns = false, AllowUserToAddRows = true, AllowUserToDeleteRows = true, MultiSelect = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, RowHeadersWidth = 24 };
             // A value that does not parse stays in the cell until it is corrected.
             dgv.DataError += (s, e) => System.Media.SystemSounds.Beep.Play();
-            // A value entered into the empty row adds the list's new item with that value (Mono hands
-            // the parsed value here), in a row of its own.
-            dgv.CellValidating += (s, e) =>
-            {
-                if (e.RowIndex != dgv.NewRowIndex || !(dgv.DataSource is IBindingList list))
-                {
-                    return;
-                }
-                e.Cancel = true;
-                dgv.CancelEdit();
-                if (dgv.Columns[e.ColumnIndex].DataPropertyName != string.Empty && !string.IsNullOrEmpty(Convert.ToString(e.FormattedValue)))
-                {
-                    object item = list.AddNew();
-                    ((ICancelAddNew)list).EndNew(list.IndexOf(item));
-                    dgv.CurrentCell = dgv[e.ColumnIndex, list.IndexOf(item)];
-                    dgv.CurrentCell.Value = e.FormattedValue;
-                    dgv.Focus();
-                }
-            };
             return dgv;
         }
 
