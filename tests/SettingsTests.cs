@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
@@ -174,6 +175,30 @@ namespace Tests
             Settings.Init();
             Settings.Load();
             Assert.Equal("90 3C", Settings.Actual.MIDI_MAP_List[0].Entries.Single().InputDataText);
+        }
+
+        [Fact]
+        public void MidiMappingGridClickedWhileTheInitDataGridEditsTakesTheKeys()
+        {
+            Settings.Filename = TempFile();
+            Settings.Init();
+            using (var frm = new eucSettingsForm.SettingsForm())
+            {
+                frm.Show();
+                var init = (DataGridView)frm.Controls.Find("dgvInitData", true)[0];
+                var mapping = (DataGridView)frm.Controls.Find("dgvMappingEntries", true)[0];
+                var tabs = frm.Controls.OfType<TabControl>().Single();
+                tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Text == "MIDI");
+                init.Focus();
+                init.CurrentCell = init.Rows[0].Cells[0];
+                init.BeginEdit(true);
+                // A left button press on the empty row, as the window system hands it to the grid
+                var cell = mapping.GetCellDisplayRectangle(2, mapping.NewRowIndex, false);
+                typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(mapping, new object[] { Message.Create(mapping.Handle, 0x201, (IntPtr)1, (IntPtr)((cell.Y + 2) << 16 | (cell.X + 2))) });
+                Application.DoEvents();
+                Assert.True(mapping.Focused);
+            }
         }
 
         [Fact]

@@ -13,6 +13,17 @@ namespace System.Windows.Forms
         protected override void OnUserAddedRow(DataGridViewRowEventArgs e) { }
 
         /// <summary>
+        /// A click while another grid edits a cell: Mono makes this grid the form's active control
+        /// but leaves the keyboard focus with no control, so the keys typed next went nowhere.
+        /// </summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            if (!ContainsFocus)
+                Focus();
+            base.OnMouseDown(e);
+        }
+
+        /// <summary>
         /// Entering the empty row moves the list's position past its end, which Mono clamps to
         /// the last item and then moves the grid there: the grid passes the last item first.
         /// </summary>
