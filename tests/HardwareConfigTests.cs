@@ -35,6 +35,8 @@ namespace Tests
             DMXInterface.Settings.Global.ReconnectInterval_ms = 0;
             DMXInterface.Settings.ArtNet.EnableArtNetCommunication = true;
             UserPermissions.Permissions.SetUser(UserPermissions.EnigmaUsers.Programer);
+            // as the main window sets them at start
+            ModelAssignements.SearchStrings.SetStrings(new List<string> { "open" }, new List<string> { "closed" });
         }
 
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
@@ -285,6 +287,34 @@ namespace Tests
             {
                 Close(hc);
                 File.Delete(csv);
+            }
+        }
+
+        [Fact]
+        public void CategoryAddedWithTheAssignmentDialogsButtonsIsKeptAfterOk()
+        {
+            HardwareConfig hc = Open(false);
+            try
+            {
+                Get<ToolStripMenuItem>(hc, "dmxConfigBearbeitenToolStripMenuItem").PerformClick();
+                var outside = new List<string>();
+                Answering(() => Click(hc, "zuordnungenToolStripMenuItem_Click"), On<EditAssignementNames>(f =>
+                {
+                    GroupBox box = Get<GroupBox>(f, "groupBox1");
+                    outside.AddRange(box.Controls.OfType<Button>().Where(b => !box.ClientRectangle.Contains(b.Bounds)).Select(b => b.Name));
+                    Get<Button>(f, "btnAddCategory").PerformClick();
+                    // the new category's name is typed into the tree's edit box
+                    TreeView tree = Get<TreeView>(f, "tvAssignements");
+                    tree.Controls.OfType<TextBox>().Single().Text = "Bühne";
+                    tree.SelectedNode.EndEdit(false);
+                    Get<Button>(f, "btnOK").PerformClick();
+                }));
+                Assert.Empty(outside);
+                Assert.Equal("Bühne", hc.HardwareConfigData.ModelAssignementDefinition.Category.Last().Name);
+            }
+            finally
+            {
+                Close(hc);
             }
         }
 
