@@ -336,6 +336,9 @@ namespace Tests
                         // a new function opens its name for editing
                         Click(f, "btnFunctionADD_Click");
                         functions.EditingControl.Text = name;
+                        // its type is chosen in the combo cell, which a click makes current
+                        functions.CurrentCell = functions.Rows[functions.RowCount - 1].Cells["colFunctionType"];
+                        ((ComboBox)functions.EditingControl).SelectedItem = name;
                     }
                     functions.EndEdit();
                     Click(f, "btnOK_Click");
@@ -343,6 +346,7 @@ namespace Tests
                 TreeView models = Tree(hc, "tvModels");
                 var created = (cDMXSlave)models.SelectedNode.Tag;
                 Assert.Equal(new[] { "Dimmer", "Strobe" }, created.FunctionList.Select(fn => fn.Name));
+                Assert.Equal(new[] { "Dimmer", "Strobe" }, created.FunctionList.Select(fn => fn.Type.ToString()));
                 string xml = Xml(created);
 
                 Answering(() => Click(hc, "alleUserModelleToolStripMenuItem_Click"), FileName(zip), Box(DialogResult.OK));

@@ -441,6 +441,10 @@ namespace EnigmaHardwareConfig
 
         private void NewSlaveModel_Load(object sender, EventArgs e)
             {
+            // Mono makes the form's BindingContext on first use, and the grid then ends its edit:
+            // the first combo cell would commit its emptied editing control. Made here, before any edit.
+            BindingContext = new BindingContext();
+
             dgvFunctions.Columns["colFunctionNo"].DefaultCellStyle.Format = "d";
             dgvFunctions.Columns["colFunctionNo"].ValueType = typeof(System.Int32);
 
