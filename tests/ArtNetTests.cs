@@ -150,6 +150,8 @@ namespace Tests
                     Assert.True(SpinWait.SpinUntil(() => com.GetDeviceList().Any(d => d.Node.Ip.Equals(NodeIP)), 2000));
                     ArtNetDeviceInfo dev = com.GetDeviceList().First(d => d.Node.Ip.Equals(NodeIP));
                     Assert.Equal("node", dev.Node.ShortName);
+                    // its OEM code (0, the program's own) is listed in Art-NetOemCodes.h
+                    Assert.Equal("lightdesk.example", dev.Node.GetOemCodeEntry().Manufacturer);
                     Assert.Equal(new PortAddress(0, 0x13), dev.Ports.Single().Address);
                     // SendDMX now goes to the node found for that port address.
                     Assert.Equal(1, com.SendDMX(new PortAddress(0, 0x13), new byte[] { 1, 2 }, 2));
