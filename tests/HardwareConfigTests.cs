@@ -35,6 +35,8 @@ namespace Tests
             DMXInterface.Settings.Global.ReconnectInterval_ms = 0;
             DMXInterface.Settings.ArtNet.EnableArtNetCommunication = true;
             UserPermissions.Permissions.SetUser(UserPermissions.EnigmaUsers.Programer);
+            // as the main window sets them at start
+            ModelAssignements.SearchStrings.SetStrings(new List<string> { "open" }, new List<string> { "closed" });
         }
 
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
@@ -289,6 +291,34 @@ namespace Tests
         }
 
         [Fact]
+        public void CategoryAddedWithTheAssignmentDialogsButtonsIsKeptAfterOk()
+        {
+            HardwareConfig hc = Open(false);
+            try
+            {
+                Get<ToolStripMenuItem>(hc, "dmxConfigBearbeitenToolStripMenuItem").PerformClick();
+                var outside = new List<string>();
+                Answering(() => Click(hc, "zuordnungenToolStripMenuItem_Click"), On<EditAssignementNames>(f =>
+                {
+                    GroupBox box = Get<GroupBox>(f, "groupBox1");
+                    outside.AddRange(box.Controls.OfType<Button>().Where(b => !box.ClientRectangle.Contains(b.Bounds)).Select(b => b.Name));
+                    Get<Button>(f, "btnAddCategory").PerformClick();
+                    // the new category's name is typed into the tree's edit box
+                    TreeView tree = Get<TreeView>(f, "tvAssignements");
+                    tree.Controls.OfType<TextBox>().Single().Text = "Bühne";
+                    tree.SelectedNode.EndEdit(false);
+                    Get<Button>(f, "btnOK").PerformClick();
+                }));
+                Assert.Empty(outside);
+                Assert.Equal("Bühne", hc.HardwareConfigData.ModelAssignementDefinition.Category.Last().Name);
+            }
+            finally
+            {
+                Close(hc);
+            }
+        }
+
+        [Fact]
         public void UserModelCreatedExportedAndImportedBackIsEqual()
         {
             string zip = Path.Combine(Path.GetTempPath(), "HardwareConfigTests.zip");
@@ -306,6 +336,9 @@ namespace Tests
                         // a new function opens its name for editing
                         Click(f, "btnFunctionADD_Click");
                         functions.EditingControl.Text = name;
+                        // its type is chosen in the combo cell, which a click makes current
+                        functions.CurrentCell = functions.Rows[functions.RowCount - 1].Cells["colFunctionType"];
+                        ((ComboBox)functions.EditingControl).SelectedItem = name;
                     }
                     functions.EndEdit();
                     Click(f, "btnOK_Click");
@@ -313,6 +346,7 @@ namespace Tests
                 TreeView models = Tree(hc, "tvModels");
                 var created = (cDMXSlave)models.SelectedNode.Tag;
                 Assert.Equal(new[] { "Dimmer", "Strobe" }, created.FunctionList.Select(fn => fn.Name));
+                Assert.Equal(new[] { "Dimmer", "Strobe" }, created.FunctionList.Select(fn => fn.Type.ToString()));
                 string xml = Xml(created);
 
                 Answering(() => Click(hc, "alleUserModelleToolStripMenuItem_Click"), FileName(zip), Box(DialogResult.OK));
