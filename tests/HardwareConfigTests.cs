@@ -55,9 +55,13 @@ namespace Tests
                     if (queue.Count > 0 && queue.Peek()(f))
                         queue.Dequeue();
             };
+            // and on a timer: Idle comes only when the queue runs empty, which a form shown last may not bring again
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += idle;
             Application.Idle += idle;
+            timer.Start();
             try { act(); }
-            finally { Application.Idle -= idle; }
+            finally { Application.Idle -= idle; timer.Dispose(); }
             Assert.Empty(queue);
         }
 
