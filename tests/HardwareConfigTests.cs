@@ -49,11 +49,16 @@ namespace Tests
         static void Answering(Action act, params Func<Form, bool>[] steps)
         {
             var queue = new Queue<Func<Form, bool>>(steps);
+            bool running = false;
             EventHandler idle = (s, e) =>
             {
+                // a step that pumps messages lets the timer come back here: it runs once
+                if (running) return;
+                running = true;
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
                     if (queue.Count > 0 && queue.Peek()(f))
                         queue.Dequeue();
+                running = false;
             };
             // and on a timer: Idle comes only when the queue runs empty, which a form shown last may not bring again
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
