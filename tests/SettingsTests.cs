@@ -166,10 +166,14 @@ namespace Tests
             {
                 frm.Show();
                 var grid = (DataGridView)frm.Controls.Find("dgvMappingEntries", true)[0];
-                grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["Input Data [hex]"];
-                grid.BeginEdit(true);
-                grid.EditingControl.Text = "90 3C";
-                grid.EndEdit();
+                // a value the cell can't take adds nothing
+                foreach (string text in new[] { "ZZ", "90 3C" })
+                {
+                    grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["Input Data [hex]"];
+                    grid.BeginEdit(true);
+                    grid.EditingControl.Text = text;
+                    grid.EndEdit();
+                }
                 ((Button)frm.AcceptButton).PerformClick();
             }
             Settings.Init();

@@ -54,7 +54,9 @@ namespace System.Windows.Forms
                 object item = list.AddNew();
                 ((ICancelAddNew)list).EndNew(list.IndexOf(item));
                 CurrentCell = this[e.ColumnIndex, list.IndexOf(item)];
-                CurrentCell.Value = e.FormattedValue;
+                // a value the cell can't take adds nothing
+                try { CurrentCell.Value = e.FormattedValue; }
+                catch (Exception) { list.Remove(item); }
                 Focus();
             }
         }
