@@ -300,25 +300,32 @@ namespace Tests
         }
 
         [Fact]
-        public void CategoryAddedWithTheAssignmentDialogsButtonsIsKeptAfterOk()
+        public void CategoryAddedWithTheAssignmentDialogsButtonsIsKeptAfterOkAndDroppedAfterCancel()
         {
             HardwareConfig hc = Open(false);
             try
             {
                 Get<ToolStripMenuItem>(hc, "dmxConfigBearbeitenToolStripMenuItem").PerformClick();
                 var outside = new List<string>();
-                Answering(() => Click(hc, "zuordnungenToolStripMenuItem_Click"), On<EditAssignementNames>(f =>
-                {
-                    GroupBox box = Get<GroupBox>(f, "groupBox1");
-                    outside.AddRange(box.Controls.OfType<Button>().Where(b => !box.ClientRectangle.Contains(b.Bounds)).Select(b => b.Name));
-                    Get<Button>(f, "btnAddCategory").PerformClick();
-                    // the new category's name is typed into the tree's edit box
-                    TreeView tree = Get<TreeView>(f, "tvAssignements");
-                    tree.Controls.OfType<TextBox>().Single().Text = "Bühne";
-                    tree.SelectedNode.EndEdit(false);
-                    Get<Button>(f, "btnOK").PerformClick();
-                }));
+                var enabled = new List<string>();
+                foreach (string close in new[] { "btnCancel", "btnOK" })
+                    Answering(() => Click(hc, "zuordnungenToolStripMenuItem_Click"), On<EditAssignementNames>(f =>
+                    {
+                        GroupBox box = Get<GroupBox>(f, "groupBox1");
+                        outside.AddRange(box.Controls.OfType<Button>().Where(b => !box.ClientRectangle.Contains(b.Bounds)).Select(b => b.Name));
+                        // with no node selected, only a category can be added
+                        enabled.AddRange(new[] { "btnAddGroup", "btnDelete", "btnUP", "btnDOWN" }.Where(b => Get<Button>(f, b).Enabled));
+                        Get<Button>(f, "btnAddCategory").PerformClick();
+                        // the new category's name is typed into the tree's edit box
+                        TreeView tree = Get<TreeView>(f, "tvAssignements");
+                        tree.Controls.OfType<TextBox>().Single().Text = "Bühne";
+                        tree.SelectedNode.EndEdit(false);
+                        Get<Button>(f, close).PerformClick();
+                    }));
                 Assert.Empty(outside);
+                Assert.Empty(enabled);
+                // the cancelled one is gone
+                Assert.Single(hc.HardwareConfigData.ModelAssignementDefinition.Category, c => c.Name == "Bühne");
                 Assert.Equal("Bühne", hc.HardwareConfigData.ModelAssignementDefinition.Category.Last().Name);
             }
             finally

@@ -286,6 +286,7 @@ namespace EnigmaHardwareConfig
                 // Must run before GenerateDefinitionChangesList because it fills NewNumberEntries.
                 TreeViewToDefinitions(tvAssignements, ref ModelAssiDefOuter);
                 GenerateDefinitionChangesList(OldNumberEntries, NewNumberEntries, ref DefinitionChangeListOuter);
+                DialogResult = DialogResult.OK;
             }
             Close();
         }

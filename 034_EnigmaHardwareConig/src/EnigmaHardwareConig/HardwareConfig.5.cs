@@ -426,14 +426,13 @@ namespace EnigmaHardwareConig
         private void showEditAssignementsForm()
         {
             // The dialog edits a clone, so a cancelled or failed edit leaves the live definition
-            // untouched. A null result is treated as "no change".
+            // untouched. Only OK installs the clone.
             cModelAssignementDefinitions tempDefinition = HardwareConfigData.ModelAssignementDefinition.Clone();
 
             List<int[]> changeList = new List<int[]>();
 
             EditAssignementNames assignements = new EditAssignementNames(ref tempDefinition, ref changeList, LockConfig);
-            assignements.ShowDialog();
-            if (tempDefinition != null)
+            if (assignements.ShowDialog() == DialogResult.OK)
             {
                 HardwareConfigData.ModelAssignementDefinition = tempDefinition.Clone();
 
