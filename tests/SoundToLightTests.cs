@@ -85,16 +85,18 @@ public class SoundToLightTests
     [Fact]
     public void BassPulsesRaiseTheLowTriggerOnTheBeatAndTheChannelOutputsFollowTheSignal()
     {
-        string wav = Wav(3.0, 3.5);
+        // ten kicks: the tempo needs a run of three like distances (in engine cycles), which a
+        // stalled cycle breaks
+        string wav = Wav(5.0, 5.5);
         var form = Open(wav, out var chanels, new List<SoundToLight.Settings>());
         try
         {
             Click(form, "btnEnable");
             byte maxFast = 0, maxSlow = 0;
-            var times = LowTriggers(3800, () => { maxFast = Math.Max(maxFast, chanels.Fast[0]); maxSlow = Math.Max(maxSlow, chanels.Slow[0]); });
+            var times = LowTriggers(5800, () => { maxFast = Math.Max(maxFast, chanels.Fast[0]); maxSlow = Math.Max(maxSlow, chanels.Slow[0]); });
 
-            // Six kicks; the first may fall in the engine's first cycles.
-            Assert.InRange(times.Count, 5, 6);
+            // the first may fall in the engine's first cycles
+            Assert.InRange(times.Count, 9, 10);
             foreach (long gap in times.Zip(times.Skip(1), (a, b) => b - a))
                 Assert.InRange(gap, 430, 570);   // 500 ms: 120 BPM
             Assert.True(chanels.ActualBPMSourceBandIndex >= 0 && chanels.ActualBPMSourceBandIndex <= 2, "BPM band " + chanels.ActualBPMSourceBandIndex + " at " + string.Join(",", times));   // the beat comes from the low bands
