@@ -95,6 +95,9 @@ namespace Tests
 
         static readonly string UserModels = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Application.CompanyName, Application.ProductName, "UserModels");
         static readonly string BuildinZip = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BuildinModels.zip");
+        // The file dialogs' folder: one holding an image makes Mono's dialog draw thumbnails on a
+        // thread that can deadlock with its Open/Save button.
+        static readonly string Folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "HardwareConfigTests")).FullName;
 
         // The built-in models are read from beside the exe, which under the test host is not the
         // build folder: the editor reports them missing, and the test imports the shipped zip.
@@ -104,7 +107,7 @@ namespace Tests
         {
             // Mono's file dialog opens in the folder it remembers from an earlier run (~/.mono/mwf_config),
             // and refuses every name while that folder is gone.
-            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue").Invoke(null, new object[] { "FileDialog", "LastFolder", Path.GetTempPath() });
+            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue").Invoke(null, new object[] { "FileDialog", "LastFolder", Folder });
             Directory.CreateDirectory(UserModels);
             userModelsBefore = Directory.GetFiles(UserModels);
             var hc = new HardwareConfig(new cDMXout(1), null, new cHardwareConfigData());
@@ -276,7 +279,7 @@ namespace Tests
         [Fact]
         public void FixtureCopiedTwiceTakesTheNextAddressesAndTheCsvExportListsThem()
         {
-            string csv = Path.Combine(Path.GetTempPath(), "HardwareConfigTests.csv");
+            string csv = Path.Combine(Folder, "HardwareConfigTests.csv");
             File.Delete(csv);
             HardwareConfig hc = Open();
             try
@@ -337,7 +340,7 @@ namespace Tests
         [Fact]
         public void UserModelCreatedExportedAndImportedBackIsEqual()
         {
-            string zip = Path.Combine(Path.GetTempPath(), "HardwareConfigTests.zip");
+            string zip = Path.Combine(Folder, "HardwareConfigTests.zip");
             File.Delete(zip);
             HardwareConfig hc = Open(false);
             try
