@@ -143,6 +143,7 @@ namespace ArtNET
 
         public void SetOwnStatus(string statusText)
         {
+            lock (localIPInfoListLockObject)
             lock (OwnNodeInfoLockObject)
             {
                 if (OwnNodeInfo != null)
@@ -611,7 +612,7 @@ namespace ArtNET
             // Devices normally time out after 3 s. A controller polling more slowly allows the
             // poll interval plus 1 s. For example, a 2500 ms interval still gives max(3500, 3000)
             // = 3500 ms.
-            if (isController && LastSeenDeviceLimiter < artPollInterval_ms)
+            if (isController && LastSeenDeviceLimiter < artPollInterval_ms + 1000)
             {
                 LastSeenDeviceLimiter = Math.Max(artPollInterval_ms + 1000, 3000);
             }
