@@ -125,7 +125,7 @@ namespace ArtNET
 
                 protected virtual void HandleCloned(ArtNetPortInfoBase clone)
                 {
-                        clone.IpAddress = new IPAddress(this.IpAddress.GetAddressBytes());
+                        clone.IpAddress = this.IpAddress == null ? null : new IPAddress(this.IpAddress.GetAddressBytes());
                         clone.Address = new PortAddress(this.Address.Value);
                         clone.Type = new PortType(this.Type.GetByteValue());
                 }
