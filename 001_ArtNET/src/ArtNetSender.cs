@@ -157,6 +157,11 @@ namespace ArtNET
                                                 // knows an interrupt is needed.
                                                 lock (threadIsInSleepLockObject)
                                                 {
+                                                        if (!sendQueue.IsEmpty)
+                                                        {
+                                                                continue;
+                                                        }
+
                                                         threadIsInSleep = true;
                                                 }
 
