@@ -117,7 +117,8 @@ namespace BitmapBuilder
                 {
                     // Size 0 keeps the stored picture's own dimensions.
                     if (Size == 0)
-                        return new Bitmap(msBmp);
+                        using (Bitmap tmp = new Bitmap(msBmp))
+                            return new Bitmap(tmp);
                     else
                         return BitmapCreator.ResizeImage(new Bitmap(msBmp), Size, Size);
                 }
