@@ -72,7 +72,7 @@ namespace DMXInterface
 			//Startbyte in unser Array kopieren
 			start_code.CopyTo(tempData, 0);
 			//Daten im zweiten Elemnt in unser Array kopiern
-			DMXSendData.CopyTo(tempData, start_code.Length);
+			Array.Copy(DMXSendData, 0, tempData, start_code.Length, Math.Min(length - 1, DMXSendData.Length));
 
 			//Senden
 			return FTDI_SendData(ref obj, label, tempData, tempData.Length);
@@ -87,7 +87,7 @@ namespace DMXInterface
 			Data_Read[0] = 0xFF;
 
 			//DMX empfangen
-			int b = FTDI_ReceiveData(ref obj, HEADER_RDM_LABEL, ref Data_Read, Data_Read.Length);
+			int b = FTDI_ReceiveData(ref obj, label, ref Data_Read, Data_Read.Length);
 
 			if (b != 0)
 			{
@@ -316,8 +316,7 @@ namespace DMXInterface
 			if (status != 0)
 			{
 				evreVo.DebugLog.WriteLogEntry("Fehler bei FTDI_SendData\nError Code: " + status.ToString(), evreVo.LogLevel.Error);
-				// On a failed write the device is closed, so Connect still reports JustConnected
-				// but later calls find the port closed.
+				// On a failed write the device is closed, so Connect reports a generic error.
 				ftdi.Close();
 				return;
 			}
@@ -621,6 +620,10 @@ namespace DMXInterface
 
 			object ftdiObj = ftdi;
 			init_promk2(ref ftdiObj, PortCount, PortNumber);
+			if (!ftdi.IsOpen)
+			{
+				return EInterfaceConnectState.GenericError;
+			}
 
 			if (Mode == EPortModes.DMX_INPUT)
 			{
