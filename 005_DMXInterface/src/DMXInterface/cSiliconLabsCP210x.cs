@@ -163,7 +163,7 @@ namespace DMXInterface
 			//Startbyte in unser Array kopieren
 			start_code.CopyTo(tempData, 0);
 			//Daten im zweiten Elemnt in unser Array kopiern
-			DMXSendData.CopyTo(tempData, start_code.Length);
+			Array.Copy(DMXSendData, 0, tempData, start_code.Length, Math.Min(DMXSendData.Length, length - 1));
 
 			//Senden
 			if (obj == null) { return 0; }
