@@ -115,6 +115,31 @@ namespace Tests
         }
 
         [Fact]
+        public void WidgetsSecondLineKeepsSendingWhenItsFirstLineIsSetAgain()
+        {
+            cDMXout o = new cDMXout(2);
+            o.InitDMXThread();
+            o.SetInterface(0, enumInterfaceType.ENTTEC_DMX_USB_PRO, FTDI.DeviceSerialNumber, 0);
+            o.SetInterface(1, enumInterfaceType.ENTTEC_DMX_USB_PRO, FTDI.DeviceSerialNumber, 1);
+            o.ConnectInterfaces();
+            try
+            {
+                o.ProcessDMXThread();
+                o.SetInterface(0, enumInterfaceType.Dummy, "", 0);
+                o.dmxLayer[1].PrepareLayerValue(Layer.ELayers.LAY_MANUAL, 1, 77);
+                o.dmxLayer[1].FlushPreparedLayerValues();
+                o.ProcessDMXThread();
+                o.ProcessDMXThread();
+                lock (FTDI.Written)
+                    Assert.Equal(77, FTDI.Written.Last(p => p[1] == cEnttec.SEND_DMX_PORT2)[5]);
+            }
+            finally
+            {
+                Stop(o);
+            }
+        }
+
+        [Fact]
         public void LostEnttecInterfaceIsReconnected()
         {
             cDMXout o = Output(enumInterfaceType.ENTTEC_DMX_USB_PRO, FTDI.DeviceSerialNumber, 0);

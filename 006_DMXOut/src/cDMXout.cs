@@ -604,18 +604,29 @@ namespace DMXOut
 		{
 			if (_line >= 0 && _line < this.dmxOut.GetLength(0))
 			{
-				// Resetting sets master_line back to -1. The InterfaceChanged flag then makes the
-				// thread resolve masters again.
-				this.initDMXArray(ref this.dmxOut[_line]);
-
 				lock (dmxOut)
 				{
+					if (this.dmxOut[_line].handle != null && this.dmxOut[_line].master_line != -1)
+						this.closeInterface(this.dmxOut, _line);
+
+					for (int i = 0; i < this.dmxOut.Length; i++)
+					{
+						if (i != _line && this.dmxOut[i].master_line == _line)
+							this.dmxOut[i].master_line = -1;
+					}
+
+					// Resetting sets master_line back to -1. Masters are resolved again before
+					// the lock is released.
+					this.initDMXArray(ref this.dmxOut[_line]);
+
 					this.dmxOut[_line].id = _id;
 					this.dmxOut[_line].type = _type;
 					this.dmxOut[_line].port = _port;
 
 					if (ArtNetFixedIpAddresses != null)
 						dmxOut[_line].ArtNetFixedIpAddesses.AddRange(ArtNetFixedIpAddresses);
+
+					this.FindMasterInterface();
 				}
 				this.InterfaceChanged = true;
 
