@@ -447,10 +447,9 @@ namespace DMX_Slave
                     return DMXSlave.Properties.Resources.NoImageAvailable;
                 }
 
-                using (MemoryStream ms = new MemoryStream(ModelImage_Bytes))
-                {
-                    return new Bitmap(ms);
-                }
+                // The stream stays open for the lifetime of the Bitmap, as GDI+ requires.
+                MemoryStream ms = new MemoryStream(ModelImage_Bytes);
+                return new Bitmap(ms);
             }
 
             set
