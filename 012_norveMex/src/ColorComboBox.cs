@@ -28,7 +28,12 @@ namespace norveMex
                 // empty colour.
                 if (Text.Length > 0)
                 {
-                    return Color.FromName(Text);
+                    Color named = Color.FromName(Text);
+                    if (!named.IsKnownColor && OnlyHexInString(Text))
+                    {
+                        return Color.FromArgb(Convert.ToInt32(Text, 16));
+                    }
+                    return named;
                 }
                 else
                 {
