@@ -171,7 +171,17 @@ namespace eucDesk
             }
             showLoadStatus("Building Desks", null, 0);
             if (CheckPba) if (pba != null) { pba.CheckButtons(); }
+            Control[] oldDeskPanels = deskPanelContainer.Controls.Cast<Control>().ToArray();
+            foreach (Control oldPanel in oldDeskPanels)
+            {
+                // The desk buttons belong to pba and are added again below; the headers go with
+                // their panel.
+                foreach (DeskButton oldButton in oldPanel.Controls.OfType<DeskButton>().ToArray())
+                    oldPanel.Controls.Remove(oldButton);
+            }
             deskPanelContainer.Controls.Clear();
+            foreach (Control oldPanel in oldDeskPanels)
+                oldPanel.Dispose();
             for (int j = 0; j < DeskList.Count; j++)
             {
                 showLoadStatus(null, "Desk " + (j + 1).ToString() + " of " + DeskList.Count.ToString() + Environment.NewLine + DeskList[j].Name);
