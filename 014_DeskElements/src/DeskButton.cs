@@ -1714,7 +1714,7 @@ namespace DeskElements
                     // DoDragDrop blocks until the drop has finished, so the cursor is disposed
                     // only after the drag has ended.
                     DoDragDrop(dragDropData, DragDropEffects.Copy | DragDropEffects.Move | DragDropEffects.Link);
-                    if (MyDragCursor != null)
+                    if (MyDragCursor != null && MyDragCursor != Cursors.Default)
                         MyDragCursor.Dispose();
                 }
             }
