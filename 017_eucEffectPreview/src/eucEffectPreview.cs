@@ -61,7 +61,10 @@ namespace eucEffectPreview
             {
                 DrawPosition(ref tempGfx, EffectValues.X[i], EffectValues.Y[i], previewColor, gfxDotSize / 2);
             }
-            DrawPosition(ref tempGfx, EffectValues.X[ActualFrame], EffectValues.Y[ActualFrame], spotColor, gfxDotSize);
+            if (ActualFrame >= EffectValues.X.Length)
+                ActualFrame = 0;
+            if (ActualFrame < EffectValues.X.Length)
+                DrawPosition(ref tempGfx, EffectValues.X[ActualFrame], EffectValues.Y[ActualFrame], spotColor, gfxDotSize);
             // Mono draws through a CreateGraphics Graphics only when it is flushed.
             try { gfxExtern.DrawImage(MirrorBitmap, 0, 0); gfxExtern.Flush(); } catch { }
             MirrorBitmap.Dispose();
@@ -81,16 +84,21 @@ namespace eucEffectPreview
             ActX = (int)(AreaWidth_2 * x) + MiddleX - DotSize / 2;
             // Y is negated because screen coordinates grow downward.
             ActY = (int)(AreaHeight_2 * -y) + MiddleY - DotSize / 2;
-            gfx.FillEllipse(new SolidBrush(clr), ActX, ActY, DotSize, DotSize);
+            using (SolidBrush brush = new SolidBrush(clr))
+                gfx.FillEllipse(brush, ActX, ActY, DotSize, DotSize);
         }
         private void DrawCenterCross(ref Graphics gfx)
         {
-            gfx.DrawLine(new Pen(spotColor), MiddleX - gfxDotSize, MiddleY, MiddleX + gfxDotSize, MiddleY);
-            gfx.DrawLine(new Pen(spotColor), MiddleX, MiddleY - gfxDotSize, MiddleX, MiddleY + gfxDotSize);
+            using (Pen pen = new Pen(spotColor))
+            {
+                gfx.DrawLine(pen, MiddleX - gfxDotSize, MiddleY, MiddleX + gfxDotSize, MiddleY);
+                gfx.DrawLine(pen, MiddleX, MiddleY - gfxDotSize, MiddleX, MiddleY + gfxDotSize);
+            }
         }
         private void DrawBackground(ref Graphics gfx)
         {
-            gfx.FillRectangle(new SolidBrush(BackColor), 0, 0, Width, Height);
+            using (SolidBrush brush = new SolidBrush(BackColor))
+                gfx.FillRectangle(brush, 0, 0, Width, Height);
         }
         private void CalcConstants()
         {
