@@ -150,6 +150,7 @@ namespace eucFader_V
             set
             {
                 this.feedbackColor = value;
+                this.Invalidate();
             }
         }
 
