@@ -451,6 +451,15 @@ namespace EnigmaGUI
                 // After removal, the fader the list box now selects becomes the current one.
                 // Otherwise the first fader is selected, or none when the list is empty.
                 fsd_intern.FaderInfoList.Remove(fi_actual);
+                fsd_intern.GenerateFaderNumbers();
+                for (int i = 0; i < fsd_intern.FaderInfoList.Count; i++)
+                {
+                    GenerateFaderDisplayName(fsd_intern.FaderInfoList[i]);
+                }
+                if (fsd_intern.FaderInfoList.Count == 0)
+                {
+                    GenerateFaderDisplayName(fi_actual);
+                }
                 if (lbFaderList.SelectedItem != null && lbFaderList.SelectedItem.GetType() == typeof(HardwareConfigData.FaderInfo))
                 {
                     fi_actual = (HardwareConfigData.FaderInfo)lbFaderList.SelectedItem;
@@ -469,13 +478,14 @@ namespace EnigmaGUI
                 // FaderNo values are regenerated whenever the list order or size changes, before
                 // any names are rebuilt.
                 fsd_intern.GenerateFaderNumbers();
+                lastFaderIndex = lbFaderList.SelectedIndex;
                 LoadActualFaderSettings();
             }
         }
 
         private void btnUp_Click(object sender, EventArgs e)
         {
-            if (fi_actual == null) return;
+            if (fi_actual == null || !checkSelections()) return;
             int curIndex = fsd_intern.FaderInfoList.IndexOf(fi_actual);
             int newIndex = curIndex - 1;
             if (newIndex > curIndex) newIndex--;
