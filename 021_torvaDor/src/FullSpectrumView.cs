@@ -832,6 +832,8 @@ namespace torvaDor
             // reach the next _draw.
             _graphics = panelBars.CreateGraphics();
 
+            graphics?.Dispose();
+            bmp?.Dispose();
             bmp = new Bitmap(panelBars.Width, panelBars.Height);
             graphics = Graphics.FromImage(bmp);
 
