@@ -132,6 +132,10 @@ namespace Tests
                 Assert.Equal(0, ctl.ExportMapping(export));
                 select.SelectedIndex = 0;
                 Assert.Equal(0, ctl.Import(export));
+                // a mapping shown after one whose device is in the list keeps its own device
+                select.SelectedIndex = 2;
+                ((ComboBox)ctl.Controls.Find("cbDevice", true)[0]).Text = "Stand-in MIDI";
+                select.SelectedIndex = 3;
                 Settings.PropertyChanged += h;
                 try
                 {
@@ -155,6 +159,7 @@ namespace Tests
             System.Func<MidiMappingData, string> xml = m => { var w = new StringWriter(); xs.Serialize(w, m); return w.ToString(); };
             Assert.Equal(xml(maps[1]), xml(maps[0]));
             Assert.Empty(maps[2].Entries);
+            Assert.Equal(new[] { "Stand-in MIDI", "None" }, maps.Skip(2).Select(m => m.DeviceName));
         }
 
         [Fact]

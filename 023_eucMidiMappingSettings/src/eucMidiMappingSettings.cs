@@ -182,9 +182,11 @@ namespace eucMidiMappingSettings
             dgvMappingEntries.DataSource = null;
             dgvMappingEntries.DataSource = _mappingData.Entries;
 
+            var deviceName = _mappingData.DeviceName;
             refreshMidiDeviceList();
 
-            cbDevice.Text = _mappingData.DeviceName;
+            cbDevice.Text = deviceName;
+            _mappingData.DeviceName = deviceName;
             // Setting Checked raises CheckedChanged, which also enables or disables the feedback
             // controls and the feedback column.
             chkBox_DisableFeedback.Checked = _mappingData.DisableFeedback;
