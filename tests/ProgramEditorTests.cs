@@ -212,6 +212,9 @@ namespace Tests
             Call("LbStep_DragDrop", lbStep, new DragEventArgs(data, 4, at.X, at.Y, DragDropEffects.All, DragDropEffects.Copy));
             Assert.Equal(new byte[] { 200, 100, 200 }, p.Step.Select(st => st.Device[0].Function[0].Value));
             Assert.NotSame(p.Step[0], p.Step[2]);
+            var below = lbStep.PointToScreen(new System.Drawing.Point(5, lbStep.GetItemRectangle(lbStep.Items.Count - 1).Bottom + 5));
+            Call("LbStep_DragDrop", lbStep, new DragEventArgs(data, 4, below.X, below.Y, DragDropEffects.All, DragDropEffects.Copy));
+            Assert.Equal(3, p.Step.Count);
 
             Answer(() => Click("tsButton_PGMStepClear_Click"), "Yes");
             Assert.All(p.Step[0].Device.SelectMany(d => d.Function), v => Assert.False(v.isActivated));

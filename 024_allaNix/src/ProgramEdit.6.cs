@@ -69,6 +69,7 @@ namespace allaNix
 
             ListBox lbStep = (ListBox)sender;
             int dragDropIndex = lbStep.IndexFromPoint(lbStep.PointToClient(new Point(e.X, e.Y)));
+            if (dragDropIndex == ListBox.NoMatches) return;
             // The dragged pair carries the source step index in Value.
             int sourceIndex = ((iuValueTextPair.ValueTextPair)e.Data.GetData(typeof(iuValueTextPair.ValueTextPair))).Value;
             bool doRefresh = false;
