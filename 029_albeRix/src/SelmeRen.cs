@@ -31,7 +31,7 @@ namespace albeRix
 			// reads it.
 			this.InitializeComponent();
 			this.feedbackColor = this.BackColor;
-			// Set once from the designer size, so a width of 250 gives x 187. It must match the x
+			// Set from the current size, so a width of 250 gives x 187. It must match the x
 			// where OnPaint draws the value text.
 			this.valueRect = new System.Drawing.Rectangle(base.Width - 60 - 3, 1, 62, base.Height - 2);
 			this.updateValueLabel();
@@ -123,6 +123,7 @@ namespace albeRix
 			set
 			{
 				this.feedbackColor = value;
+				this.Invalidate();
 			}
 		}
 
@@ -166,6 +167,7 @@ namespace albeRix
 			set
 			{
 				this.faderNo = value;
+				this.Invalidate();
 			}
 		}
 
@@ -246,6 +248,7 @@ namespace albeRix
 			}
 			}
 			// Only the value area is repainted.
+			this.valueRect = new System.Drawing.Rectangle(base.Width - 60 - 3, 1, 62, base.Height - 2);
 			this.Invalidate(this.valueRect);
 		}
 
