@@ -24,7 +24,7 @@ namespace belsaRia
 			if ((m.Msg>=0x0201) && (m.Msg<= 0x0209))
 			{
 				// get point and return message if we are outside of the client area
-				Point lp = new Point(m.LParam.ToInt32());
+				Point lp = new Point(unchecked((int)m.LParam.ToInt64()));
 				// The low and high words of LParam hold the click's x and y in client coordinates,
 				// which HitTest expects.
 				ListViewHitTestInfo hitTest = this.HitTest(lp);
