@@ -166,7 +166,7 @@ namespace FileUtils
         /// <summary>
         /// obj must not be null. Its runtime type tells the serializer which concrete type may
         /// appear in Data, and on success obj is replaced by the deserialized payload. The codes
-        /// are 0 on success, -1, -3..-7 on failure, and -2 is never returned.
+        /// are 0 on success and -1..-7 on failure.
         /// </summary>
         public static int ReadObjectFromFile(ref object obj, string filename, out FileInfo fileInfo)
         {
@@ -205,6 +205,13 @@ namespace FileUtils
                 DebugLog.WriteLogException(ae, message);
                 ShowErrorMessageBox(ae, message);
                 return -1;
+            }
+            catch (UnauthorizedAccessException uae)
+            {
+                string message = "Datei \"" + filename + "\" konnte nicht gelesen werden...!";
+                DebugLog.WriteLogException(uae, message);
+                ShowErrorMessageBox(uae, message);
+                return -2;
             }
             catch (FileNotFoundException fnfe)
             {
@@ -295,6 +302,13 @@ namespace FileUtils
                 DebugLog.WriteLogException(ae, message);
                 ShowErrorMessageBox(ae, message);
                 return -1;
+            }
+            catch (UnauthorizedAccessException uae)
+            {
+                string message = "Datei \"" + filename + "\" konnte nicht gelesen werden...!";
+                DebugLog.WriteLogException(uae, message);
+                ShowErrorMessageBox(uae, message);
+                return -2;
             }
             catch (FileNotFoundException fnfe)
             {
@@ -535,6 +549,13 @@ namespace FileUtils
                 DebugLog.WriteLogException(ae, message);
                 ShowErrorMessageBox(ae, message);
                 return -1;
+            }
+            catch (UnauthorizedAccessException uae)
+            {
+                string message = "Datei \"" + filename + "\" konnte nicht gelesen werden...!";
+                DebugLog.WriteLogException(uae, message);
+                ShowErrorMessageBox(uae, message);
+                return -2;
             }
             catch (FileNotFoundException fnfe)
             {
