@@ -68,6 +68,8 @@ namespace Tests
         {
             var group = TestModel.Build().Category[1].Group[1];
             var slave = group.GetGroupSlave();
+            group.ProgramList.SetProgramValue(slave, TestModel.Pgm, 0, 0, slave.FunctionList.Count, 2, true);
+            group.ProgramList.PGM[TestModel.Pgm].Step[0].Device[0].VirtualFunction[0].CanXFade = true; // the effect selection, crossfaded in the editor
             string text = group.ProgramList.PGM[TestModel.Pgm].ExportToString(slave, TestModel.Pgm);
 
             group.ProgramList.GenerateNewProgram(slave, 2, TestModel.Pgm + 1);

@@ -255,7 +255,7 @@ namespace GroupPrograms
                     {
                         for (int funcNr = 0; funcNr < slave.FunctionList.Count; funcNr++)
                         {
-                            SetProgramValue(slave, pgmNr, stepNr, devNr, funcNr, (byte)slave.FunctionList[funcNr].ZeroValue, false, true);
+                            SetProgramValue(slave, pgmNr, stepNr, devNr, funcNr, (byte)slave.FunctionList[funcNr].ZeroValue, true, false);
                         }
                     }
 
@@ -1565,7 +1565,7 @@ namespace GroupPrograms
 
 
                                 int lineFunc;
-                                if ((lineFunc = Text.IndexOf("F")) >= 0)
+                                if ((lineFunc = Text.IndexOf("F")) >= 0 && (Text.IndexOf("=") < 0 || lineFunc < Text.IndexOf("=")))
                                 {
                                     lineFunc += "F".Length;
                                     int pos;
