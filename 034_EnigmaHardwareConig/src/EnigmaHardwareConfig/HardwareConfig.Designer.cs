@@ -580,7 +580,7 @@ namespace EnigmaHardwareConig
             // modelLöschenToolStripMenuItem
             // 
             this.modelLöschenToolStripMenuItem.Name = "modelLöschenToolStripMenuItem";
-            this.modelLöschenToolStripMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Delete;
+            this.modelLöschenToolStripMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Delete | System.Windows.Forms.Keys.Control;
             this.modelLöschenToolStripMenuItem.Size = new System.Drawing.Size(186, 22);
             this.modelLöschenToolStripMenuItem.Text = "Löschen...";
             this.modelLöschenToolStripMenuItem.Click += new System.EventHandler(this.modelLöschenToolStripMenuItem_Click);
