@@ -422,6 +422,10 @@ namespace EnigmaHardwareConfig
                         f.BitmapSaveData = (BitmapSaveData)dgvFunctions.Rows[i].Cells["colFunctionImage"].Tag;
                         }
                     }
+                else
+                    {
+                    f.BitmapSaveData = null;
+                    }
 
                 slave.FunctionList.Add(f);
 
@@ -932,21 +936,25 @@ namespace EnigmaHardwareConfig
         private void btnFunctionUP_Click(object sender, EventArgs e)
             {
             moveRowUp(ref dgvFunctions);
+            FormToFunctions();
             }
 
         private void btnFunctionDOWN_Click(object sender, EventArgs e)
             {
             moveRowDown(ref dgvFunctions);
+            FormToFunctions();
             }
 
         private void btnFixedValueUP_Click(object sender, EventArgs e)
             {
             moveRowUp(ref dgvFixedValues);
+            FormToFixedValues();
             }
 
         private void btnFixedValueDOWN_Click(object sender, EventArgs e)
             {
             moveRowDown(ref dgvFixedValues);
+            FormToFixedValues();
             }
 
         private void dgvFixedValues_EnabledChanged(object sender, EventArgs e)
