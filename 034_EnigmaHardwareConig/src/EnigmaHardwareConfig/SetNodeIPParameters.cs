@@ -21,7 +21,6 @@ namespace EnigmaHardwareConfig
             if (para == null)
             {
                 DialogResult = DialogResult.Cancel;
-                Close();
                 return;
             }
 
@@ -35,6 +34,13 @@ namespace EnigmaHardwareConfig
 
         private void SetNodeIPParameters_Load(object sender, EventArgs e)
         {
+            if (ipPara == null)
+            {
+                DialogResult = DialogResult.Cancel;
+                Close();
+                return;
+            }
+
             IPParaToFields(ipPara);
 
             UseWaitCursor = false;
