@@ -255,6 +255,22 @@ namespace Tests
         }
 
         [Fact]
+        public void LineEditorCancelledOnAnEmptyConfigurationAddsNoLine()
+        {
+            HardwareConfig hc = Open(false);
+            try
+            {
+                TreeNode port = All(Tree(hc, "tvInterfaces").Nodes).First(n => n.Tag is cDMXLineInfo);
+                Answering(() => Drop(hc, port, null), On<EditLineNode>(f => f.DialogResult = DialogResult.Cancel));
+                Assert.Empty(Tree(hc, "tvDMXConfig").Nodes);
+            }
+            finally
+            {
+                Close(hc);
+            }
+        }
+
+        [Fact]
         public void FixtureMovedToAFreeAddressLandsThere()
         {
             HardwareConfig hc = Open();
@@ -269,6 +285,11 @@ namespace Tests
                 TreeNode moved = line.Nodes.Cast<TreeNode>().Single(n => n.Tag is cDMXSlave s && !s.isFreeAdress);
                 Assert.Equal(10, ((cDMXSlave)moved.Tag).StartAdress);
                 Assert.True(((cDMXSlave)line.Nodes[0].Tag).isFreeAdress);
+
+                // Moved up into free addresses, it leaves the fixture that follows it in place.
+                Drop(hc, RgbModel(hc), line.Nodes[moved.Index + 1]);
+                Call(hc, "MoveNodeUp", moved);
+                Assert.Equal(new[] { 7, 13 }, line.Nodes.Cast<TreeNode>().Select(n => (cDMXSlave)n.Tag).Where(s => !s.isFreeAdress).Select(s => s.StartAdress));
             }
             finally
             {

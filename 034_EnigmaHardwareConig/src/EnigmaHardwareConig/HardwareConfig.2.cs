@@ -274,9 +274,10 @@ namespace EnigmaHardwareConig
                                         tv.Nodes.Remove(node);
                                     }
                                     // Selects the last line, which is the new one or, after a
-                                    // cancel, the previous last line; this assumes at least one
-                                    // line is left.
-                                    tv.SelectedNode = tv.Nodes[tv.Nodes.Count - 1];
+                                    // cancel, the previous last line, when at least one line is
+                                    // left.
+                                    if (tv.Nodes.Count > 0)
+                                        tv.SelectedNode = tv.Nodes[tv.Nodes.Count - 1];
                                 }
                             }
                             else if (sourceNode.Tag.GetType() == typeof(cDMXSlave))
@@ -596,10 +597,10 @@ namespace EnigmaHardwareConig
                                     for (int i = 0; i < Data.AdressCount; i++)
                                     {
                                         // Removing at freeAdress shifts the slave's old position
-                                        // down by one each time, so inserting at selectedNode
+                                        // down by one each time, so inserting at selectedNode - 1
                                         // refills the gap; the line stays at the same length.
                                         parent.Nodes.RemoveAt(freeAdress);
-                                        parent.Nodes.Insert(selectedNode, CreateNewEmptySlaveNode());
+                                        parent.Nodes.Insert(selectedNode - 1, CreateNewEmptySlaveNode());
                                     }
                                     // After the loop the free run has moved below, and the slave
                                     // goes in at the start of the old run.
