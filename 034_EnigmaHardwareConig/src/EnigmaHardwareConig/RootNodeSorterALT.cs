@@ -12,7 +12,7 @@ namespace EnigmaHardwareConig {
 				int c = string.Compare(tx.Text, ty.Text);
 				return c;
 			} else {
-				return 1;
+				return tx.Index.CompareTo(ty.Index);
 			}
 		}
 	}
