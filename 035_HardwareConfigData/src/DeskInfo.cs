@@ -57,12 +57,12 @@ namespace HardwareConfigData
 
 		public override int GetHashCode()
 		{
-			// Throws if _htmlFeedbackColor is null. It is only made non-null by the FeedbackColor
-			// setter, or when it is read from XML.
+			// A null _htmlFeedbackColor hashes like an empty one. It is only made non-null by the
+			// FeedbackColor setter, or when it is read from XML.
 			return Hash.CalcCombinedHash(new[]
 			{
 				Name.GetHashCode(),
-				_htmlFeedbackColor.GetHashCode(),
+				(_htmlFeedbackColor ?? string.Empty).GetHashCode(),
 
 				((int)VLJTriggerMode).GetHashCode(),
 				((int)VLJBeatCount).GetHashCode(),
