@@ -219,11 +219,11 @@ namespace HardwareConfigData
                     {
                         updateslavemode = UpdateSlaveMode.DoNotUpdate;
                     }
-                    else if (DoUpdateAllSlaves.IndexOf(this.ConfigDMXLineList[i].slave[j].tag.GUIDString) >= 0)
+                    else if ((this.ConfigDMXLineList[i].slave[j].tag != null) && (DoUpdateAllSlaves.IndexOf(this.ConfigDMXLineList[i].slave[j].tag.GUIDString) >= 0))
                     {
                         updateslavemode = UpdateSlaveMode.ForceUpdate;
                     }
-                    else if (DoNotUpdateAllSlaves.IndexOf(this.ConfigDMXLineList[i].slave[j].tag.GUIDString) >= 0)
+                    else if ((this.ConfigDMXLineList[i].slave[j].tag != null) && (DoNotUpdateAllSlaves.IndexOf(this.ConfigDMXLineList[i].slave[j].tag.GUIDString) >= 0))
                     {
                         updateslavemode = UpdateSlaveMode.DoNotUpdate;
                     }
