@@ -58,7 +58,8 @@ namespace evreVo
                 if (maxLogFileSize > 0 && maxLogFileSize < MIN_LOGFILE_SIZE_BYTES)
                     maxLogFileSize = MIN_LOGFILE_SIZE_BYTES;
 
-                fswatcher.EnableRaisingEvents = maxLogFileSize > 0;
+                if (initialized)
+                    fswatcher.EnableRaisingEvents = maxLogFileSize > 0;
                 // The new limit is applied straight away, so lowering it can trim an existing file
                 // at once.
                 restrictFileSize();
