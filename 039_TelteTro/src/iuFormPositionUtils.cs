@@ -154,6 +154,8 @@ namespace TelteTro
             frm.Width = width;
             // State is applied after bounds so a maximized form still remembers the restored
             // rectangle as its normal bounds.
+            if (state == FormWindowState.Minimized)
+                state = FormWindowState.Normal;
             frm.WindowState = state;
 
             // Runs after WindowState is set, so a maximized form is checked against its maximized
