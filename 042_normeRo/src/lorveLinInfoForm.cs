@@ -19,6 +19,7 @@ namespace normeRo
         private int ChartRescaleTick = 0;
         private readonly int abstandTop;
         private lorveLinState threadState = new lorveLinState();
+        private readonly object threadStateLock = new object();
         private bool cancelWait = false;
         public int ChartPointCount
         {
@@ -62,7 +63,7 @@ namespace normeRo
 
         public void SetThreadState(lorveLinState _threadState)
         {
-            lock (threadState)
+            lock (threadStateLock)
             {
                 threadState = _threadState;
             }
@@ -174,7 +175,7 @@ namespace normeRo
         /// </summary>
         private void timerText_Tick(object sender, EventArgs e)
         {
-            lock (threadState)
+            lock (threadStateLock)
             {
                 lblCycleCount.Text = threadState.threadCycles.ToString();
                 lblFreqSoll.Text = threadState.threadSPFrequency_sp_hz.ToString("N2") + " Hz";
@@ -196,7 +197,7 @@ namespace normeRo
                 ChartRescaleTick = 0;
                 ScaleRecaling = true;
             }
-            lock (threadState)
+            lock (threadStateLock)
             {
                 if (IsDisposed) return;
                 // ReSharper disable once InconsistentlySynchronizedField
@@ -216,7 +217,7 @@ namespace normeRo
                 chartLoad.ChartAreas[0].AxisY.Minimum = Math.Floor(y1 * 0.9);
                 chartLoad.ChartAreas[0].AxisY.Maximum = Math.Ceiling(y2 * 1.1);
             }
-            lock (threadState)
+            lock (threadStateLock)
             {
                 if (IsDisposed) return;
                 chartTime.Series["SeriesTaskExecutionTime"].Points.AddY(threadState.threadTime_µs / 1000.0);
@@ -355,13 +356,13 @@ namespace normeRo
                 _thstate.threadTime_µs = 0;
             }
             ThreadFirstRun = false;
-            lock (threadState)
+            lock (threadStateLock)
             {
                 threadState = _thstate.Clone();
             }
             // A cancel ends only the current wait. It is cleared so the next call waits again.
             cancelWait = false;
-            return threadState;
+            return _thstate;
 
         }
 
