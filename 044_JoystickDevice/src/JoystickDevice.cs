@@ -34,6 +34,7 @@ namespace JoystickDevice
 
             // Find a Gamepad Guid
             joystick = null;
+            joystickGuid = Guid.Empty;
 
             // Each match overwrites joystickGuid, so the last enumerated gamepad is kept, not the
             // first.
