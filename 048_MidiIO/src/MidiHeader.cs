@@ -16,13 +16,13 @@ namespace MidiIO
         // used for input only
         public int bytesRecorded;
         // for client's use
-        public int user;
+        public IntPtr user;
         // assorted flags (see defines)
         public int flags;
         // reserved for driver
         public IntPtr next;
         // reserved for driver
-        public int reserved;
+        public IntPtr reserved;
         // Position in buffer where the data should be placed. (MIDIHDR_3.7)
         public int offset;
         
