@@ -318,6 +318,7 @@ namespace MidiIO
                     colors.Add(color);
                 }
                 ColorTable.Add(colors);
+                colors.ListChanged += ColorTable_ListChanged;
             }
             while (ColorTable.Count > 16)
                 ColorTable.RemoveAt(ColorTable.Count - 1);
