@@ -291,6 +291,14 @@ namespace Tests
             Assert.Equal(TestModel.Pgm, Desk.GetButtonSaveData(6).PgmNo);
             Assert.True(Menu(5, "Löschen"));
             Assert.Equal(new[] { 6 }, desk.GetProgramAssignements(1, 1, TestModel.Pgm));
+
+            // The last empty button gets a programming of its own; a button deleted after is empty.
+            for (int i = 0; i < 15; i++)
+                desk.AssignButtonProgram(0, i, Button(DeskButtonMode.Toggle));
+            desk.AssignButtonProgram(0, 15, Button(DeskButtonMode.Temporary));
+            Assert.True(Menu(3, "Löschen"));
+            Assert.False(Menu(3, "Löschen"));
+            Assert.Equal(DeskButtonMode.Temporary, Desk.GetButtonSaveData(15).Mode);
         }
 
         [Fact]

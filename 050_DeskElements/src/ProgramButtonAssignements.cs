@@ -325,9 +325,9 @@ namespace DeskElements
 
                 infoNew = GetNewButtonInfo(ButtonPosIndex, pbsd, deskButton);
                 int ProgramButtonListIndexFree = -1;
-                // The first unassigned entry is reused. Entry 0 is unassigned as well, so it is
-                // covered by this search.
-                for (int i = 0; i < ProgramButtonList.Count; i++)
+                // The first unassigned entry is reused. Entry 0 is unassigned as well, so the
+                // search starts at 1 to keep the empty-button entry.
+                for (int i = 1; i < ProgramButtonList.Count; i++)
                 {
                     if (ProgramButtonList[i].isAssigned == false)
                     {
