@@ -133,6 +133,24 @@ namespace Tests
         }
 
         [Fact]
+        public void ProgramWithARepetitionReleasesItsChannelsWhenDoneAndAKillAllPreviewReplacesThePreview()
+        {
+            AddProgram(Layer.ELayers.LAY_PGM_NORMAL, 1, 1, TestModel.Pgm, Trigger.TriggerMode.TRIG_STEP_PRESET_PSE, 0, 0, 1.0, false, false, 1, ProgramButtonSaveData.EKillOtherPrograms.KILL_LAYER, Source);
+            for (int i = 0; i < 20 && GetAllActivePrograms().Count > 0; i++)
+                Tick();
+            Tick();
+            Assert.Empty(GetAllActivePrograms());
+            Assert.Equal(new byte[] { 0, 0, 128, 128 }, dmx.Take(4));
+
+            // An earlier program of the same group, killed by the second preview, comes before the preview in the list.
+            var preview = new ActivePgmSource(ActivePgmSource.SourceType.ProgramPreview, 0, 0, 0);
+            Add(1, 1, TestModel.Pgm);
+            foreach (var kill in new[] { ProgramButtonSaveData.EKillOtherPrograms.KILL_LAYER, ProgramButtonSaveData.EKillOtherPrograms.KILL_ALL })
+                AddProgram(Layer.ELayers.LAY_PGM_PREVIEW, 1, 1, TestModel.Pgm, Trigger.TriggerMode.TRIG_STEP_PRESET_PSE, 0, 0, 1.0, false, false, 0, kill, preview);
+            Assert.Equal(Layer.ELayers.LAY_PGM_PREVIEW, GetAllActivePrograms().Single().Layer);
+        }
+
+        [Fact]
         public void MasterAndGroupDimmerScaleOnlyTheDimmerChannel()
         {
             SetMasterDimmerProz(50);

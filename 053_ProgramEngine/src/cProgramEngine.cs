@@ -773,6 +773,7 @@ namespace ProgramEngine
                         List<Layers.Layer.ELayers> LayerList = new List<Layers.Layer.ELayers>() { Layers.Layer.ELayers.LAY_PGM_TOP, Layers.Layer.ELayers.LAY_PGM_NORMAL, Layers.Layer.ELayers.LAY_PGM_BOTTOM };
 
                         RemovePrograms(LayerList, categoryNo, groupNo);
+                        _index = _isActiveProgram(eqParameters);
 
                         // The fade-kill layers are cleared for this category and group. The found
                         // entry is kept only if the target layer is not one of them.
@@ -2501,7 +2502,7 @@ namespace ProgramEngine
                                             //RepCount overflow
 
                                             ProgramChangeQueue.Enqueue(ProgramChangeMode.PGM_REMOVED, new ProgramChangeEventArgs(beforeChangeProgram: _ActivePGM));
-                                            ClearProgram(_ActivePGM);
+                                            ClearProgram(new cActiveHeadPGM() { Layer = _ActivePGM.Layer, SubPgmList = { _ActivePGM } });
                                             if (isMasterProgram)
                                             {
                                                 // A finished sub program of a master program is set
@@ -2521,6 +2522,7 @@ namespace ProgramEngine
                                                 // skipping the next program.
                                                 _ActivePgmList.RemoveAt(i);
                                                 i--;
+                                                break;
                                             }
                                             continue;
                                         }
