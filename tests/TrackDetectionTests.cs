@@ -112,7 +112,7 @@ namespace Tests
         public void TrackListFiltersKeepsStarsAndSaves()
         {
             var ad = new AutoDetection();
-            ad.TrackList.Add(new TrackInfo(new TrackVO { Id = 1, Artist = "Abba", Title = "Waterloo", Genre = "Pop", ShareLinkUri = "t/1" }, false));
+            ad.TrackList.Add(new TrackInfo(new TrackVO { Id = 1, Artist = "Björk", Title = "Jóga", Genre = "Pop", ShareLinkUri = "t/1" }, false));
             ad.TrackList.Add(new TrackInfo(new TrackVO { Id = 2, Artist = "Queen", Title = "Bohemian Rhapsody", ShareLinkUri = "t/2" }, false));
             ad.TrackList.Add(new TrackInfo(new TrackVO { Id = 3, Artist = "Bee Gees", Title = "Stayin Alive", Genre = "Disco", ShareLinkUri = "t/3" }, false));
             using (var form = new shazam.TrackListForm())

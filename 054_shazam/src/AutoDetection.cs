@@ -391,8 +391,8 @@ namespace Shazam
         {
 			// The timer is one-shot; clearing it here lets startDetection tell a pending timer
 			// from a fired one.
-			StartTimer.Dispose();
-			StartTimer = null;
+			((System.Threading.Timer)state).Dispose();
+			Interlocked.CompareExchange(ref StartTimer, null, (System.Threading.Timer)state);
             if (IsRunning)
             {
                 try
@@ -573,6 +573,8 @@ namespace Shazam
 			// seconds, so with 100 ms buffers an 8 s setting records about 8.0 to 8.1 s.
 			if ((DateTime.Now - RecStartDT).TotalSeconds >= sampleLength_s)
 			{
+				LameMP3FileWriter snippetWriter = mp3Writer;
+				MemoryStream snippetStream = mp3Stream;
 				if (lineInStream != null)
 					lineInStream.StopRecording();
 				if (loopbackInStream != null)
@@ -604,8 +606,8 @@ namespace Shazam
 							if (!Directory.Exists(Path.GetDirectoryName(path)))
 								Directory.CreateDirectory(Path.GetDirectoryName(path));
 							FileStream fs = File.Create(path);
-							mp3Stream.Position = 0;
-							mp3Stream.CopyTo(fs);
+							snippetStream.Position = 0;
+							snippetStream.CopyTo(fs);
 							fs.Close();
 						}
 						catch
@@ -623,10 +625,10 @@ namespace Shazam
 				// independent.
 				VolumeSamples.Clear();
 
-				mp3Writer.Close();
-				mp3Stream.Close();
-				mp3Writer = null;
-				mp3Stream = null;
+				snippetWriter.Close();
+				snippetStream.Close();
+				Interlocked.CompareExchange(ref mp3Writer, null, snippetWriter);
+				Interlocked.CompareExchange(ref mp3Stream, null, snippetStream);
 			}
 			else if ((DateTime.Now - LastListeningStatusFired).TotalMilliseconds >= 1000)
 			{
@@ -955,7 +957,7 @@ namespace Shazam
 					lines[i + 1] = GetTrackListSaveLine(TrackList, i, ";");
 				}
 				// now save...
-				File.WriteAllLines(Filename, lines, Encoding.ASCII);
+				File.WriteAllLines(Filename, lines, new UTF8Encoding(false));
 				DebugLog.WriteLogEntry("Shazam Track List saved to " + Filename);
 			}
 			catch (Exception ex)
