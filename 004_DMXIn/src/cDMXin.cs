@@ -430,17 +430,28 @@ namespace DMXIn
         {
             if (_line >= 0 && _line < dmxIn.GetLength(0))
             {
-                // initDMXArray resets type, id, port, handle, master and data but not
-                // doNotTryToConnectAgain, so a line that was given up stays so until
-                // ConnectInterfaces.
-                initDMXArray(ref dmxIn[_line]);
-
                 lock (dmxIn)
                 {
+                    if (dmxIn[_line].handle != null && dmxIn[_line].master_line != -1)
+                        closeInterface(dmxIn, _line);
+
+                    for (int i = 0; i < dmxIn.Length; i++)
+                    {
+                        if (i != _line && dmxIn[i].master_line == _line)
+                            dmxIn[i].master_line = -1;
+                    }
+
+                    // initDMXArray resets type, id, port, handle, master and data but not
+                    // doNotTryToConnectAgain, so a line that was given up stays so until
+                    // ConnectInterfaces.
+                    initDMXArray(ref dmxIn[_line]);
+
                     // Interface Port an DMX-Strang anbinden
                     dmxIn[_line].id = _id;
                     dmxIn[_line].type = _type;
                     dmxIn[_line].port = _port;
+
+                    FindMasterInterface();
                 }
                 // Makes the thread recompute master lines on its next cycle.
                 InterfaceChanged = true;
