@@ -2,7 +2,7 @@
 // no registry serves. With no server named it answers "not recognised". A run or a test names a
 // local server by ServerUrl (or the SHAZAM_SERVER_URL environment variable): the snippet is posted
 // there and the answer, a TrackVO as XML (empty: not recognised), is the result.
-// Its delegate and enums are the client's types kept in 054_shazam/src/MicrophoneRecorder.cs.
+// Its delegate and enums are the client's types kept in the program's Shazam/MicrophoneRecorder.cs.
 using System;
 using System.IO;
 using System.Net;
