@@ -510,7 +510,7 @@ namespace DMXIn
         }
 
         // Thread-Methode
-        public normeRo.lorveLinState ProcessDMXThread()
+        public normeRo.ThreadInfoState ProcessDMXThread()
         {
             double dTIME = ((double)threadStopWatch.ElapsedTicks / (double)Stopwatch.Frequency);
             threadStopWatch.Restart();

@@ -691,7 +691,7 @@ namespace DMXOut
 		/// <summary>
 		/// Thresfunktion für das eigentliche Output
 		/// </summary>
-		public lorveLinState ProcessDMXThread()
+		public ThreadInfoState ProcessDMXThread()
 		{
 			#region Thread
 			// This is elapsed seconds since the previous call (ticks divided by ticks per second),

@@ -276,7 +276,7 @@ namespace Enigma2Kxx
             cProgramEngine.OnManualTrigger += ManualTriggered;
             cProgramEngine.OnBeatTrigger += BeatTriggered;
             DebugToLogAndSetSplashText("Creating DMX Thread Info Form", LogLevel.Debug);
-            DMXthreadInfoForm = new lorveLinInfoForm("DMX Thread Info", 500)
+            DMXthreadInfoForm = new ThreadInfoForm("DMX Thread Info", 500)
                {
                RefreshTimeText_ms = 400,
                RefreshTimeChart_ms = 100

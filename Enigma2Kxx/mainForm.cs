@@ -39,7 +39,7 @@ namespace Enigma2Kxx {
 
 		private HardwareConfigData.cHardwareConfigData HardwareConfigData;
 
-		private readonly normeRo.lorveLinInfoForm DMXthreadInfoForm;
+		private readonly normeRo.ThreadInfoForm DMXthreadInfoForm;
 		private readonly SoundToLightSettingsForm S2LSettingsForm = null;
 		private readonly ActiveProgramsViewForm ActiveProgramsView;
 		private readonly SplashScreen.SplashScreen splashForm;

@@ -323,8 +323,8 @@ namespace EnigmaSoundToLight
 
         private readonly List<List<long>> BeatCylcle = new List<List<long>>();
 
-        private readonly normeRo.lorveLinInfoForm threadInfoForm;
-        public normeRo.lorveLinState ThreadState { get { return (threadInfoForm.ThreadState); } }
+        private readonly normeRo.ThreadInfoForm threadInfoForm;
+        public normeRo.ThreadInfoState ThreadState { get { return (threadInfoForm.ThreadState); } }
 
         private cThreadData CopyOfThreadData = new cThreadData(true);
 
@@ -373,7 +373,7 @@ namespace EnigmaSoundToLight
             _ui = userInterface;
             _s2lChanels = s2lChanels;
 
-            threadInfoForm = new normeRo.lorveLinInfoForm("S->L Thread Info", 500, true);
+            threadInfoForm = new normeRo.ThreadInfoForm("S->L Thread Info", 500, true);
             threadInfoForm.RefreshTimeText_ms = 400;
             threadInfoForm.RefreshTimeChart_ms = 100;
 
@@ -574,7 +574,7 @@ namespace EnigmaSoundToLight
             // The cycle period is fixed when the worker starts. Changes to AnalysisFrequency_Hz
             // apply only after a restart.
             System.TimeSpan waitTime = System.TimeSpan.FromSeconds(1.0 / this.ActualSettings.AnalysisFrequency_Hz);
-            normeRo.lorveLinState threadState = new normeRo.lorveLinState();
+            normeRo.ThreadInfoState threadState = new normeRo.ThreadInfoState();
             cThreadData threadData = new cThreadData(true);
 
             while (!(sender as BackgroundWorker).CancellationPending)

@@ -65,7 +65,7 @@ namespace EnigmaSoundToLight
             InitialSettingsToUI();
         }
 
-        public normeRo.lorveLinState ThreadState
+        public normeRo.ThreadInfoState ThreadState
         {
             get { return _soundToLight.ThreadState; }
         }

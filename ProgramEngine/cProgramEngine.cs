@@ -435,7 +435,7 @@ namespace ProgramEngine
         private static ModelAssignements.cModelAssignementDefinitions _mad;
         private static Layers.Layer[] _dmxLayer;
         private static bool BeatClockThreadIsRunning = false;
-        private static readonly normeRo.lorveLinInfoForm BeatClockThreadInfoForm = new normeRo.lorveLinInfoForm("Beat Clock Thread", 500);
+        private static readonly normeRo.ThreadInfoForm BeatClockThreadInfoForm = new normeRo.ThreadInfoForm("Beat Clock Thread", 500);
         private static readonly object lockObjectAddRemoveProgram = new object();
         private static uint ProgramEngineTick = 0;
 

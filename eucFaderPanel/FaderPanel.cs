@@ -201,7 +201,7 @@ namespace eucFaderPanel
                     }
                     else
                     {
-                        albeRix.SelmeRen fader = new albeRix.SelmeRen();
+                        albeRix.Fader_H fader = new albeRix.Fader_H();
 
                         fader.FaderNo = fi.FaderNo;
                         fader.FeedbackColor = fi.FeedbackColor;
@@ -447,11 +447,11 @@ namespace eucFaderPanel
                 // Raise event...
                 OnFaderValueChanged(new FaderEventArgs(fi));
             }
-            else if (sender.GetType() == typeof(albeRix.SelmeRen))
+            else if (sender.GetType() == typeof(albeRix.Fader_H))
             {
                 // Horizontal layout
 
-                albeRix.SelmeRen fader = (albeRix.SelmeRen)sender;
+                albeRix.Fader_H fader = (albeRix.Fader_H)sender;
 
                 if (fader.FaderNo < 0 || fader.FaderNo >= _hcd.FaderSaveData.FaderInfoList.Count)
                 {
@@ -488,9 +488,9 @@ namespace eucFaderPanel
                 // with a matching number is set.
                 foreach (Control ctl in flp.Controls)
                 {
-                    if (ctl.GetType() == typeof(albeRix.SelmeRen))
+                    if (ctl.GetType() == typeof(albeRix.Fader_H))
                     {
-                        albeRix.SelmeRen fader = (albeRix.SelmeRen)ctl;
+                        albeRix.Fader_H fader = (albeRix.Fader_H)ctl;
                         if (fader.FaderNo == FaderNo)
                         {
                             fader.Value = Value;
@@ -520,9 +520,9 @@ namespace eucFaderPanel
             {
                 foreach (Control ctl in flp.Controls)
                 {
-                    if (ctl.GetType() == typeof(albeRix.SelmeRen))
+                    if (ctl.GetType() == typeof(albeRix.Fader_H))
                     {
-                        albeRix.SelmeRen fader = (albeRix.SelmeRen)ctl;
+                        albeRix.Fader_H fader = (albeRix.Fader_H)ctl;
                         if (fader.FaderNo == FaderNo)
                         {
                             // No clamping here. Keeping the value in range is left to the fader

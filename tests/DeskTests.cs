@@ -480,7 +480,7 @@ namespace Tests
                 panel.HardwareConfigData = hcd;
                 panel.Show(form);
                 Find<CheckBox>(panel, "chkBoxVertical").Checked = false;
-                var fader = Controls(panel).OfType<albeRix.SelmeRen>().Single();
+                var fader = Controls(panel).OfType<albeRix.Fader_H>().Single();
                 Assert.Equal("MASTER", fader.Text);
                 fader.Value = 30;
                 Assert.Equal(30, GetMasterDimmerProz());

@@ -208,7 +208,7 @@ namespace Tests
         [Fact]
         public void ThreadWaitPacesACycleAndCancelEndsItEarly()
         {
-            using (var info = new normeRo.lorveLinInfoForm("Test Thread", 10))
+            using (var info = new normeRo.ThreadInfoForm("Test Thread", 10))
             {
                 info.ThreadWait(TimeSpan.FromMilliseconds(30), true);
                 var watch = System.Diagnostics.Stopwatch.StartNew();

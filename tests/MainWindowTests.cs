@@ -297,7 +297,7 @@ namespace Tests
                 ["exportAllProgramsToolStripMenuItem"] = "DialogForm", // the folder browser
                 ["shazamToolStripMenuItem"] = "", // the track list needs a licence number: none without a dongle
                 ["showChuckNorrisFactToolStripMenuItem"] = "MessageBoxForm",
-                ["showDMXThreadInfoToolStripMenuItem"] = "lorveLinInfoForm",
+                ["showDMXThreadInfoToolStripMenuItem"] = "ThreadInfoForm",
                 ["internetUpdateToolStripMenuItem"] = "internetUpdate",
                 ["showLogfileToolStripMenuItem"] = "evreVoViewer",
                 ["showBackupFilesToolStripMenuItem"] = "MessageBoxForm", // no shell opens the folder: its path

@@ -7,7 +7,7 @@ namespace normeRo
     /// full independent copy.
     /// </summary>
     [Serializable]
-    public class lorveLinState
+    public class ThreadInfoState
     {
         public double threadFrequency_act_hz;
         public double threadFrequency_act_hz_slow;
@@ -21,9 +21,9 @@ namespace normeRo
         public long threadSleep1Runtime;
         public long threadSleep1RuntimeLastChange;
 
-        public lorveLinState Clone()
+        public ThreadInfoState Clone()
         {
-            return (lorveLinState)MemberwiseClone();
+            return (ThreadInfoState)MemberwiseClone();
         }
     }
 }

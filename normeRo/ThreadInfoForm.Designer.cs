@@ -3,7 +3,7 @@ using System.Windows.Forms.DataVisualization.Charting;
 
 namespace normeRo
 {
-    partial class lorveLinInfoForm
+    partial class ThreadInfoForm
     {
         private System.ComponentModel.IContainer components;
 
@@ -264,7 +264,7 @@ namespace normeRo
             this.lblUIDisabledHint.TabIndex = 15;
             this.lblUIDisabledHint.Text = "EnableUI = false";
             // 
-            // lorveLinInfoForm
+            // ThreadInfoForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -284,12 +284,12 @@ namespace normeRo
             this.Controls.Add(this.label2);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.lblLoad);
-            this.Name = "lorveLinInfoForm";
+            this.Name = "ThreadInfoForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "ThreadInfoForm";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ThreadInfoForm_FormClosing);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.lorveLinInfoForm_FormClosed);
-            this.Paint += new System.Windows.Forms.PaintEventHandler(this.LorveLinInfoForm_Paint);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.ThreadInfoForm_FormClosed);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.ThreadInfoForm_Paint);
             this.Resize += new System.EventHandler(this.ThreadInfoForm_Resize);
             ((System.ComponentModel.ISupportInitialize)(this.chartLoad)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.chartTime)).EndInit();

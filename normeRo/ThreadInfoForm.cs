@@ -7,7 +7,7 @@ using System.Windows.Forms.DataVisualization.Charting;
 
 namespace normeRo
 {
-    public partial class lorveLinInfoForm : Form
+    public partial class ThreadInfoForm : Form
     {
         #region Properties and Fields
         [NonSerialized]
@@ -18,7 +18,7 @@ namespace normeRo
         private int _chartPointCount;
         private int ChartRescaleTick = 0;
         private readonly int abstandTop;
-        private lorveLinState threadState = new lorveLinState();
+        private ThreadInfoState threadState = new ThreadInfoState();
         private readonly object threadStateLock = new object();
         private bool cancelWait = false;
         public int ChartPointCount
@@ -61,7 +61,7 @@ namespace normeRo
             set { timerChart.Interval = value; }
         }
 
-        public void SetThreadState(lorveLinState _threadState)
+        public void SetThreadState(ThreadInfoState _threadState)
         {
             lock (threadStateLock)
             {
@@ -69,7 +69,7 @@ namespace normeRo
             }
         }
 
-        public lorveLinState ThreadState
+        public ThreadInfoState ThreadState
         {
             get
             {
@@ -91,7 +91,7 @@ namespace normeRo
         /// With enableUI false, both timers stay off, only the hint label shows, and the charts are
         /// not filled.
         /// </summary>
-        public lorveLinInfoForm(string caption, int chartPointCount, bool enableUI = true)
+        public ThreadInfoForm(string caption, int chartPointCount, bool enableUI = true)
         {
             InitializeComponent();
 
@@ -274,11 +274,11 @@ namespace normeRo
         /// counts as execution time, then the call waits until the period is used up. Pass firstRun
         /// on the first call so the stopwatch starts fresh.
         /// </summary>
-        public lorveLinState ThreadWait(TimeSpan threadPeriod_SP, bool firstRun = false)
+        public ThreadInfoState ThreadWait(TimeSpan threadPeriod_SP, bool firstRun = false)
         {
             // Works on a copy so the UI timers never see a half-updated state. The copy is
             // published in one assignment at the end.
-            lorveLinState _thstate = threadState.Clone();
+            ThreadInfoState _thstate = threadState.Clone();
             if (firstRun)
             {
                 threadStopWatch.Restart();
@@ -366,13 +366,13 @@ namespace normeRo
 
         }
 
-        private void lorveLinInfoForm_FormClosed(object sender, FormClosedEventArgs e)
+        private void ThreadInfoForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             timerChart.Enabled = false;
             timerText.Enabled = false;
         }
 
-        private void LorveLinInfoForm_Paint(object sender, PaintEventArgs e)
+        private void ThreadInfoForm_Paint(object sender, PaintEventArgs e)
         {
             JalnoVia.Themes.DrawFormBorder(sender, e.Graphics);
         }

@@ -13,7 +13,7 @@ namespace albeRix
 	/// Horizontal fader with a feedback strip and rotated fader number at the left, then the label,
 	/// the track bar, and the value text at the right edge.
 	/// </summary>
-	public class SelmeRen : UserControl
+	public class Fader_H : UserControl
 	{
 		private System.Drawing.Rectangle valueRect;
 		private System.Drawing.Color feedbackColor;
@@ -25,7 +25,7 @@ namespace albeRix
 		private System.Windows.Forms.TrackBar trackBar1;
 		private EFaderValueDisplayMode valueDisplayMode = EFaderValueDisplayMode.DimmerPercent;
 
-		public SelmeRen()
+		public Fader_H()
 		{
 			// This must run first because trackBar1 is created here and updateValueLabel below
 			// reads it.
@@ -383,14 +383,14 @@ namespace albeRix
 			this.trackBar1.ValueChanged += new System.EventHandler(this.trackBar1_ValueChanged);
 			this.trackBar1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.trackBar1_MouseDown);
 			// 
-			// SelmeRen
+			// Fader_H
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.Controls.Add(this.trackBar1);
 			this.MaximumSize = new System.Drawing.Size(2000, 40);
 			this.MinimumSize = new System.Drawing.Size(200, 40);
-			this.Name = "SelmeRen";
+			this.Name = "Fader_H";
 			this.Size = new System.Drawing.Size(250, 40);
 			this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Fader_MouseDown);
 			((System.ComponentModel.ISupportInitialize)(this.trackBar1)).EndInit();
