@@ -456,10 +456,6 @@ namespace EnigmaGUI
                 {
                     GenerateFaderDisplayName(fsd_intern.FaderInfoList[i]);
                 }
-                if (fsd_intern.FaderInfoList.Count == 0)
-                {
-                    GenerateFaderDisplayName(fi_actual);
-                }
                 if (lbFaderList.SelectedItem != null && lbFaderList.SelectedItem.GetType() == typeof(HardwareConfigData.FaderInfo))
                 {
                     fi_actual = (HardwareConfigData.FaderInfo)lbFaderList.SelectedItem;
