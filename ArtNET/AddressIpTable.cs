@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Runtime.CompilerServices;
 using static Helpers;
 
 namespace ArtNET
@@ -24,9 +25,11 @@ namespace ArtNET
                 }
 
                 /// <summary>
-                /// Rebuilds the table not in use from the device list, then switches to it unless a
-                /// lookup is running, in which case the switch is left to that lookup.
+                /// Rebuilds the table not in use from the device list, then switches to it. Refresh and
+                /// lookup both hold the class's lock, so a refresh never writes or switches a table
+                /// while a lookup reads it.
                 /// </summary>
+                [MethodImpl(MethodImplOptions.Synchronized)]
                 public static void RefreshTable(List<ArtNetDeviceInfo> deviceList, List<LocalIPInfo> localIPInfoList)
                 {
                         List<AddressIPTableEntry> activeTable = null;
@@ -147,8 +150,8 @@ namespace ArtNET
                                 }
                         }
 
-                        // A lookup is running and has cleared allowTableSwitch, so the switch is
-                        // handed to it through tableSwitchPending.
+                        // A lookup clears allowTableSwitch only while it holds the lock, so the
+                        // switch is made here; tableSwitchPending would hand it to that lookup.
                         if (allowTableSwitch)
                         {
                                 switch (tableInUse)
@@ -167,6 +170,7 @@ namespace ArtNET
                 /// Returns the port's fixed IPs plus the table targets for the address. Returns
                 /// null only when the address is not in the table and has no fixed IPs.
                 /// </summary>
+                [MethodImpl(MethodImplOptions.Synchronized)]
                 public static List<IPAddress> GetIPsFromArtNetAddress(PortAddress adr)
                 {
                         List<AddressIPTableEntry> activeTable = null;

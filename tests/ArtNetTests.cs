@@ -155,6 +155,19 @@ namespace Tests
                     Assert.Equal(new PortAddress(0, 0x13), dev.Ports.Single().Address);
                     // SendDMX now goes to the node found for that port address.
                     Assert.Equal(1, com.SendDMX(new PortAddress(0, 0x13), new byte[] { 1, 2 }, 2));
+
+                    // and finds it while the table is refreshed on another thread, as the receiving thread does
+                    Type table = typeof(ArtNetCommunication).Assembly.GetType("ArtNET.AddressIpTable");
+                    var refresh = (Action<List<ArtNetDeviceInfo>, List<Helpers.LocalIPInfo>>)Delegate.CreateDelegate(typeof(Action<List<ArtNetDeviceInfo>, List<Helpers.LocalIPInfo>>), table.GetMethod("RefreshTable"));
+                    var lookup = (Func<PortAddress, List<IPAddress>>)Delegate.CreateDelegate(typeof(Func<PortAddress, List<IPAddress>>), table.GetMethod("GetIPsFromArtNetAddress"));
+                    var devices = com.GetDeviceList();
+                    var local = new List<Helpers.LocalIPInfo> { new Helpers.LocalIPInfo(Local) };
+                    var refreshing = new Thread(() => { for (int i = 0; i < 5000; i++) refresh(devices, local); });
+                    refreshing.Start();
+                    int missed = 0;
+                    while (refreshing.IsAlive)
+                        if (lookup(new PortAddress(0, 0x13))?.Count != 1) missed++;
+                    Assert.Equal(0, missed);
                 }
                 finally
                 {
