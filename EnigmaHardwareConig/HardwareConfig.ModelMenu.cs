@@ -484,14 +484,14 @@ namespace EnigmaHardwareConig
                                 DebugLog.WriteLogEntry("Importing Model file: " + FileAndPath, LogLevel.DEBUG);
                                 // Only imports that produced a standard result or overwrote an
                                 // existing GUID are copied into the user model folder. The file
-                                // keeps its original name, overwriting any existing one.
-                                // ImportCount still counts every attempted file.
-                                ImportDMXSlaveFromFile(FileAndPath, out ImportDMXSlaveOverwriteResult ImportResult);
+                                // is named by the model's GUID, as delete looks for it, overwriting
+                                // any existing one. ImportCount still counts every attempted file.
+                                cDMXSlave importedSlave = ImportDMXSlaveFromFile(FileAndPath, out ImportDMXSlaveOverwriteResult ImportResult);
                                 if (ImportResult == ImportDMXSlaveOverwriteResult.NoExistingGUID ||
                                     ImportResult == ImportDMXSlaveOverwriteResult.ExistingGUIDOverwritten)
                                 { 
                                     //replace the file only if it is a correct file and set as user model
-                                    File.Copy(FileAndPath, Path.Combine(userModelPath, Path.GetFileName(FileAndPath) ), true);
+                                    File.Copy(FileAndPath, Path.Combine(userModelPath, importedSlave.GUIDString + ".moddef"), true);
                                 }
                                 ImportCount++;
                                 break;
@@ -522,12 +522,12 @@ namespace EnigmaHardwareConig
                                             string NewFile = Path.Combine(tmpPath, Path.GetFileName(entry.FullName));
                                             entry.ExtractToFile(NewFile);
                                             DebugLog.WriteLogEntry("Imorting Model file: " + NewFile, LogLevel.DEBUG);
-                                            ImportDMXSlaveFromFile(NewFile, out ImportDMXSlaveOverwriteResult ImportResult);
+                                            cDMXSlave importedSlave = ImportDMXSlaveFromFile(NewFile, out ImportDMXSlaveOverwriteResult ImportResult);
                                             if (ImportResult == ImportDMXSlaveOverwriteResult.NoExistingGUID ||
                                                 ImportResult == ImportDMXSlaveOverwriteResult.ExistingGUIDOverwritten)
                                             {
                                                 //replace the file only if it is a correct file and set as user model
-                                                File.Copy(NewFile, Path.Combine(userModelPath, Path.GetFileName(NewFile)), true);
+                                                File.Copy(NewFile, Path.Combine(userModelPath, importedSlave.GUIDString + ".moddef"), true);
                                             }
                                             ImportCount++;
                                         }
@@ -561,7 +561,7 @@ namespace EnigmaHardwareConig
         }
         /// <summary>
         /// Removes the model from the tree and the in-memory list, and deletes its user file. The
-        /// file is located by GUID, not by the name it was imported under.
+        /// file is located by GUID, the name every user model file is saved under.
         /// </summary>
         private void modelLöschenToolStripMenuItem_Click(object sender, EventArgs e)
         {

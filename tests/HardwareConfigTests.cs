@@ -362,6 +362,7 @@ namespace Tests
         public void UserModelCreatedExportedAndImportedBackIsEqual()
         {
             string zip = Path.Combine(Folder, "HardwareConfigTests.zip");
+            string named = Path.Combine(Folder, "Par.moddef");
             File.Delete(zip);
             HardwareConfig hc = Open(false);
             try
@@ -395,11 +396,19 @@ namespace Tests
                 Answering(() => Click(hc, "modelImportierenToolStripMenuItem_Click"), FileName(zip));
 
                 Assert.Equal(xml, Xml(models.Nodes.Cast<TreeNode>().Select(n => (cDMXSlave)n.Tag).Single(m => m.GUID == created.GUID)));
+
+                // a model file of another name is imported under its GUID, so delete removes it
+                File.Copy(Path.Combine(UserModels, created.GUIDString + ".moddef"), named, true);
+                Answering(() => Click(hc, "modelLöschenToolStripMenuItem_Click"), Box(DialogResult.Yes));
+                Answering(() => Click(hc, "modelImportierenToolStripMenuItem_Click"), FileName(named));
+                Answering(() => Click(hc, "modelLöschenToolStripMenuItem_Click"), Box(DialogResult.Yes));
+                Assert.Empty(Directory.GetFiles(UserModels).Except(userModelsBefore));
             }
             finally
             {
                 Close(hc);
                 File.Delete(zip);
+                File.Delete(named);
             }
         }
 
