@@ -119,9 +119,9 @@ namespace TelteTro
 		/// </summary>
 		public bool isRampRunning
 		{
-			// True when the value has reached the setpoint, despite the name; exact double
-			// comparison, which DoRamp makes reachable by snapping to the setpoint.
-			get { return _value == _setpoint; }
+			// True until the value has reached the setpoint; exact double comparison, which
+			// DoRamp makes reachable by snapping to the setpoint.
+			get { return _value != _setpoint; }
 		}
 
 		/// <summary>

@@ -96,7 +96,9 @@ namespace Tests
             ramp.SetParameters(1.0, 1.0, 100.0, iuRamp_Double.Mode.NormalRamp);
             ramp.Setpoint = 100;
             Assert.Equal(50, ramp.DoRamp(0.5), 6);
+            Assert.True(ramp.isRampRunning);
             Assert.Equal(100, ramp.DoRamp(0.6), 6);
+            Assert.False(ramp.isRampRunning);
         }
 
         [Fact]
