@@ -95,13 +95,13 @@ namespace Layers
             // does not write that channel, so upper layers stay transparent until something is
             // prepared for them.
             int startValue = 0;
-            lock (_LayerStack)
+            lock (_PreparedValueList)
             {
-                lock (_LayerEffectStack)
+                lock (_PreparedLayerEffectList)
                 {
-                    lock (_PreparedValueList)
+                    lock (_LayerStack)
                     {
-                        lock (_PreparedLayerEffectList)
+                        lock (_LayerEffectStack)
                         {
                             for (int lay = 0; lay < _LayerCount; lay++)
                             {
@@ -203,7 +203,7 @@ namespace Layers
 
         /// <summary>
         /// Lock order is prepared values, prepared effects, layer stack, effect stack, which
-        /// matches the constructor and ClearAllLayers.
+        /// matches ClearAllLayers.
         /// </summary>
         public void FlushPreparedLayerValues()
         {

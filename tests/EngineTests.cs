@@ -124,6 +124,13 @@ namespace Tests
                 Assert.Equal(new byte[] { 0, 0, 128, 128 }, dmx.Take(4));
                 Assert.Empty(GetAllActivePrograms());
                 Assert.True(added.Wait(5000) && removed.Wait(5000));
+
+                // the light jockey's stop clears every layer (RemovePrograms of its source) while the DMX thread flushes them
+                var ticks = new Thread(() => { for (int i = 0; i < 3000; i++) Tick(); }) { IsBackground = true };
+                var stops = new Thread(() => { for (int i = 0; i < 3000; i++) RemovePrograms(Source); }) { IsBackground = true };
+                ticks.Start();
+                stops.Start();
+                Assert.True(ticks.Join(10000) && stops.Join(10000), "deadlock");
             }
             finally
             {
