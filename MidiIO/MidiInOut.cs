@@ -139,14 +139,13 @@ namespace MidiIO
                         result = MMRESULT.EnigmaMidiErrorTimeout;
                     }
                 }
-                // MmsyserrError leaves the port open. Every other result, including
-                // MmsyserrNoerror, closes it, so isOpen read below reflects the outcome of the
-                // probe.
+                // MmsyserrError and MmsyserrNoerror leave the port open. Every other result
+                // closes it, so isOpen read below reflects the outcome of the probe.
                 switch (result)
                 {
                     case MMRESULT.MmsyserrError:
-                        break;
                     case MMRESULT.MmsyserrNoerror:
+                        break;
                     case MMRESULT.MmsyserrInvalhandle:
                     case MMRESULT.MmsyserrNodriver:
                         Close();
