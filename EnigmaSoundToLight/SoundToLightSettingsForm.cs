@@ -158,9 +158,11 @@ namespace EnigmaSoundToLight
             nudSpectrumDeactivateDB.Value = (decimal)_soundToLight.ActualSettings.SpectrumBarDeactivationDeltaDB;
             nudSpectrumFilterHoldMinDB.Value = (decimal)_soundToLight.ActualSettings.SpectrumFilterHoldMinVolumeDB;
 
-            // When the index changes, the channel handler runs and loads that channel's From/To
-            // frequencies into the band controls.
+            // The channel handler loads that channel's From/To frequencies into the band controls
+            // only when the index changes, so they are also set here for the same index.
             cbSelectS2LSettings.SelectedIndex = _soundToLight.ActualSettings.S2LChannelSettings.SpectrumSelectionChannel;
+            nudS2LSettingsFirstBar.Value = (decimal)_soundToLight.ActualSettings.S2LChannelSettings.SpectrumSelectionFirstFreq[_soundToLight.ActualSettings.S2LChannelSettings.SpectrumSelectionChannel];
+            nudS2LSettingsLastBar.Value = (decimal)_soundToLight.ActualSettings.S2LChannelSettings.SpectrumSelectionLastFreq[_soundToLight.ActualSettings.S2LChannelSettings.SpectrumSelectionChannel];
             cbS2LSettingsHighlightSelection.Checked = _soundToLight.ActualSettings.S2LChannelSettings.SpectrumSelectionHighlight;
                        
             //Volume settings

@@ -137,6 +137,13 @@ public class SoundToLightTests
         var form = Open(wav, out var chanels, saved);
         try
         {
+            // "load default" on the same channel shows the default band again
+            var from = Find<NumericUpDown>(form, "nudS2LSettingsFirstBar");
+            decimal defaultFrom = from.Value;
+            from.Value = defaultFrom + 1;
+            Click(form, "btnLoadDefault");
+            Assert.Equal(defaultFrom, from.Value);
+
             var device = Find<ComboBox>(form, "cbAudioDeviceSelection");
             Assert.Equal(2, device.Items.Count);   // <DEFAULT> and the sound card
             device.SelectedIndex = 1;
