@@ -3811,6 +3811,9 @@ namespace eucDesk
                 return;
             int deskIndex = GetDeskIndex(deskInfo);
             List<int> buttonsInDesk = GetProgrammedDeskButtons(deskIndex);
+            // A desk without programmed buttons has nothing to step through.
+            if (buttonsInDesk.Count == 0)
+                return;
             foreach (int btnIndex in buttonsInDesk)
             {
                 pba.SetButtonCheckedState(btnIndex, false, false);

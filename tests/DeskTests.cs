@@ -374,6 +374,12 @@ namespace Tests
                 desk.VirtualLJStartNextProgram(vlj);
                 Assert.True(Run(() => isActiveProgram(Layer.ELayers.LAY_PGM_NORMAL, 1, 1, pgm) && desk.GetCheckedButtons().Count == 1), "program " + pgm);
             }
+
+            // a VLJ desk without programmed buttons steps through nothing
+            desk.DeskAdd(new DeskInfo { Name = "Empty", isVLJDesk = true, VLJSelectMode = DeskInfo.E_VLJSelectMode.SM_Backward, VLJSelectCount = 1 });
+            desk.VirtualLJInit();
+            desk.VirtualLJStartNextProgram(desk.GetVirtualLJDesks().Last());
+            Assert.Single(desk.GetCheckedButtons());
         }
 
         [Fact]
